@@ -1,0 +1,160 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+
+namespace IxvoLia.Shared
+{
+    [TypeConverter(typeof(TextDoubleConverter))]
+    public class TextDouble : IComparable {
+        #region Fields
+
+        public double DoubleValue;
+        private string _textValue;
+        private bool _isValid;
+
+        #endregion
+
+        #region Properties
+
+        public string TextValue
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _textValue; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _textValue = value;
+
+                // Add the OR (|) sign instead of comma or semicolon or any other character (TextBox = (Regex)^[0-9]+(.[0-9]{0,2})?$)
+                var numberRegex = new Regex("^[+-]?(?:\\d*\\.|)\\d+$");
+                IsValid = numberRegex.IsMatch(_textValue);
+
+                if (!IsValid)
+                    return;
+
+                var numberFormat = CultureInfo.CurrentCulture.NumberFormat;
+                NumberStyles numberStyle = numberFormat.NumberDecimalSeparator == "." ? NumberStyles.Number : NumberStyles.AllowTrailingWhite | NumberStyles.AllowDecimalPoint;
+
+                double doubleValue;
+                var res = Double.TryParse(_textValue, numberStyle, numberFormat, out doubleValue);
+
+                if (res)
+                    DoubleValue = doubleValue;
+            }
+        }
+
+        public bool IsValid
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return _isValid; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _isValid = value; }
+        }
+
+        #endregion
+
+        #region Constructors & Destructors
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public TextDouble() { }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public TextDouble(string textValue)
+        {
+            TextValue = textValue;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public TextDouble(double doubleValue)
+        {
+            DoubleValue = doubleValue;
+            _textValue = doubleValue.ToString();
+            IsValid = true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public TextDouble Round(int decimalCount)
+        {
+            var doubleValue = Math.Round(DoubleValue, decimalCount, MidpointRounding.AwayFromZero);
+            return new TextDouble(doubleValue);
+        }
+
+        #endregion
+
+        #region Methods
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static explicit operator TextDouble(string value)
+        {
+            Double iDouble;
+
+            if (Double.TryParse(value, out iDouble))
+                return new TextDouble(iDouble);
+
+            var textDouble = new TextDouble(value) { IsValid = false };
+            return textDouble;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static implicit operator double(TextDouble data)
+        {
+            return data.DoubleValue;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static explicit operator TextDouble(double value)
+        {
+            return new TextDouble(value);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static implicit operator string(TextDouble data)
+        {
+            return data.TextValue;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static TextDouble operator +(TextDouble td1, TextDouble td2)
+        {
+            return new TextDouble(td1.DoubleValue + td2.DoubleValue);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string ToString()
+        {
+            var doubleValue = DoubleValue;
+            var stringValue = TextValue;
+
+            if (doubleValue.ToString() != stringValue)
+                return stringValue;
+
+            // handle exponents
+            if (stringValue.Contains("e") || stringValue.Contains("E"))
+            {
+                var decimalValue = (doubleValue).ToString().Length;
+                if (decimalValue != stringValue.Length)
+                    return stringValue;
+            }
+
+            return doubleValue.ToString();
+        }
+
+        #endregion
+
+        #region IComparable Members
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int CompareTo(object textDouble)
+        {
+            if (textDouble == null)
+                return 1;
+
+            var diff = DoubleValue - ((TextDouble)textDouble).DoubleValue;
+            return diff == 0 ? 0 : (diff > 0 ? 1 : -1);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+
+namespace IxvoLia.Model
+{
+    public class ModelValidationStatus
+    {
+
+        public Bore Bore { get; set; }
+
+        public ModelValidationStatus(Bore bore)
+        {
+            Bore = bore;
+        }
+        public int this[string modelName]
+        {
+            get
+            {
+                if (string.Equals(modelName, "ModelPLT"))
+                {
+                    int plt1 = -99;
+                    var values = Bore.ModelPLTs.Select(c => c.Status);
+                    if (values.Count() > 0)
+                    {
+                        plt1 = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                    }
+                    return plt1;
+                }
+                if (string.Equals(modelName, "ModelInsituDirectShear"))
+                {
+                    int ids = -99;
+                    var values = Bore.ModelInsituDirectShears.Select(c => c.Status);
+                    if (values.Count() > 0)
+                    {
+                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                    }
+                    return ids;
+                }
+                if (string.Equals(modelName, "ModelInsituSoilDensity"))
+                {
+                    int ids = -99;
+                    var values = Bore.ModelInsituSoilDensities.Select(c => c.Status);
+                    if (values.Count() > 0)
+                    {
+                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                    }
+                    return ids;
+                }
+                if (string.Equals(modelName, "ModelSptDp"))
+                {
+                    int ids = -99;
+                    var values = Bore.SptDps.Select(c => c.Status);
+                    if (values.Count() > 0)
+                    {
+                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                    }
+                    return ids;
+                }
+                if (string.Equals(modelName, "ModelChemical"))
+                {
+                    int ids = -99;
+                    var values = Bore.ModelChemicals.Select(c => c.Status);
+                    if (values.Count() > 0)
+                    {
+                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                    }
+                    return ids;
+                }
+                if (string.Equals(modelName, "Samples"))
+                {
+                    int ids = -99;
+                    var values = Bore.Samples.Select(c => c.Status);
+                    if (values.Count() > 0)
+                    {
+                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                    }
+                    return ids;
+                }
+                return 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace IxvoLia.Shared
+{
+    public static class ExtensionMethodsLayerValidationStatus
+    {
+        public static string ToValidationString(this LayerValidationStatus layerValidationStatus) { return null; }
+
+    }
+
+}

@@ -1,0 +1,284 @@
+using System;
+using System.Linq;
+using System.Windows.Input;
+using IxvoLia.Shared;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+
+namespace IxvoLia.Model
+{
+    public class LayerCollection : BaseModel
+    {
+        private Bore _bore;
+        public Bore Bore
+        {
+            get { return _bore; }
+            set { _bore = value; }
+        }
+
+        public ObservableCollection<Layer> _LayerList;
+        /// <summary>
+        /// Gets and sets LayerList
+        /// </summary>
+        public ObservableCollection<Layer> LayerList
+        {
+            get { return _LayerList; }
+            set { _LayerList = value; }
+        }
+
+        public bool IsEnableLayeringUSCS { get; private set; }
+
+        public void RefreshIsEnableLayeringUSCS()
+        {
+            IsEnableLayeringUSCS = LayerList.All(c => c.ModelUSCS.Percent <= 0) && Bore.Tests.Any(c => c.TestType is IxvoLia.Shared.ISO14688 && c.ModelUSCS.IsUSCS.DataValue.UsedToBe(USCS.OK));
+        }
+
+        bool m_automaticLayeringIsUscsWithoutPercentage;
+        public bool AutomaticLayeringIsUscsWithoutPercentage { get { return m_automaticLayeringIsUscsWithoutPercentage; } set { m_automaticLayeringIsUscsWithoutPercentage = value; } }
+
+
+
+        /// <summary>
+        /// Initializes a new instance of the LayerCollection class
+        /// </summary>
+        public LayerCollection()
+        {
+            LayerList = new ObservableCollection<Layer>();
+            LayerList.CollectionChanged += LayerList_CollectionChanged;
+            m_automaticLayeringCommand = new AutomaticLayeringCommand(this);
+        }
+
+        private void LayerList_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            var index = 0;
+            foreach (var item in Bore.Tests)
+            {
+                var modelElement = item as ModelingElement;
+                if (modelElement == null)
+                {
+                    index++;
+                    continue;
+                }
+
+                var modelSPTDP = modelElement.ModelBoreInformation as ModelSptDp;
+                if (modelSPTDP != null)
+                {
+                    modelSPTDP.Level1 = index;
+                }
+                var modelUSCS = modelElement.ModelBoreInformation as IxvoLia.Model.ModelUSCS;
+                if (modelUSCS != null)
+                {
+                    modelUSCS.Level1 = index;
+                }
+
+                modelElement.ModelBoreInformation.Elements.CollectionChanged += (o, e2) =>
+                {
+                    if (e2.Action == NotifyCollectionChangedAction.Move)
+                        return;
+                    for (int i = 0; i < LayerList.Count; i++)
+                    {
+                        LayerList[i].Level2 = i + 1;
+                    }
+
+                    foreach (var item2 in LayerList)
+                    {
+                        int lvl3 = 0;
+                        foreach (var e4 in item2.Elements)
+                        {
+                            if (e4 is Model.ModelSptDp)
+                            {
+                                ((Model.ModelSptDp)e4).Level3 = ++lvl3;
+                            }
+                            if (e4 is Model.ModelUSCS)
+                            {
+                                ((Model.ModelUSCS)e4).Level3 = ++lvl3;
+                            }
+
+                        }
+                    }
+
+
+                };
+                index++;
+            }
+        }
+
+
+        #region ICommand
+        AutomaticLayeringCommand m_automaticLayeringCommand;
+        public AutomaticLayeringCommand AutomaticLayeringCommand { get { return m_automaticLayeringCommand; } }
+
+        internal void FillNextLayer(Layer objSptHammer)
+        {
+            var location = LayerList.IndexOf(objSptHammer);
+
+            if (location != LayerList.Count - 1)
+                for (var i = 1; i <= 2 && location + i < LayerList.Count; i++)
+                {
+                    var objPrevLayer = LayerList[location + i];
+                    if (objPrevLayer.Elements.Count < objPrevLayer.NbElement)
+                    {
+                        var next_layer = LayerList[location + i];
+                        var depth_start = next_layer.ModelUSCS.DepthStart;
+                        var end_depth = next_layer.Elements.Count == 0 ? next_layer.ModelUSCS.Depth.ebAISQltE3() : next_layer.ModelUSCS.Depth.ebAISQltE3();
+
+                        var attractor = end_depth - (next_layer.EndDepth - next_layer.StartDepth);
+                        var start_depth = (double)(Math.Round(attractor * 2, MidpointRounding.AwayFromZero) / 2);
+
+                        if (next_layer.Elements.Count == 0)
+                        {
+                            start_depth -= 0.25;
+                            next_layer.ModelUSCS.StartDepth = start_depth.AOfChGSIJW();
+                            end_depth = attractor.ebAISQltE3();
+                        }
+                        else
+                        {
+                            if (attractor > start_depth)
+                            {
+                                start_depth += 0.50;
+                            }
+                        }
+
+
+                        for (var j = next_layer.Elements.Count; j < next_layer.NbElement; j++)
+                        {
+                            var mSptDp = new ModelSptDp(Bore, new Shared.SPTChoc(
+                                Bore.SPTHammer),
+                                "",
+                                0.ZBJ1cMEX8()
+                                );
+                            mSptDp.NumChoc = j;
+                            next_layer.Elements.Add(mSptDp);
+                        }
+                        break;
+                    }
+                }
+        }
+
+        /// <summary>
+        /// Removing the eletment from the inner list according to elements in the layer list
+        /// </summary>
+        /// <param name="objSptHammer"></param>
+        internal string ResetLayerElements(Layer objSptHammer)
+        {
+            // last layer properties, logging and erasing
+            var layerLocation = LayerList.IndexOf(objSptHammer);
+            // log the depth_start
+            var MU_down_layer_DepthStart = objSptHammer.ModelUSCS.DepthStart;
+            // log the end depth
+            var MU_down_layer_EndDepth = objSptHammer.ModelUSCS.Depth;
+
+            var MU_running_down = MU_down_layer_EndDepth;
+            // clearing the element from the inspector area
+            while (objSptHammer.Elements.Count != 0)
+            {
+                if (objSptHammer.Elements[objSptHammer.Elements.Count - 1] is Model.ModelSptDp)
+                {
+                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Choc = new Shared.SPTChoc(Bore.SPTHammer, 0);
+                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).AffectBoringIfBelongToLayer = false;
+                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Level3 = 0;
+                }
+                if (objSptHammer.Elements[objSptHammer.Elements.Count - 1] is Model.ModelUSCS)
+                {
+                    ((Model.ModelUSCS)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).AffectBoringIfBelongToLayer = false;
+                    ((Model.ModelUSCS)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Level3 = 0;
+                }
+
+
+
+                objSptHammer.Elements.RemoveAt(objSptHammer.Elements.Count - 1);
+            }
+
+            // replacing the modelUSCS depth_start elementsi on the inner list
+            for (; MU_running_down > MU_down_layer_DepthStart; MU_running_down -= 0.25)
+            {
+                if (!objSptHammer.Elements.Any(item => item.Depth == MU_running_down))
+                {
+
+                    if (Bore.ModelSptDps.Any(item => Math.Round(item.Depth * 4, MidpointRounding.AwayFromZero) / 4 == MU_running_down))
+                    {
+                        if (Bore.ModelUSCSs.Any(item => item.Start == MU_running_down))
+                        {
+                            ModelUSCS temp = Bore.ModelUSCSs.First(item => item.Start == MU_running_down);
+                            temp.AffectBoringIfBelongToLayer = true;
+                            objSptHammer.Elements.Add(temp);
+                        }
+                    }
+                    else
+                    {
+                        if (Bore.ModelUSCSs.Count >= 10 && !Bore.ModelUSCSs.Any(item => item.Start == MU_running_down))
+                        {
+
+                            Model.ModelUSCS mUSCS_temp = new Model.ModelUSCS(Bore);
+                            mUSCS_temp.AffectBoringIfBelongToLayer = true;
+                            mUSCS_temp.StartDepth = MU_running_down.AOfChGSIJW();
+                            mUSCS_temp.EndDepth = MU_running_down.AOfChGSIJW();
+                            objSptHammer.Elements.Add(mUSCS_temp);
+                            Bore.ModelUSCSs.Add(mUSCS_temp);
+
+                        }
+                    }
+                }
+            }
+
+            // adjusting the end_depth to its maximum end depth if the layer is the last one
+            if (layerLocation == LayerList.Count - 1)
+            {
+                // re-draw the image of the last element if custom)
+                if (objSptHammer.ModelUSCS.Id == -1)
+                {
+                    objSptHammer.SetBorderUSCS();
+                }
+                // change the new depth
+                objSptHammer.ModelUSCS.Depth = MU_down_layer_EndDepth;
+                if (objSptHammer.LinkedLayerSet != null && objSptHammer.LinkedLayerSet.Percentages != null && objSptHammer.LinkedLayerSet.Percentages.Count > 0)
+                {
+                    return (objSptHammer.LinkedLayerSet.Percentages[objSptHammer.LinkedLayerSet.Percentages.Count - 1].ThicknessModeling - objSptHammer.ThicknessMetterModeling).Round(2);
+
+                }
+            }
+            return "";
+        }
+        #endregion ICommand
+    }
+
+
+    #region AutomaticLayeringCommand
+
+    public class AutomaticLayeringCommand : ICommand
+    {
+        private LayerCollection _layerCollection;
+
+        /// <summary>
+        /// Gets and sets LayerCollection
+        /// </summary>
+        public LayerCollection LayerCollection
+        {
+            get { return _layerCollection; }
+            set { _layerCollection = value; }
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the AutomaticLayeringCommand class
+        /// </summary>
+        public AutomaticLayeringCommand(LayerCollection layerCollection)
+        {
+            _layerCollection = layerCollection;
+        }
+        #region ICommand
+
+        public void Execute(object parameter)
+        {
+
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public event EventHandler CanExecuteChanged;
+        #endregion ICommand
+    }
+    #endregion AutomaticLayeringCommand
+}

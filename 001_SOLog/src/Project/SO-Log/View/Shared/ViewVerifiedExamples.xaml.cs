@@ -1,0 +1,47 @@
+using System.Windows;
+using System.IO;
+using IxvoLia.LogService.Host;
+using IxvoLia.WcfService;
+using IxvoLia.Model;
+using IxvoLia.Service;
+using LanreZo.Shared;
+using IxvoLia.Shared;
+
+
+namespace IxvoLia.View.Shared
+{
+    /// <summary>
+    /// Interaktionslogik für ViewVerifiedExamples.xaml
+    /// </summary>
+    public partial  class ViewVerifiedExamples : Window
+    {
+
+        public ViewVerifiedExamples()
+        {
+            InitializeComponent();
+        }
+        public string SelectedFile;
+        private void btnBrowse_Click(object sender, RoutedEventArgs e)
+        {
+            Microsoft.Win32.OpenFileDialog open = new Microsoft.Win32.OpenFileDialog()
+            {
+                DefaultExt = ".csv",
+                Filter = "Strings Table (*.csv)|*.csv|All files (*.*)|*.*",
+                InitialDirectory = Directory.GetCurrentDirectory() +
+                 ((bool.Parse(System.Configuration.ConfigurationSettings.AppSettings["DebugMode"])) ? @"\..\..\..\..\Release" : "")
+                + @"\Sample\TES001\Intellisense\Strings_de-DE.csv"
+            };
+            if (open.ShowDialog() == true)
+            {
+
+                SelectedFile = open.FileName;
+
+                DialogResult = true;
+            }
+            else
+                DialogResult = false;
+        }
+
+
+    }
+}

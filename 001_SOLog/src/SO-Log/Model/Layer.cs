@@ -1,0 +1,467 @@
+using Shared;
+using Shared.Localization;
+using IxvoLia.Model.Graphics;
+using IxvoLia.Shared;
+using IxvoLia.Shared.Extensions;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+
+namespace IxvoLia.Model
+{
+    public class Layer : BaseModel, ICloneable
+    {
+        LayerCollection _layerCollection = null;
+
+        public LayerCollection LayerCollection
+        {
+            get
+            {
+                return _layerCollection;
+            }
+            set
+            {
+                _layerCollection = value;
+            }
+        }
+        public Layer() { }
+        internal int _number0;
+        [Validator(false, true)]
+        public int Number
+        {
+            get
+            {
+                return _number0;
+            }
+            set
+            {
+                _number0 = value;
+            }
+        }
+        internal double _ceil;
+        [Validator(true, true)]
+        public double Ceil
+        {
+            get
+            {
+                return _ceil;
+            }
+            internal set
+            {
+                _ceil = value;
+            }
+        }
+        internal TextDouble _depth;
+        [Validator(true, true)]
+        public TextDouble Depth
+        {
+            get
+            {
+                return _depth;
+            }
+            set
+            {
+                _depth = value;
+            }
+        }
+        internal string _Uscs;
+        internal string _sptUscs;
+        [Validator(true, true)]
+        public string USCS
+        {
+            get
+            {
+                return _Uscs;
+            }
+            set
+            {
+                _Uscs = value;
+            }
+        }
+        public List<TextValueItem> _UscsNames = new List<TextValueItem>() { new TextValueItem("GW") };
+
+        [Validator(false, true)]
+        public string Description
+        {
+            get
+            {
+                return _description;
+            }
+            set
+            {
+                _description = value;
+            }
+        }
+        public string Stat
+        {
+            get
+            {
+                return $"USCS+={UscsPlus}\nUSCS-={UscsMinus}\n_sumplus={_sumplusgrading}\n_summinus={_summinusgrading}\n_totalsum={_totalsumgrading},\nNonCohesive={_checkifnotcohesive}\nUSCS={_layerValue.Text}, {_layerValue.Number}";
+            }
+        }
+        LayerValidationStatus _validationStatus = new LayerValidationStatus() { };
+        private string _description = "";
+        [Validator(false, true)]
+        public LayerValidationStatus LayerValidationStatus
+        {
+            get
+            {
+                return _validationStatus;
+            }
+            internal set
+            {
+                _validationStatus = value;
+            }
+        }
+
+        /// <summary>
+        /// This list holds the description of the USCS LayerValue. This is a modular part where names can be added or be removed according to preference
+        /// </summary>
+        public List<TextValueItem> UscsNames
+        {
+            get
+            {
+                return _UscsNames;
+            }
+        }
+
+        List<TextValueItem> _descripItems = new List<TextValueItem>();
+        public List<TextValueItem> DescriptionList
+        {
+            get { return _descripItems; }
+            private set { _descripItems = value; }
+        }
+
+        /// <summary>
+        /// This function does a shallow copy of the Layer.
+        /// </summary>
+        /// <returns></returns>
+        /// <remarks></remarks>
+        public Object Clone()
+        {
+            return this.MemberwiseClone();
+        }
+        internal void UpdateLayerValidationStatus()
+        {
+            LayerValidationStatus = Validate();
+        }
+
+        public override void ValidateModel(string propertyName)
+        {
+            if (string.IsNullOrEmpty(propertyName))
+            {
+                ValidateModelTotal();
+                return;
+            }
+            LayerValidationStatus result = LayerValidationStatus;
+
+            result.error_ceil = false;
+            result.error_numb = false;
+            result.error_detd = false;
+            result.error_type = false;
+            result.error_tran = false;
+            result.error_SPT = false;
+            result.error_humi = false;
+            result.error_springs = false;
+
+            switch (propertyName)
+            {
+                case nameof(Ceil):
+                    result.error_ceil = Ceil < 0.0;
+                    result.ErrorMsg_Ceil = $"# {Number}: Ceil should be a positive number.";
+                    break;
+                case nameof(Depth):
+                    result.error_detd = Depth.Double < 0.0;
+                    result.ErrorMsg_Detd = $"# {Number}: Depth should be positive number.";
+                    break;
+                case nameof(USCS):
+                    result.error_type = USCS.IsEmptyOrWhiteSpace();
+                    result.ErrorMsg_Type = $"# {Number}: USCS cannot be empty.";
+                    break;
+                case nameof(LayerCollection):
+                    result.error_ceil = Ceil < 0.0;
+                    result.ErrorMsg_Ceil = $"# {Number}: Ceil should be a positive number.";
+                    result.error_numb = (from c in LayerCollection
+                                         where c.Number == Number
+                                         select c).Count() > 1;
+                    result.ErrorMsg_Numb = $"# {Number}: Nr result is incorrect.";
+                    result.error_detd = Depth.Double < 0.0;
+                    result.ErrorMsg_Detd = $"# {Number}: Depth should be positive number.";
+                    result.error_type = USCS.IsEmptyOrWhiteSpace();
+                    result.ErrorMsg_Type = $"# {Number}: USCS cannot be empty.";
+                    break;
+                case nameof(Number):
+                    result.error_numb = (from c in LayerCollection
+                                         where c.Number == Number
+                                         select c).Count() > 1;
+                    result.ErrorMsg_Numb = $"# {Number}: Nr result is incorrect.";
+                    break;
+            }
+            LayerValidationStatus = result;
+        }
+
+        public override bool ValidateModelTotal()
+        {
+            LayerValidationStatus result = LayerValidationStatus;
+            result.error_numb = (from c in LayerCollection
+                                 where c.Number == Number && c != this
+                                 select c).Count() > 0;
+            result.ErrorMsg_Numb = $"# {Number}: Nr result is incorrect.";
+
+            result.error_ceil = Ceil < 0.0;
+            result.ErrorMsg_Ceil = $"# {Number}: Ceil should be a positive number.";
+
+            result.error_detd = Depth.Double < 0.0;
+            result.ErrorMsg_Detd = $"# {Number}: Depth should be positive numer.";
+
+            result.error_type = USCS.IsEmptyOrWhiteSpace();
+            result.ErrorMsg_Type = $"# {Number}: USCS cannot be empty.";
+
+            result.error_springs = SampleTests.Find((BaseTest c) => c.Tests.Count((SubTest d) => d.ModelTest.TestType == TestType.Springs || d.ModelTest.TestType == TestType.Springs2020) > 0) != null && USCS.IsEmptyOrWhiteSpace();
+            result.ErrorMsg_Springs = $"# {Number}: Springs value cannot be empty, when test Springs is taken.";
+
+            LayerValidationStatus = result;
+            return !(result.error_numb || result.error_ceil || result.error_detd || result.error_type || result.error_springs);
+        }
+
+        /// <summary>
+        /// This function checks if the Layer has valid data in it to create the SVG graphic.
+        /// </summary>
+        public LayerValidationStatus Validate()
+        {
+            LayerValidationStatus tempValidationStatus = new LayerValidationStatus
+            {
+                ErrorMsg = string.Empty
+            };
+
+            tempValidationStatus.error_ceil = Ceil < 0.0;
+            tempValidationStatus.ErrorMsg_Ceil = "Ceil is negative.\n";
+
+            tempValidationStatus.error_detd = Depth.Double < float.Epsilon;
+            tempValidationStatus.ErrorMsg_Detd = "Depth is zero or negative.\n";
+
+            tempValidationStatus.error_numb = (LayerCollection != null) ? (from c in LayerCollection
+                                                                           where c.Number == Number
+                                                                           select c).Count() > 1 : false;
+            tempValidationStatus.ErrorMsg_Numb = string.Concat("Layer number ", Number, " already exists.\n");
+
+            tempValidationStatus.error_type = USCS.IsEmptyOrWhiteSpace();
+            tempValidationStatus.ErrorMsg_Type = "USCS value is empty.\n";
+
+            return tempValidationStatus;
+        }
+
+        public override XmlDocument ToXml()
+        {
+            XmlDocument xmlDocument = new XmlDocument();
+            XmlElement xmlElement = xmlDocument.CreateElement("Lyr");
+            XmlAttribute xmlAttribute = xmlDocument.CreateAttribute("Nr");
+            xmlAttribute.Value = Number.ToString();
+            xmlElement.Attributes.Append(xmlAttribute);
+            XmlAttribute xmlAttribute2 = xmlDocument.CreateAttribute("Ceil");
+            xmlAttribute2.Value = Ceil.ToString();
+            xmlElement.Attributes.Append(xmlAttribute2);
+            XmlAttribute xmlAttribute3 = xmlDocument.CreateAttribute("Detd");
+            xmlAttribute3.Value = Depth.Double.ToString();
+            xmlElement.Attributes.Append(xmlAttribute3);
+            XmlElement xmlElement3 = xmlDocument.CreateElement("Type");
+            XmlText xmlText = xmlDocument.CreateTextNode(USCS);
+            xmlElement3.AppendChild(xmlText);
+            xmlElement.AppendChild(xmlElement3);
+            XmlElement xmlElement4 = xmlDocument.CreateElement("TYPEUSCS");
+            XmlText xmlText2 = xmlDocument.CreateTextNode(UscsNames[0].Text);
+            xmlElement4.AppendChild(xmlText2);
+            xmlElement.AppendChild(xmlElement4);
+            XmlElement xmlElement5 = xmlDocument.CreateElement("UscsMinus");
+            XmlText xmlText3 = xmlDocument.CreateTextNode(UscsMinus);
+            xmlElement5.AppendChild(xmlText3);
+            xmlElement.AppendChild(xmlElement5);
+            XmlElement xmlElement6 = xmlDocument.CreateElement("UscsPlus");
+            XmlText xmlText4 = xmlDocument.CreateTextNode(UscsPlus);
+            xmlElement6.AppendChild(xmlText4);
+            xmlElement.AppendChild(xmlElement6);
+            XmlElement xmlElement7 = xmlDocument.CreateElement("_layervalue");
+            XmlText xmlText5 = xmlDocument.CreateTextNode(_layerValue.Text + "," + _layerValue.Number.ToString());
+            xmlElement7.AppendChild(xmlText5);
+            xmlElement.AppendChild(xmlElement7);
+            XmlElement xmlElement8 = xmlDocument.CreateElement("_hascohesive");
+            XmlText xmlText6 = xmlDocument.CreateTextNode(_hascohesive.ToString());
+            xmlElement8.AppendChild(xmlText6);
+            xmlElement.AppendChild(xmlElement8);
+            XmlElement xmlElement9 = xmlDocument.CreateElement("_checkifnotcohesive");
+            XmlText xmlText7 = xmlDocument.CreateTextNode(_checkifnotcohesive.ToString());
+            xmlElement9.AppendChild(xmlText7);
+            xmlElement.AppendChild(xmlElement9);
+            XmlElement xmlElement10 = xmlDocument.CreateElement("_sumplusgrading");
+            XmlText xmlText8 = xmlDocument.CreateTextNode(_sumplusgrading.ToString());
+            xmlElement10.AppendChild(xmlText8);
+            xmlElement.AppendChild(xmlElement10);
+            XmlElement xmlElement11 = xmlDocument.CreateElement("_summinusgrading");
+            XmlText xmlText9 = xmlDocument.CreateTextNode(_summinusgrading.ToString());
+            xmlElement11.AppendChild(xmlText9);
+            xmlElement.AppendChild(xmlElement11);
+            XmlElement xmlElement12 = xmlDocument.CreateElement("Description");
+            XmlText xmlText10 = xmlDocument.CreateTextNode(Description);
+            xmlElement12.AppendChild(xmlText10);
+            xmlElement.AppendChild(xmlElement12);
+            foreach (BaseTest test in SampleTests)
+            {
+                xmlElement.AppendChild(xmlDocument.ImportNode(test.ToXml().ChildNodes[0], true));
+            }
+            foreach (Bore bore in from c in Features.Items
+                                  where c is Bore
+                                  select c)
+            {
+                foreach (ModelSptDp modelSptDp in from c in bore.Items
+                                                  where c.Depth.Double == Depth.Double
+                                                  where Ceil == Depth.Double
+                                                  select c)
+                {
+                    XmlElement xmlElement13 = xmlDocument.CreateElement("Bore");
+                    XmlAttribute xmlAttribute4 = xmlDocument.CreateAttribute("Nr");
+                    xmlAttribute4.Value = bore.Number.ToString();
+                    xmlElement13.Attributes.Append(xmlAttribute4);
+                    xmlElement.AppendChild(xmlElement13);
+                    XmlElement xmlElement14 = xmlDocument.CreateElement("SPT");
+                    XmlAttribute xmlAttribute5 = xmlDocument.CreateAttribute("Nr");
+                    xmlAttribute5.Value = modelSptDp.Number.ToString();
+                    xmlElement14.Attributes.Append(xmlAttribute5);
+                    XmlAttribute xmlAttribute6 = xmlDocument.CreateAttribute("Depth");
+                    xmlAttribute6.Value = modelSptDp.Depth.Double.ToString();
+                    xmlElement14.Attributes.Append(xmlAttribute6);
+                    XmlAttribute xmlAttribute7 = xmlDocument.CreateAttribute("CascadeDeviceNr");
+                    xmlAttribute7.Value = modelSptDp.CascadeDeviceNr.ToString();
+                    xmlElement14.Attributes.Append(xmlAttribute7);
+                    xmlElement13.AppendChild(xmlElement14);
+                }
+            }
+            xmlDocument.AppendChild(xmlElement);
+            return xmlDocument;
+        }
+
+        public override bool FromXml(XmlDocument xmlDocument)
+        {
+            XmlNode documentElement = xmlDocument.DocumentElement;
+            ClearTestSample();
+            if (documentElement.Name == "Lyr")
+            {
+                _number0 = Int32.Parse(documentElement.Attributes["Nr"].Value);
+                _ceil = Double.Parse(XmlExtensions.ReplacePoint(documentElement.Attributes["Ceil"].Value), System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+                _depth = Double.Parse(XmlExtensions.ReplacePoint(documentElement.Attributes["Detd"].Value), System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+                foreach (XmlNode childNode in documentElement.ChildNodes)
+                {
+                    if (childNode.Name == "Type")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _Uscs = childNode.InnerXml;
+                        }
+                    }
+                    if (childNode.Name == "UscsMinus")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _UscsMinus = childNode.InnerXml;
+                        }
+                    }
+                    if (childNode.Name == "UscsPlus")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _UscsPlus = childNode.InnerXml;
+                        }
+                    }
+                    if (childNode.Name == "TYPEUSCS")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _UscsNames.Add(new TextValueItem(childNode.InnerText));
+                        }
+                    }
+                    if (childNode.Name == "_layervalue")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            string[] stringValues = childNode.InnerText.Split(',');
+                            _layerValue = new TextValueItem(
+                                stringValues[0],
+                                int.Parse(stringValues[1]));
+                        }
+                    }
+                    if (childNode.Name == "_hascohesive")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _hascohesive = bool.Parse(childNode.InnerXml);
+                        }
+                    }
+                    if (childNode.Name == "_checkifnotcohesive")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _checkifnotcohesive = bool.Parse(childNode.InnerXml);
+                        }
+                    }
+                    if (childNode.Name == "_sumplusgrading")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _sumplusgrading = Int32.Parse(childNode.InnerXml);
+                        }
+                    }
+                    if (childNode.Name == "_summinusgrading")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _summinusgrading = Int32.Parse(childNode.InnerXml);
+                        }
+                    }
+                    if (childNode.Name == "Description")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            _description = childNode.InnerXml;
+                        }
+                    }
+                    if (childNode.Name == "Test")
+                    {
+                        if (childNode.InnerXml != null)
+                        {
+                            BaseTest baseTest = new BaseTest();
+                            baseTest.FromXml(childNode.OuterXml);
+                            _sampleTests.Add(baseTest);
+                        }
+                    }
+                    if (childNode.Name == "Bore")
+                    {
+                        int boreNumber = Int32.Parse(childNode.Attributes["Nr"].Value);
+                        foreach (XmlNode childNode2 in childNode.ChildNodes)
+                        {
+                            if (childNode2.Name == "SPT")
+                            {
+                                int number = Int32.Parse(childNode2.Attributes["Nr"].Value);
+                                double depth = Double.Parse(childNode2.Attributes["Depth"].Value);
+                                int cascadeDeviceNr = Int32.Parse(childNode2.Attributes["CascadeDeviceNr"].Value);
+                                ModelSptDp item = new ModelSptDp
+                                {
+                                    Number = number,
+                                    Depth = depth,
+                                    BoreNr = boreNumber,
+                                    CascadeDeviceNr = cascadeDeviceNr
+                                };
+                                DocumentSettings currentDocSettings = ((App)App.Current).CurrentDocSettings;
+                                Bore bore = currentDocSettings.MapData.Semplex.Features.Find((IComparison c) => c is Bore && ((Bore)c).Number == boreNumber) as Bore;
+                                if (bore != null)
+                                {
+                                    bore.Items.Add(item);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,841 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using IxvoLia.Shared;
+
+namespace IxvoLia.Model
+{
+    public class ModelUSCS : BaseTest
+    {
+        bool _PEAT;
+        bool _Organic;
+        bool _SieveVisual;
+        List<TextValueItem> _AvailableUSCS;
+        USCS _SelectedUSCS;
+        bool _SieveHydrometer;
+        internal TextDouble _SieveG;
+        internal TextDouble _SieveS;
+        internal TextDouble _SieveM;
+        internal TextDouble _SieveC;
+        GradedLevel? _GradedLevel;
+        bool _Cobble;
+        bool _Boulder;
+        bool _AtterbergVisual;
+        bool _AtterbergNPI;
+        TextDouble _AtterbergLL;
+        TextDouble _AtterbergPL;
+        int _SelectedFineGrainedCategory;
+        FineGrainedCategory _FineGrainedCategory;
+        internal IxvoLia.Shared.USCS USCS;
+        USCS _CalculatedUSCS;
+        string _Description;
+        bool _DisableCalculationOfUSCS;
+
+        internal override void NotifyPropertyChanged(params string[] propertyNames)
+        {
+            base.NotifyPropertyChanged(propertyNames);
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public bool PEAT
+        {
+            get
+            {
+                return _PEAT;
+            }
+            set
+            {
+                _PEAT = value;
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public bool Organic
+        {
+            get
+            {
+                return _Organic;
+            }
+            set
+            {
+                _Organic = value;
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public bool SieveVisual
+        {
+            get
+            {
+                return _SieveVisual;
+            }
+            set
+            {
+                _SieveVisual = value;
+            }
+        }
+
+        public List<TextValueItem> AvailableUSCS
+        {
+            get
+            {
+                return _AvailableUSCS;
+            }
+            set
+            {
+                _AvailableUSCS = value;
+            }
+        }
+
+        [Validator(validators: true, isTransient: true)]
+        public USCS SelectedUSCS
+        {
+            get
+            {
+                return _SelectedUSCS;
+            }
+            set
+            {
+                if (
+                 _SelectedUSCS != value)
+                {
+                    _SelectedUSCS = value;
+                    NotifyPropertyChanged("SelectedUSCS");
+                }
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public bool SieveHydrometer
+        {
+            get
+            {
+                return _SieveHydrometer;
+            }
+            set
+            {
+                _SieveHydrometer = value;
+            }
+        }
+
+        [Validator(validators: true, isTransient: true)]
+        public TextDouble SieveG
+        {
+            get
+            {
+                return _SieveG;
+            }
+            set
+            {
+                _SieveG = value;
+            }
+        }
+
+        [Validator(validators: true, isTransient: true)]
+        public TextDouble SieveS
+        {
+            get
+            {
+                return _SieveS;
+            }
+            set
+            {
+                _SieveS = value;
+            }
+        }
+
+        public double pc200
+        {
+            get
+            {
+                return SieveM == null ? 0 : 100 - (double)SieveM.GetValueDefault(Decimal.Zero);
+            }
+        }
+
+        [Validator(validators: true, isTransient: true)]
+        public TextDouble SieveM
+        {
+            get
+            {
+                return _SieveM;
+            }
+            set
+            {
+                _SieveM = value;
+            }
+        }
+
+        public TextDouble SieveC
+        {
+            get
+            {
+                return _SieveC;
+            }
+            set
+            {
+                _SieveC = value;
+            }
+        }
+
+        public TextDouble pf200
+        {
+            get
+            {
+                return SieveM;
+            }
+        }
+
+        [Validator(validators: true, isTransient: true)]
+        public GradedLevel? GradedLevel
+        {
+            get
+            {
+                return _GradedLevel;
+            }
+            set
+            {
+                _GradedLevel = value;
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public bool Cobble
+        {
+            get
+            {
+                return _Cobble;
+            }
+            set
+            {
+                _Cobble = value;
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public bool Boulder
+        {
+            get
+            {
+                return _Boulder;
+            }
+            set
+            {
+                _Boulder = value;
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public bool AtterbergVisual
+        {
+            get
+            {
+                return _AtterbergVisual;
+            }
+            set
+            {
+                _AtterbergVisual = value;
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public bool AtterbergNPI
+        {
+            get
+            {
+                return _AtterbergNPI;
+            }
+            set
+            {
+                _AtterbergNPI = value;
+            }
+        }
+
+        [Validator(validators: true, isTransient: true)]
+        public TextDouble AtterbergLL
+        {
+            get
+            {
+                return _AtterbergLL;
+            }
+            set
+            {
+                _AtterbergLL = value;
+            }
+        }
+
+        [Validator(validators: true, isTransient: true)]
+        public TextDouble AtterbergPL
+        {
+            get
+            {
+                return _AtterbergPL;
+            }
+            set
+            {
+                _AtterbergPL = value;
+            }
+        }
+
+        public TextDouble AtterbergPI
+        {
+            get
+            {
+                return AtterbergLL - AtterbergPL;
+            }
+        }
+
+        [Validator(validators: true, isTransient: true)]
+        public int SelectedFineGrainedCategory
+        {
+            get
+            {
+                return _SelectedFineGrainedCategory;
+            }
+            set
+            {
+                if (_SelectedFineGrainedCategory != value)
+                {
+                    _SelectedFineGrainedCategory = value;
+                    NotifyPropertyChanged("SelectedFineGrainedCategory");
+                }
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public FineGrainedCategory FineGrainedCategory
+        {
+            get
+            {
+                return _FineGrainedCategory;
+            }
+            set
+            {
+                _FineGrainedCategory = value;
+            }
+        }
+
+        public List<TextValueItem> AtterbergItems
+        {
+            get
+            {
+                if (AtterbergLL.GetValueDefault(Decimal.Zero) > 0 &&
+             AtterbergPL.GetValueDefault(Decimal.Zero) > 0)
+                {
+                    return new List<TextValueItem>(
+                        new TextValueItem[] {
+                            new TextValueItem(-1, "(Leave Auto)"),
+                            new TextValueItem((int)FineGrainedCategory.Silt, "Silt (M)"),
+                            new TextValueItem((int)FineGrainedCategory.Clay, "Clay (C)"),
+                            new TextValueItem((int)FineGrainedCategory.Organic, "Organics (O)")});
+                }
+                else
+                {
+                    return new List<TextValueItem>(
+                        new TextValueItem[] {
+                            new TextValueItem((int)FineGrainedCategory.LeanClay, "Lean Clay (CL)"),
+                            new TextValueItem((int)FineGrainedCategory.FatClay, "Fat Clay (CH)"),
+                            new TextValueItem((int)FineGrainedCategory.Organic, "Organic Clay (OC)"),
+                            new TextValueItem((int)FineGrainedCategory.Silt, "Silt (M)"),
+                            new TextValueItem((int)FineGrainedCategory.Organic, "Organic Silt (OM)"),
+                        });
+                }
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public USCS CalculatedUSCS
+        {
+            get
+            {
+                return _CalculatedUSCS;
+            }
+            set
+            {
+                _CalculatedUSCS = value;
+            }
+        }
+
+        [Validator(validators: false, isTransient: true)]
+        public string Description
+        {
+            get
+            {
+                return _Description;
+            }
+            set
+            {
+                _Description = value;
+            }
+        }
+
+        public USCSType USCSType
+        {
+            get
+            {
+                return SieveC > 50 ? USCSType.Gravel :
+                    SieveS > 50 ? USCSType.Sand : USCSType.Silt;
+            }
+        }
+
+        public bool DisableCalculationOfUSCS
+        {
+            get
+            {
+                return _DisableCalculationOfUSCS;
+            }
+            set
+            {
+                _DisableCalculationOfUSCS = value;
+            }
+        }
+
+        internal IxvoLia.Shared.USCS CalculateUSCS()
+        {
+            IxvoLia.Shared.USCS? g_USCS = null;
+
+            if (SieveVisual)
+            {
+                g_USCS = SelectedUSCS;
+            }
+            else if (SieveHydrometer)
+            {
+                //Gravel or Sand
+                if (SieveM < 50)
+                {
+                    if (SieveG > 15 && SieveS <= 15)
+                    {
+                        g_USCS = IxvoLia.Shared.USCS.Gravel | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault() | IxvoLia.Shared.USCS.Gravel | ((SieveG - SieveS) < 5 ?
+                                                        IxvoLia.Shared.USCS.C :
+                                                        (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ?
+                                                         IxvoLia.Shared.USCS.Dual :
+                                                         IxvoLia.Shared.USCS.C));
+                    }
+                    else if (SieveS > 15 && SieveG <= 15)
+                        g_USCS = IxvoLia.Shared.USCS.Sand | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault() | IxvoLia.Shared.USCS.S | ((SieveG - SieveS) < 5 ?
+                                                           IxvoLia.Shared.USCS.C :
+                                                           (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ?
+                                                            IxvoLia.Shared.USCS.Dual :
+                                                            IxvoLia.Shared.USCS.C));
+                    else if ((SieveG > 15 && SieveG < 50) && (SieveG > 15 && SieveS < 50)
+                        && (GradedLevel == IxvoLia.Shared.GradedLevel.G || GradedLevel == IxvoLia.Shared.GradedLevel.P))
+                    {
+                        g_USCS = IxvoLia.Shared.USCS.Gravel | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault() | IxvoLia.Shared.USCS.Gravel |
+                              ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.C :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C)) |
+                              ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.M :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C));
+                    }
+                    else if ((SieveG > 50 && SieveG < 100)
+                        && (SieveS < 15 || SieveS > 50)
+                        && (GradedLevel == IxvoLia.Shared.GradedLevel.G || GradedLevel == IxvoLia.Shared.GradedLevel.P))
+                    {
+                        g_USCS = IxvoLia.Shared.USCS.Gravel | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault() | IxvoLia.Shared.USCS.Gravel
+                            | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.C :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C))
+                            | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.M :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C));
+                    }
+                    else if (SieveS > 50 && SieveS < 100)
+                    {
+                        g_USCS = IxvoLia.Shared.USCS.Sand | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault() | IxvoLia.Shared.USCS.S
+                            | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.C :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C))
+                            | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.M :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C));
+                    }
+                    else if (SieveS > 50 && SieveS >= SieveG && SieveG <= 15)
+                    {
+                        g_USCS = IxvoLia.Shared.USCS.Sand | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault()
+                            | IxvoLia.Shared.USCS.Sand
+                            | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.C :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C))
+                            | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.M :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C));
+                    }
+                    else if (SieveG > 50 && SieveG >= SieveS && SieveS <= 15)
+                    {
+                        g_USCS = IxvoLia.Shared.USCS.Gravel | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault()
+                            | IxvoLia.Shared.USCS.Gravel
+                            | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.C :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C))
+                            | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.M :
+                                                  (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
+                                                  IxvoLia.Shared.USCS.C));
+                    }
+                    else if (GradedLevel == IxvoLia.Shared.GradedLevel.G || GradedLevel == IxvoLia.Shared.GradedLevel.P)
+                    {
+                        g_USCS = IxvoLia.Shared.USCS.Gravel | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault()
+                            | ((SieveG - SieveS) < 5 ?
+                                IxvoLia.Shared.USCS.C :
+                                (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual : IxvoLia.Shared.USCS.C))
+                            | ((SieveG - SieveS) < 5 ?
+                                IxvoLia.Shared.USCS.M :
+                                (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual : IxvoLia.Shared.USCS.C));
+                    }
+                }
+
+                //Silt or Clay
+                else if (SieveM >= 50)
+                {
+                    g_USCS = (IxvoLia.Shared.USCS)(SelectedFineGrainedCategory == -1 ? FineGrainedCategory : ((FineGrainedCategory)SelectedFineGrainedCategory));
+                }
+            }
+
+            if (g_USCS != null)
+            {
+                SetErrors("USCS", null);
+
+                if (g_USCS == IxvoLia.Shared.USCS.GW)
+                    g_USCS |= IxvoLia.Shared.USCS.W;
+                if (g_USCS == IxvoLia.Shared.USCS.GP)
+                    g_USCS |= IxvoLia.Shared.USCS.P;
+                if (g_USCS == IxvoLia.Shared.USCS.SW)
+                    g_USCS |= IxvoLia.Shared.USCS.W;
+                if (g_USCS == IxvoLia.Shared.USCS.SP)
+                    g_USCS |= IxvoLia.Shared.USCS.P;
+
+                if (Organic)
+                {
+                    g_USCS |= IxvoLia.Shared.USCS.O;
+                }
+
+                if (Cobble)
+                {
+                    g_USCS |= IxvoLia.Shared.USCS.Cobbles;
+                }
+
+                if (Boulder)
+                {
+                    g_USCS |= IxvoLia.Shared.USCS.Boulders;
+                }
+
+                if (SieveG > 50)
+                {
+                    g_USCS |= IxvoLia.Shared.USCS.Gravel;
+                    Description += "Gravel; ";
+                }
+                else if (SieveS > 50)
+                {
+                    g_USCS |= IxvoLia.Shared.USCS.Sand;
+                    Description += "Sand; ";
+                }
+                else if (SieveM > 50)
+                {
+                    if (SelectedFineGrainedCategory == -1)
+                    {
+                        if (g_USCS.ToString().Contains(IxvoLia.Shared.USCS.M.ToString()))
+                        {
+                            g_USCS |= IxvoLia.Shared.USCS.Silt;
+                        }
+                        else if (g_USCS.ToString().Contains(IxvoLia.Shared.USCS.C.ToString()))
+                        {
+                            g_USCS |= IxvoLia.Shared.USCS.Clay;
+                        }
+                        else if (g_USCS.ToString().Contains(IxvoLia.Shared.USCS.O.ToString()))
+                        {
+                            g_USCS |= IxvoLia.Shared.USCS.Organic;
+                        }
+                    }
+                    else
+                    {
+                        g_USCS |= (IxvoLia.Shared.USCS)SelectedFineGrainedCategory;
+                    }
+                }
+
+                if ((g_USCS ^ IxvoLia.Shared.USCS.GW) == (IxvoLia.Shared.USCS)0x0)
+                {
+                    Description += "well graded ";
+                }
+                if ((g_USCS ^ IxvoLia.Shared.USCS.GP) == (IxvoLia.Shared.USCS)0x0)
+                {
+                    Description += "poorly graded ";
+                }
+                if ((g_USCS ^ IxvoLia.Shared.USCS.SW) == (IxvoLia.Shared.USCS)0x0)
+                {
+                    Description += "well graded ";
+                }
+                if ((g_USCS ^ IxvoLia.Shared.USCS.SP) == (IxvoLia.Shared.USCS)0x0)
+                {
+                    Description += "poorly graded ";
+                }
+
+                return g_USCS.Value;
+            }
+            else
+            {
+                if (!PEAT)
+                {
+                    SetErrors("USCS", new List<string> { "You are using an unusual symbol, check input" });
+                    OnAppComponentTestResultInvalidated(new EventArgs());
+                }
+                else
+                    SetErrors("USCS", null);
+            }
+
+            return default(IxvoLia.Shared.USCS);
+        }
+
+        void ResetValues()
+        {
+            SelectedUSCS = 0;
+
+            SieveVisual = false;
+            Organic = false;
+
+            SieveHydrometer = false;
+            SieveG = null;
+            SieveS = null;
+            SieveM = null;
+            SieveC = null;
+            GradedLevel = null;
+            Cobble = false;
+            Boulder = false;
+
+            AtterbergVisual = false;
+            AtterbergNPI = false;
+            AtterbergLL = null;
+            AtterbergPL = null;
+            FineGrainedCategory = 0;
+            SelectedFineGrainedCategory = 0;
+
+            CalculatedUSCS = 0;
+            Description = null;
+        }
+
+        void InitializeValues()
+        {
+            _SieveG = new TextDouble();
+            _SieveS = new TextDouble();
+            _SieveM = new TextDouble();
+            _SieveC = new TextDouble();
+            AtterbergLL = new TextDouble();
+            AtterbergPL = new TextDouble();
+            FineGrainedCategory = 0;
+            Description = null;
+            AvailableUSCS =
+                new List<TextValueItem>(
+                    new TextValueItem[] {
+                        new TextValueItem(0, "(No symbol selected)")
+                    }.Concat(
+                        from v in USCSDataSet.DataSet
+                        where v.USCS.ToString().ToUpper().Length < 3
+                        select new TextValueItem((int)v.USCS, "("+ v.USCS.ToString()+")" + " " + v.USCSDescription_Letter)));
+        }
+
+        //VALIDATION
+        public override void ValidateModel(string propertyName)
+        {
+            base.ValidateModel(propertyName);
+
+            errors[nameof(AvailableUSCS)] = PropertyValidation.Validate(AvailableUSCS, validatorAttributesCache, nameof(AvailableUSCS));
+            errors[nameof(AtterbergItems)] = PropertyValidation.Validate(AtterbergItems, validatorAttributesCache, nameof(AtterbergItems));
+            errors[nameof(AvailableUSCS)] = PropertyValidation.Validate(AvailableUSCS, validatorAttributesCache, nameof(AvailableUSCS));
+            errors[nameof(SelectedUSCS)] = PropertyValidation.Validate(SelectedUSCS, validatorAttributesCache, nameof(SelectedUSCS));
+
+            errors[nameof(SieveVisual)] = PropertyValidation.Validate(SieveVisual, validatorAttributesCache, nameof(SieveVisual));
+            errors[nameof(SelectedUSCS)] = PropertyValidation.Validate(SelectedUSCS, validatorAttributesCache, nameof(SelectedUSCS));
+            errors[nameof(SieveHydrometer)] = PropertyValidation.Validate(SieveHydrometer, validatorAttributesCache, nameof(SieveHydrometer));
+            errors[nameof(SieveG)] = PropertyValidation.Validate(SieveG, validatorAttributesCache, nameof(SieveG));
+            errors[nameof(SieveS)] = PropertyValidation.Validate(SieveS, validatorAttributesCache, nameof(SieveS));
+            errors[nameof(SieveM)] = PropertyValidation.Validate(SieveM, validatorAttributesCache, nameof(SieveM));
+            errors[nameof(GradedLevel)] = PropertyValidation.Validate(GradedLevel, validatorAttributesCache, nameof(GradedLevel));
+            errors[nameof(Cobble)] = PropertyValidation.Validate(Cobble, validatorAttributesCache, nameof(Cobble));
+            errors[nameof(Boulder)] = PropertyValidation.Validate(Boulder, validatorAttributesCache, nameof(Boulder));
+
+            errors[nameof(AtterbergVisual)] = PropertyValidation.Validate(AtterbergVisual, validatorAttributesCache, nameof(AtterbergVisual));
+            errors[nameof(AtterbergNPI)] = PropertyValidation.Validate(AtterbergNPI, validatorAttributesCache, nameof(AtterbergNPI));
+            errors[nameof(AtterbergLL)] = PropertyValidation.Validate(AtterbergLL, validatorAttributesCache, nameof(AtterbergLL));
+            errors[nameof(AtterbergPL)] = PropertyValidation.Validate(AtterbergPL, validatorAttributesCache, nameof(AtterbergPL));
+            errors[nameof(SelectedUSCS)] = PropertyValidation.Validate(SelectedUSCS, validatorAttributesCache, nameof(SelectedUSCS));
+            errors[nameof(FineGrainedCategory)] = PropertyValidation.Validate(FineGrainedCategory, validatorAttributesCache, nameof(FineGrainedCategory));
+            errors[nameof(SelectedFineGrainedCategory)] = PropertyValidation.Validate(SelectedFineGrainedCategory, validatorAttributesCache, nameof(SelectedFineGrainedCategory));
+            errors[nameof(SelectedUSCS)] = PropertyValidation.Validate(SelectedUSCS, validatorAttributesCache, nameof(SelectedUSCS));
+
+            errors[nameof(CalculatedUSCS)] = PropertyValidation.Validate(CalculatedUSCS, validatorAttributesCache, nameof(CalculatedUSCS));
+            errors[nameof(Description)] = PropertyValidation.Validate(Description, validatorAttributesCache, nameof(Description));
+        }
+
+        public override bool ValidateModelTotal()
+        {
+            bool hasError = false;
+            hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(AvailableUSCS),
+                AvailableUSCS);
+            hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(AtterbergItems),
+                AtterbergItems);
+            hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(AvailableUSCS),
+                AvailableUSCS);
+            hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SelectedUSCS),
+                SelectedUSCS);
+
+            //VISUALS
+            if (SieveVisual)
+            {
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SieveVisual),
+                SieveVisual);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SelectedUSCS),
+                SelectedUSCS);
+            }
+            //HYDROMETER
+            else if (SieveHydrometer)
+            {
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SieveHydrometer),
+                SieveHydrometer);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SieveG),
+                SieveG);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SieveS),
+                SieveS);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SieveM),
+                SieveM);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(GradedLevel),
+                GradedLevel);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(Cobble),
+                Cobble);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(Boulder),
+                Boulder);
+            }
+
+            //ATTERBERG
+            if (AtterbergVisual)
+            {
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(AtterbergVisual),
+                AtterbergVisual);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(AtterbergNPI),
+                AtterbergNPI);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(AtterbergLL),
+                AtterbergLL);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(AtterbergPL),
+                AtterbergPL);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SelectedUSCS),
+                SelectedUSCS);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(FineGrainedCategory),
+                FineGrainedCategory);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SelectedFineGrainedCategory),
+                SelectedFineGrainedCategory);
+                hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(SelectedUSCS),
+                SelectedUSCS);
+            }
+
+            hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(CalculatedUSCS),
+                CalculatedUSCS);
+            hasError |= PropertyValidation.ValidateTotal(
+                errors,
+                nameof(Description),
+                Description);
+
+            return !hasError;
+        }
+
+        //XML
+        public override XmlDocument ToXml()
+        {
+            XmlElement rootXmlElement;
+
+            if (!ValidateModelTotal())
+                return null;
+            var doc = CreateXmlDocument("ModelUSCS", out rootXmlElement);
+
+            rootXmlElement.Attributes.Append("PEAT", PEAT.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("Organic", Organic.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("SieveVisual", SieveVisual.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("SieveHydrometer", SieveHydrometer.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("Cobble", Cobble.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("Boulder", Boulder.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("AtterbergVisual", AtterbergVisual.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("AtterbergNPI", AtterbergNPI.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("LL", AtterbergLL.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("PL", AtterbergPL.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("USCS", USCS.ToXmlString(doc));
+            rootXmlElement.Attributes.Append("Description", Description.ToXmlString(doc));
+            return doc;
+        }
+
+        public override bool FromXml(XmlDocument xmlDocument)
+        {
+            XmlElement rootXmlElement;
+            XmlNodeList nodes;
+            if (!TryParseXmlDocument(xmlDocument, "ModelUSCS", out rootXmlElement, out nodes))
+                return false;
+
+            PEAT = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("PEAT");
+            Organic = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("Organic");
+            SieveVisual = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("SieveVisual");
+            SieveHydrometer = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("SieveHydrometer");
+            Cobble = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("Cobble");
+            Boulder = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("Boulder");
+            AtterbergVisual = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("AtterbergVisual");
+            AtterbergNPI = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("AtterbergNPI");
+            USCS = rootXmlElement.Attributes.TryParseXmlAttribute("USCS", IxvoLia.Shared.USCS.Other);
+            AtterbergLL = rootXmlElement.Attributes.TryParseXmlAttribute<TextDouble>("LL");
+            AtterbergPL = rootXmlElement.Attributes.TryParseXmlAttribute<TextDouble>("PL");
+            Description = rootXmlElement.Attributes.TryParseXmlAttribute<string>("Description");
+            return true;
+        }
+
+        public ModelUSCS() : base()
+        {
+            ResetValues();
+            _SieveG = null;
+            _SieveS = null;
+            _SieveC = null;
+            _SieveM = null;
+            _AtterbergLL = null;
+            _AtterbergPL = null;
+            InitializeValues();
+            Organic = false;
+        }
+    }
+}

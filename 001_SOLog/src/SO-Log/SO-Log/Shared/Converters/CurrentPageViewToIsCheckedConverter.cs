@@ -1,0 +1,21 @@
+using IxvoLia.Shared;
+using SOLogic.Helpers;
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace IxvoLia.Shared
+	{
+	public class CurrentPageViewToIsCheckedConverter : IValueConverter
+		{
+		public object Convert( object value, Type targetType, object parameter, CultureInfo culture )
+			{
+			return value is CurrentPageView && ( CurrentPageView )value == ( CurrentPageView )EnumHelper.ParseEnumFromString( typeof( CurrentPageView ), ( string )parameter ) ? true : false;
+			}
+
+		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )
+			{
+			return null;
+			}
+		}
+	}

@@ -1,0 +1,22 @@
+using IxvoLia.Shared;
+using SOLogic.Helpers;
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+
+namespace IxvoLia.Shared
+	{
+	public class CurrentPageViewToVisibilityConverter : IValueConverter
+		{
+		public object Convert( object value, Type targetType, object parameter, CultureInfo culture )
+			{
+			return value is CurrentPageView && ( CurrentPageView )value == ( CurrentPageView )EnumHelper.ParseEnumFromString( typeof( CurrentPageView ), ( string )parameter ) ? Visibility.Visible : Visibility.Collapsed;
+			}
+
+		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )
+			{
+			return null;
+			}
+		}
+	}

@@ -1,0 +1,22 @@
+using SOLog.ContainerControllers.AsyncMessageBox;
+using SOLog.Helpers;
+using SOLog.UserControls.NewBoreWindow;
+using SOLog.UserControls.NewLogWizardFlow.Common;
+using SOLog.UserControls.NewTriaxialTestWizardFlow.Common;
+using SOLogic.Helpers;
+using SOLogic.Helpers.Graphs;
+using SOLogic.Shared;
+using System;
+using System.Windows.Data;
+
+namespace IxvoLia.Shared {
+	public class ToggleButtonToCheckConverter : System.Windows.Data.IValueConverter {
+		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
+			return null;
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
+			return null;
+		}
+	}
+}

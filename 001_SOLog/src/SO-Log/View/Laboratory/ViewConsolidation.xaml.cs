@@ -1,0 +1,40 @@
+namespace IxvoLia.View.Laboratory
+{
+    using Model;
+    using Shared;
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// Interaction logic for ViewConsolidation.xaml
+    /// </summary>
+    public partial class ViewConsolidation : UserControl
+    {
+        #region Properties
+
+        private Project _p => ProjectManager.Instance.Project;
+
+        #endregion Properties
+
+        #region Methods
+
+        public ViewConsolidation()
+        {
+            InitializeComponent();
+        }
+
+        private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
+        {
+            var _dg = this.dgCompressionConsolidation;
+            _dg.RowEditEnding += (c, a)=> { _p.ForceSave(); };
+            _dg.RowEditEnding += (c, a) => { _dg.InvalidateVisual(); };
+
+            _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;
+        } 
+
+        private void dgCompressionConsolidation_AddingNewItem(object c, AddingNewItemEventArgs e)
+        {
+        }
+
+        #endregion Methods
+    }
+}

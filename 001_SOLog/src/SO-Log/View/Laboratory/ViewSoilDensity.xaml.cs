@@ -1,0 +1,38 @@
+namespace IxvoLia.View.Laboratory
+{
+    using Model;
+    using Shared;
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// Interaction logic for ViewSoilDensity.xaml
+    /// </summary>
+    public partial class ViewSoilDensity : UserControl
+    {
+        #region Properties
+
+        private Project _p => ProjectManager.Instance.Project;
+
+        #endregion Properties
+
+        #region Methods
+
+        public ViewSoilDensity()
+        {
+            InitializeComponent();
+        }
+
+        private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
+        {
+            var _dg = this.dgIndexSoilDensity;
+            _dg.RowEditEnding += (c, a)=> { _p.ForceSave(); };
+            _dg.RowEditEnding += (c, a) => { _dg.InvalidateVisual(); };
+            _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;
+        }
+
+        private void dgIndexSoilDensity_AddingNewItem(object c, AddingNewItemEventArgs e)
+        {
+        }
+        #endregion Methods
+    }
+}

@@ -1,0 +1,40 @@
+namespace IxvoLia.View.Laboratory
+{
+    using Model;
+    using Shared;
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// Interaction logic for ViewSpecificGravity.xaml
+    /// </summary>
+    public partial class ViewSpecificGravity : UserControl
+    {
+        #region Properties
+
+        private Project _p => ProjectManager.Instance.Project;
+
+        #endregion Properties
+
+        #region Methods
+
+        public ViewSpecificGravity()
+        {
+            InitializeComponent();
+        }
+
+        private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
+        {
+            var _dg = this.dgIndexSpecificGravity;
+            _dg.RowEditEnding += (c, a)=> { _p.ForceSave(); };
+            _dg.RowEditEnding += (c, a) => { _dg.InvalidateVisual(); };
+            _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;    
+            
+        }
+
+        private void dgIndexSpecificGravity_AddingNewItem(object c, AddingNewItemEventArgs e)
+        {
+        }
+
+        #endregion Methods
+    }
+}

@@ -1,0 +1,300 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.ComponentModel;
+using System.Windows.Documents;
+using System.Collections.Generic;
+using IxvoLia.Model;
+using SOLog.Resource.CustomMessageBox;
+using IxvoLia.Shared;
+using IxvoLia.View.Shared;
+
+namespace IxvoLia.View.Output
+{
+    public partial class ViewOutput : Window, INotifyPropertyChanged
+    {
+        #region Properties
+        private Bore[] _Bores = null;
+        private int[] _SelectedBoreIndices = null;
+
+        public Project CurrentProject
+        {
+            get
+            {
+                return SO_LOG.currentProject;
+            }
+        }
+
+        private int _SelectedBoreIndex;
+        private int _BoreIndex;
+
+        private ViewMaster _ViewMaster;
+
+        private ViewMaster ViewMaster
+        {
+            get
+            {
+                return _ViewMaster;
+            }
+            set
+            {
+                _ViewMaster = value;
+            }
+        }
+
+        private ExportMode _ExportMode;
+        public ExportMode ExportMode
+        {
+            get { return _ExportMode; }
+            private set { _ExportMode = value; }
+        }
+
+        #endregion Properties
+
+        public ViewOutput(ViewMaster masterView, ExportMode exportMode = ExportMode.Preview)
+        {
+            ViewMaster = masterView;
+            _Bores = SO_LOG.currentProject.ExtractBores(ino: Inolog.Measured).ToArray();
+
+            //Create List of Selected Bores
+            _SelectedBoreIndices = SO_LOG.AppUnit.SortOutputLogMode == SortOutputLogMode.Hole
+                ? SOMethods.SortBoreIndicesByHole(_Bores)
+                : SOMethods.SortBoreIndicesBySeries(_Bores);
+
+            if (_Bores.Any())
+            {
+                _SelectedBoreIndex = 0;
+                _BoreIndex = _SelectedBoreIndices[_SelectedBoreIndex];
+                ViewMaster.ChangeBoreViewModel(_Bores[_BoreIndex]); //--> Necessary to Display First Bore
+            }
+            ExportMode = exportMode;
+
+            InitializeComponent();
+            DataContext = this;
+        }
+
+        //Command: Create PDF
+        private void btnCreatePdf_Click(object sender, RoutedEventArgs e)
+        {
+            string fileName = String.Format("{0}.pdf", (ViewReport.FlowDocumentViewer.DataContext as FixedDocument).Name);
+            if (CreatePdf(fileName))
+            {
+                Thread.Sleep(500);
+
+                //Show PDF File
+                CustomMessageBox messageBox = new CustomMessageBox();
+                messageBox.TitleText = SO_LOG.GetResource("STR_OUTPUT_SHOW_PDF_FILE");
+                messageBox.MessageText = String.Format(SO_LOG.GetCurrentLanguageText("STR_OUTPUT_ASK_SHOW_PDF_FILE"), fileName);
+                messageBox.Owner = this;
+
+                if (messageBox.ShowDialog() == MessageBoxResult.OK)
+                {
+                    var filePath = Environment.CurrentDirectory + "\\" + fileName;
+                    if (File.Exists(filePath))
+                    {
+                        SO_LOG.ShowFilePdf(filePath);
+                    }
+                }
+
+            }
+        }
+
+        private bool _NavigationHasFinished = false;
+
+        //Create PDF
+        public bool CreatePdf(string fileName)
+        {
+            return true;
+        }
+
+        private static List<PageContent> GetPageContents(object source)
+        {
+            List<PageContent> list = source as List<PageContent>;
+
+            if (list != null)
+                return list;
+            return ((IEnumerable<PageContent>)source).ToList();
+        }
+
+        private static void ReplacePages(object destination, IEnumerable<PageContent> pages)
+        {
+            ICollection<PageContent> collection = destination as ICollection<PageContent>;
+            if (collection == null)
+                return;
+
+            collection.Clear();
+            foreach (PageContent page in pages)
+                collection.Add(page);
+        }
+
+        //Command: Previous Bore
+        private void navPrevBore_Click(object sender, RoutedEventArgs e)
+        {
+            if (_SelectedBoreIndex > 0)
+            {
+                _SelectedBoreIndex--;
+
+                //Retrieve Corresponding Bore Index
+                _BoreIndex = _SelectedBoreIndices[_SelectedBoreIndex];
+                ViewMaster.ChangeBoreViewModel(_Bores[_BoreIndex]);
+
+                var project = SO_LOG.currentProject;
+
+                ViewMaster.ChangeProjectView(project, _OutputMode);
+                ViewReport.BoreDocument = _ViewMaster.ViewBore;
+                ViewReport.BoreAttachmentsDocument = _ViewMaster.ViewBoreAttachments;
+                ViewReport.ProjectAttachmentsDocument = _ViewMaster.ViewProjectAttachments;
+            }
+        }
+
+        //Command: Next Bore
+        private void navNextBore_Click(object sender, RoutedEventArgs e)
+        {
+            if (_SelectedBoreIndices != null && _SelectedBoreIndex < _SelectedBoreIndices.Length - 1)
+            {
+                _SelectedBoreIndex++;
+
+                //Retrieve Corresponding Bore Index
+                _BoreIndex = _SelectedBoreIndices[_SelectedBoreIndex];
+                ViewMaster.ChangeBoreViewModel(_Bores[_BoreIndex]);
+
+                var project = SO_LOG.currentProject;
+
+                ViewMaster.ChangeProjectView(project, _OutputMode);
+                ViewReport.BoreDocument = _ViewMaster.ViewBore;
+                ViewReport.BoreAttachmentsDocument = _ViewMaster.ViewBoreAttachments;
+                ViewReport.ProjectAttachmentsDocument = _ViewMaster.ViewProjectAttachments;
+            }
+        }
+
+        //Command: OK
+        private void btnOk_Click(object sender, RoutedEventArgs e)
+        {
+            var project = SO_LOG.currentProject;
+
+            //Verify if order has been already accepted
+            if (ExportMode == ExportMode.Preview)
+            {
+                CustomMessageBox messageBox = new CustomMessageBox();
+                messageBox.TitleText = SO_LOG.GetResource("STR_OUTPUT_ORDERING");
+                messageBox.MessageText = SO_LOG.GetResource("STR_ORDER_ASK_USER_MESSAGE");
+                messageBox.Owner = this;
+                if (messageBox.ShowDialog() == MessageBoxResult.Yes)
+                {
+                    DialogResult = true;
+                }
+                else
+                {
+                    DialogResult = false;
+                }
+            }
+
+            if (OrderNumber.Increment() != project.OrderNumber)
+            {
+                project.Options.SetDefaultValues();
+                project.OrderNumber = OrderNumber.Increment();
+            }
+        }
+
+        #region OutputMode
+
+        private OutputMode _OutputMode;
+
+        public OutputMode OutputMode
+        {
+            get { return _OutputMode; }
+            set { _OutputMode = value; }
+        }
+
+        private void SetOutputMode(OutputMode outputMode, bool reloadPrinetedSummary)
+        {
+            //Change Output Mode on Options
+            var project = SO_LOG.currentProject;
+
+            _OutputMode = outputMode;
+            project.Options.OutputMode = outputMode;
+
+            //Master
+            ViewMaster.ChangeProjectView(project, outputMode);
+
+            //Output Document
+            ViewReport.BoreDocument = _ViewMaster.ViewBore;
+            ViewReport.BoreAttachmentsDocument = _ViewMaster.ViewBoreAttachments;
+            ViewReport.ProjectAttachmentsDocument = _ViewMaster.ViewProjectAttachments;
+        }
+
+        private void outputModeMeasured_Checked(object sender, RoutedEventArgs e)
+        {
+            SetOutputMode(OutputMode.Measured, false);
+
+            OutputMode = OutputMode.Measured;
+        }
+
+        private void outputModeInverted_Checked(object sender, RoutedEventArgs e)
+        {
+            SetOutputMode(OutputMode.Inverted, true);
+
+            OutputMode = OutputMode.Inverted;
+        }
+
+        #endregion OutputMode
+
+        #region Ruler
+
+        private void chkRuler_Checked(object sender, RoutedEventArgs e)
+        {
+            GridRuler gridRuler = new GridRuler();
+            gridRuler.PageFormatX = "AXXI";
+            gridRuler.PageFormatY = "AXXI";
+            ViewReport.GridRuler.Visibility = Visibility.Visible;
+            ViewReport.GridRuler.Width = gridRuler.Width;
+            ViewReport.GridRuler.Height = gridRuler.Height;
+        }
+
+        private void chkRuler_Unchecked(object sender, RoutedEventArgs e)
+        {
+            ViewReport.GridRuler.Visibility = Visibility.Collapsed;
+        }
+
+        #endregion Ruler
+
+        #region Message Management
+
+        private void btnMessageClose_Click(object sender, RoutedEventArgs e)
+        {
+            pnlMessage.Visibility = Visibility.Hidden;
+            lblMessage.Text = "";
+        }
+
+        #endregion Message Management
+
+        private void Window_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+
+        }
+
+        private void Window_ContentRendered(object sender, EventArgs e)
+        {
+            _NavigationHasFinished = true;
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+
+        }
+
+        private void header_MouseLeftButtonDown(object sender, RoutedEventArgs e)
+        {
+            this.DragMove();
+        }
+
+        #region PropertyChanged
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion PropertyChanged
+    }
+}

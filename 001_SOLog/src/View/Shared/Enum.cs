@@ -1,0 +1,41 @@
+namespace IxvoLia.View.Shared
+{
+    public enum DisplayingTestsMode
+    {
+        Field,
+        Laboratory,
+        Both
+    }
+
+    /// <summary>
+    /// Message title
+    /// </summary>
+    public enum MessageType
+    {
+        Info,
+
+        Warning,
+
+        Error,
+
+        Question,
+
+        ValidationRecommender,
+
+        ValidationWarning,
+
+        ValidationError,
+
+        ValidationDemo
+    }
+
+    /// <summary>
+    /// Message result
+    /// </summary>
+    public enum MessageResult
+    {
+        Button1,
+        Button2,
+        Button3
+    }
+}

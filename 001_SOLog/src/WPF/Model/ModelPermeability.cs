@@ -1,0 +1,50 @@
+namespace IxvoLia.Model
+{
+    using System.Windows;
+    using IxvoLia.Shared;
+    using System.Xml;
+
+    public class ModelPermeability : BaseTest
+    {
+        #region Properties
+
+        #region K
+
+        private TextDouble k;
+        [Validator(IsNullOk: true, IsMandatory: true)]
+        public TextDouble K
+        {
+            get { return this.k; }
+            set
+            {
+                this.k = value;
+                this.InvokePropertyChanged("K");
+                this.ValidateModel("K");
+            }
+        }
+        #endregion K
+
+        #endregion Properties
+
+        public override void ValidateModel(string propertyName)
+        {
+            SetControlValidationStatus(propertyName, this.ValidateSingleProperty(propertyName));
+        }
+
+        public override bool ValidateModelTotal()
+        {
+            bool? kValidation = this.ValidateSingleProperty("K");
+            return kValidation ?? true;
+        }
+
+        public override XmlDocument ToXml()
+        {
+            return null;
+        }
+
+        public override bool FromXml(XmlDocument xmlDocument)
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,152 @@
+namespace IxvoLia.Model
+{
+    using System.Windows;
+    using IxvoLia.Shared;
+    using System.Xml;
+
+    public class ModelTriaxialCompression : BaseTest
+    {
+        #region Fields
+
+        private TriaxialTestType? triaxialTest;
+
+        private TextDouble phiUU;
+
+        private  TextDouble cohesionUU;
+
+        private  TextDouble phiCU;
+
+        private TextDouble cohesionCU;
+
+        private TextDouble phiCD;
+
+        private  TextDouble cohesionCD;
+        #endregion Fields
+
+        #region Properties
+
+        #region TriaxialTestType
+        [Validator(IsNullOk: false, IsMandatory: true)]
+        public TriaxialTestType? TriaxialTestType
+        {
+            get { return this.triaxialTest; }
+            set
+            {
+                this.triaxialTest = value;
+                this.InvokePropertyChanged("TriaxialTestType");
+                this.ValidateModel("TriaxialTestType");
+                this.ValidateModel("PhiUU");
+                this.ValidateModel("CUU");
+                this.ValidateModel("PhiCU");
+                this.ValidateModel("CCU");
+                this.ValidateModel("PhiCD");
+                this.ValidateModel("CCD");
+            }
+        }
+        #endregion TriaxialTestType
+
+        #region Phi
+
+        [Validator(IsNullOk: true, IsMandatory: true)]
+        public TextDouble PhiUU
+        {
+            get { return this.phiUU; }
+            set
+            {
+                this.phiUU = value;
+                this.InvokePropertyChanged("PhiUU");
+                this.ValidateModel("PhiUU");
+            }
+        }
+
+        [Validator(IsNullOk: true, IsMandatory: true)]
+        public TextDouble cUU
+        {
+            get { return this.cohesionUU; }
+            set
+            {
+                this.cohesionUU = value;
+                this.InvokePropertyChanged("cUU");
+                this.ValidateModel("cUU");
+            }
+        }
+
+        [Validator(IsNullOk: true, IsMandatory: true)]
+        public TextDouble PhiCU
+        {
+            get { return this.phiCU; }
+            set
+            {
+                this.phiCU = value;
+                this.InvokePropertyChanged("PhiCU");
+                this.ValidateModel("PhiCU");
+            }
+        }
+
+        [Validator(IsNullOk: true, IsMandatory: true)]
+        public TextDouble cCU
+        {
+            get { return this.cohesionCU; }
+            set
+            {
+                this.cohesionCU = value;
+                this.InvokePropertyChanged("cCU");
+                this.ValidateModel("cCU");
+            }
+        }
+
+        [Validator(IsNullOk: true, IsMandatory: true)]
+        public TextDouble PhiCD
+        {
+            get { return this.phiCD; }
+            set
+            {
+                this.phiCD = value;
+                this.InvokePropertyChanged("PhiCD");
+                this.ValidateModel("PhiCD");
+            }
+        }
+
+        [Validator(IsNullOk: true, IsMandatory: true)]
+        public TextDouble cCD
+        {
+            get { return this.cohesionCD; }
+            set
+            {
+                this.cohesionCD = value;
+                this.InvokePropertyChanged("cCD");
+                this.ValidateModel("cCD");
+            }
+        }
+        #endregion Phi
+
+        #endregion Properties
+
+        public override void ValidateModel(string propertyName)
+        {
+            SetControlValidationStatus(propertyName, this.ValidateSingleProperty(propertyName));
+        }
+
+        public override bool ValidateModelTotal()
+        {
+            bool? ValidationtriaxialTest = this.ValidateSingleProperty("TriaxialTestType");
+            bool? ValidationphiUU = this.ValidateSingleProperty("PhiUU");
+            bool? ValidationcUU = this.ValidateSingleProperty("CUU");
+            bool? ValidationphiCU = this.ValidateSingleProperty("PhiCU");
+            bool? ValidationcCU = this.ValidateSingleProperty("CCU");
+            bool? ValidationphiCD = this.ValidateSingleProperty("PhiCD");
+            bool? ValidationcCD = this.ValidateSingleProperty("CCD");
+            return (ValidationtriaxialTest ?? true) && (ValidationphiUU ?? true) && (ValidationcUU ?? true) && (ValidationphiCU ?? true) && (ValidationcCU ?? true) && (ValidationphiCD ?? true) && (ValidationcCD ?? true);
+        }
+
+        public override XmlDocument ToXml()
+        {
+            return null;
+        }
+
+        public override bool FromXml(XmlDocument xmlDocument)
+        {
+            return true;
+        }
+    }
+}

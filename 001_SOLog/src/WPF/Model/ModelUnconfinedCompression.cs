@@ -1,0 +1,57 @@
+namespace IxvoLia.Model
+{
+    using System.Windows;
+    using IxvoLia.Shared;
+    using System.Xml;
+
+    public class ModelUnconfinedCompression : BaseTest
+    {
+        #region Properties
+
+        #region QU
+
+        private TextDouble quValue;
+        [Validator(IsNullOk: true, IsMandatory: true)]
+        public TextDouble qu
+        {
+            get { return this.quValue; }
+            set
+            {
+                this.quValue = value;
+                this.InvokePropertyChanged("qu");
+                this.InvokePropertyChanged("cu");
+                this.ValidateModel("qu");
+            }
+        }
+        #endregion QU
+
+        #region CU
+
+        public TextDouble cu { get; }
+
+        #endregion CU
+
+        #endregion Properties
+
+        public override void ValidateModel(string propertyName)
+        {
+            SetControlValidationStatus(propertyName, this.ValidateSingleProperty(propertyName));
+        }
+
+        public override bool ValidateModelTotal()
+        {
+            bool? quValidation = this.ValidateSingleProperty("QU");
+            return (quValidation ?? true);
+        }
+
+        public override XmlDocument ToXml()
+        {
+            return null;
+        }
+
+        public override bool FromXml(XmlDocument xmlDocument)
+        {
+            return true;
+        }
+    }
+}
