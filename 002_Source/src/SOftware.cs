@@ -33,7 +33,20 @@ namespace LanreZo
         LicenseChanged = 6,
         CheckManuallyInternetRequest = 7,
         Deactivate = 8,
-        Reactivate = 9
+        Reactivate = 9,
+        GeneratorShowLicenseToUser,
+        GeneratorShowLicenseToBeGenerated,
+        GeneratorGenerateAndAskSaveLicense,
+        GeneratorSaveLicense,
+        ShowLicenseNotFoundMessageBox,
+        ShowLicenseContentInValidMessageBox,
+        ShowDateExceededMessageBox,
+        ShowRemainDaysMessageBox,
+        ShowRemainSecondsInValidMessageBox,
+        ShowRemainedSecondsMessageBox,
+        CannotCreateCustomer,
+        CannotCreatePc,
+        CannotCreateLicense
     }
 
     public enum LicenseStatus
@@ -44,5 +57,13 @@ namespace LanreZo
         Corrupted = 3,
         CountExceed = 4,
         VendorDeactivated = 5
+    }
+
+    public enum ValidationType
+    {
+        FIRST_TIME,
+        NORMAL,
+        TEST_WITH_USAGE_LIMITATIONS,
+        UNRESTRICTED
     }
 }

@@ -189,7 +189,7 @@ namespace LanreZo.License
                                     if (roleParsed == true)
                                         license.UserRole = (UserRole)role;
                                     license.Manager = testDict[MANAGER_NAME];
-                                    license.LicenseStatus = global::LanreZo.License.LicenseStatus.ACTIVE;
+                                    license.LicenseStatus = global::LanreZo.LicenseStatus.Valid;
                                     license.RequestCode = stdCsym;
                                     license.DeactivationCode = stdCsym;
                                     return license;
