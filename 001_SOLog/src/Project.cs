@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Media;
@@ -10,7 +13,6 @@ using System.Windows.Media.Imaging;
 using System.Xml;
 using IxvoLia.Shared;
 using IxvoLia.View.Shared;
-using SOLog.ViewModel.Shared;
 
 namespace IxvoLia.Model
 {
@@ -42,6 +44,7 @@ namespace IxvoLia.Model
 
         public Project()
         {
+            BoreList = new ObservableCollection<Bore>();
         }
 
         #endregion
@@ -167,6 +170,7 @@ namespace IxvoLia.Model
             set
             {
                 UpdateValueAndNotification(value);
+                value.CollectionChanged += BoreList_CollectionChanged;
                 value.CollectionChanged += (c, e) =>
                 {
                     DependentModelPropertyValueChanged(_boreList);
@@ -209,9 +213,10 @@ namespace IxvoLia.Model
         {
             get
             {
-                return true;
+                return BoreList.All(c => c.LayeringDepthOK);
             }
         }
+
 
         [Validator(true, true)]
         public TextDouble PenetrationConvertionFactor
@@ -302,7 +307,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.IndexTests.Count);
+                return BoreList.Sum(c => c.ListLTI_USCS.Count + c.ListLTI_SoilDensity.Count + c.ListLTI_SpecificGravity.Count + c.ListLTI_Compaction.Count);
             }
         }
 
@@ -310,7 +315,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.USCSDeterminationTests.Count);
+                return BoreList.Sum(c => c.ListLTI_USCS.Count);
             }
         }
 
@@ -319,7 +324,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.SoilDensityTests.Count);
+                return BoreList.Sum(c => c.ListLTI_SoilDensity.Count);
             }
         }
 
@@ -327,7 +332,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.SpecificGravityTests.Count);
+                return BoreList.Sum(c => c.ListLTI_SpecificGravity.Count);
             }
         }
 
@@ -335,7 +340,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.CompactionTests.Count);
+                return BoreList.Sum(c => c.ListLTI_Compaction.Count);
             }
         }
 
@@ -343,7 +348,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.StrengthTests.Count);
+                return BoreList.Sum(c => c.ListLTS_DirectShear.Count + c.ListLTS_UnconfinedCompression.Count + c.ListLTS_TriaxialCompression.Count);
             }
         }
 
@@ -351,7 +356,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.DirectShearTests.Count);
+                return BoreList.Sum(c => c.ListLTS_DirectShear.Count);
             }
         }
 
@@ -359,7 +364,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.UnconfinedCompressionTests.Count);
+                return BoreList.Sum(c => c.ListLTS_UnconfinedCompression.Count);
             }
         }
 
@@ -367,7 +372,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.TriaxialCompressionTests.Count);
+                return BoreList.Sum(c => c.ListLTS_TriaxialCompression.Count);
             }
         }
 
@@ -376,7 +381,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.CompressionTests.Count);
+                return BoreList.Sum(c => c.ListLTC_Consolidation.Count);
             }
         }
 
@@ -384,7 +389,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.ConsolidationTests.Count);
+                return BoreList.Sum(c => c.ListLTC_Consolidation.Count);
             }
         }
 
@@ -392,7 +397,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.PermeabilityTests.Count);
+                return BoreList.Sum(c => c.ListLTP_Permeability.Count);
             }
         }
 
@@ -400,7 +405,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.PPermeabilityTests.Count);
+                return BoreList.Sum(c => c.ListLTP_Permeability.Count);
             }
         }
 
@@ -408,7 +413,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.ChemicalTests.Count);
+                return BoreList.Sum(c => c.ListLTCH_Chemical.Count);
             }
         }
 
@@ -416,7 +421,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.ChChemicalTests.Count);
+                return BoreList.Sum(c => c.ListLTCH_Chemical.Count);
             }
         }
 
@@ -424,7 +429,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.SptDp.Count);
+                return BoreList.Sum(c => c.ListFT_SptDP.Count);
             }
         }
 
@@ -432,7 +437,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.InsituSoilDensityTests.Count);
+                return BoreList.Sum(c => c.ListFT_InsituSoilDensity.Count);
             }
         }
 
@@ -440,7 +445,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.InsituDirectShearTests.Count);
+                return BoreList.Sum(c => c.ListFT_InsituDirectShear.Count);
             }
         }
 
@@ -448,7 +453,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return BoreList.Sum(c => c.PLTTests.Count);
+                return BoreList.Sum(c => c.ListFT_PLT.Count);
             }
         }
 
@@ -514,7 +519,7 @@ namespace IxvoLia.Model
                         Bore bore = (Bore)e.OldItems[0];
                         for (int i = 0; i < _boreList.Count; i++)
                         {
-                            if (_boreList[i].PriorityOrder > bore.PriorityOrder)
+                            if (_boreList[i].PriorityOrder > bore.PriorityOrder && _boreList[i].BoreTechniques == bore.BoreTechniques)
                             {
                                 _boreList[i].PriorityOrder--;
                             }
@@ -524,9 +529,10 @@ namespace IxvoLia.Model
                     }
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Add:
                     {
-                        if (BoreList.Count > 1)
+                        if (BoreList.Count > 0)
                         {
                             Bore bore = (Bore)e.NewItems[0];
+                            bore.Project = this;
                             int PriorityOrder = 1;
                             for (int i = 0; i < BoreList.Count; i++)
                             {
@@ -549,7 +555,7 @@ namespace IxvoLia.Model
                 if (!string.IsNullOrEmpty(propertyName) && property.Name != propertyName)
                     continue;
 
-                Validator validator = (Validator)Attribute.GetCustomAttribute(property, typeof(Validator));
+                ValidatorAttribute validator = (ValidatorAttribute)Attribute.GetCustomAttribute(property, typeof(ValidatorAttribute));
                 // we validate all properties that are not marked to be skipped + are not null.
                 if (validator != null && !validator.ValidationMustBeSkipped && property.GetValue(this, new object[] { }) != null)
                 {
@@ -590,11 +596,39 @@ namespace IxvoLia.Model
         public override XmlDocument ToXml()
         {
             XmlDocument xmlDocument = new XmlDocument();
+            XmlElement element = xmlDocument.CreateElement("Project");
+            foreach (PropertyInfo property in GetType().GetProperties()) if (Parser.IsSaved(property)) element.SetAttribute(property.Name, Parser.ToText(property.GetValue(this)));
+            if (_mapImage != null) element.SetAttribute("MapImage", Convert.ToBase64String(_mapImage));
+            if (Setting != null) element.AppendChild(xmlDocument.ImportNode(Setting.ToXml().DocumentElement, true));
+            foreach (Bore bore in BoreList) element.AppendChild(xmlDocument.ImportNode(bore.ToXml().DocumentElement, true));
+            xmlDocument.AppendChild(element);
             return xmlDocument;
         }
 
         public override bool FromXml(XmlDocument xmlDocument)
         {
+            XmlElement element = xmlDocument.DocumentElement;
+            if (element == null || element.Name != "Project") return false;
+            foreach (PropertyInfo property in GetType().GetProperties()) if (Parser.IsSaved(property) && element.HasAttribute(property.Name)) property.SetValue(this, Parser.FromText(element.GetAttribute(property.Name), property.PropertyType));
+            if (element.HasAttribute("MapImage")) _mapImage = Convert.FromBase64String(element.GetAttribute("MapImage"));
+            XmlElement settingElement = element["Setting"];
+            if (settingElement != null)
+            {
+                XmlDocument settingDocument = new XmlDocument();
+                settingDocument.AppendChild(settingDocument.ImportNode(settingElement, true));
+                Setting = new Setting();
+                Setting.FromXml(settingDocument);
+            }
+            ObservableCollection<Bore> bores = new ObservableCollection<Bore>();
+            foreach (XmlElement boreElement in element.ChildNodes.OfType<XmlElement>().Where(c => c.Name == "Bore"))
+            {
+                XmlDocument boreDocument = new XmlDocument();
+                boreDocument.AppendChild(boreDocument.ImportNode(boreElement, true));
+                Bore bore = new Bore { Project = this };
+                bore.FromXml(boreDocument);
+                bores.Add(bore);
+            }
+            BoreList = bores;
             return true;
         }
 
@@ -609,17 +643,17 @@ namespace IxvoLia.Model
 
             currentProject.BoreList.ForEach(c =>
             {
-                c.IndexTests.ForEach(d =>
+                c.TestList.ForEach(d =>
                 {
-                    d.SetFromParent(c);
-                    d.OnInterventionDepthChange(d, c.Project);
+                    d.Bore = c;
+                    d.Granularity = c.Depth != null && d.Depth != null ? c.GetDepthGranularity(d.Depth.Value) : Granularity.None;
                 });
-                c.SetFromParent(currentProject);
+                c.Project = currentProject;
             }
             );
             currentProject.ValidateModelTotal();
 
-            currentProject.BoreList.CollectionChanged += currentProject.BoreList_CollectionChanged;
+            currentProject.FileName = path;
             return currentProject;
         }
 
@@ -653,11 +687,11 @@ namespace IxvoLia.Model
         public override void DeleteItem(BaseModel itemToBeDeleted, bool confirmation = true)
         {
             Bore itemBoreToBeDeleted = (itemToBeDeleted as Bore);
-            OperationResult result = MessageBox.Show(string.Format("Are you sure to delete the Bore {0}?", (itemBoreToBeDeleted).Name), "Information", XmlController.GetMessage("104"), new Size(400, 240));
-            if (result.AffirmativeResult == true)
+            MessageResult result = confirmation ? ViewMessage.ShowMessage("Information", string.Format("Are you sure to delete the Bore {0}?", (itemBoreToBeDeleted).Name), "Yes", "No", null, MessageType.Question) : MessageResult.Button1;
+            if (result == MessageResult.Button1)
             {
                 BoreList.Remove(itemBoreToBeDeleted);
-                ChangePriorityOrder(itemBoreToBeDeleted, false);
+                itemBoreToBeDeleted.Project = null;
             }
         }
 
@@ -665,8 +699,9 @@ namespace IxvoLia.Model
         {
 
             Func<Bore, bool> predicate2 = upDirection
-             ? (Func<Bore, bool>)(c => c.BoreTechniques == currentBoreItem.BoreTechniques && c.PriorityOrder > currentBoreItem.PriorityOrder)
-                        : (Func<Bore, bool>)(c => c.BoreTechniques == currentBoreItem.BoreTechniques && c.PriorityOrder > currentBoreItem.PriorityOrder + 1);
+             ? (Func<Bore, bool>)(c => c.BoreTechniques == currentBoreItem.BoreTechniques && c.PriorityOrder == currentBoreItem.PriorityOrder - 1)
+                        : (Func<Bore, bool>)(c => c.BoreTechniques == currentBoreItem.BoreTechniques && c.PriorityOrder == currentBoreItem.PriorityOrder + 1);
+
             var newSelectedBore = BoreList.FirstOrDefault(predicate2);
             if (newSelectedBore != null)
             {
@@ -682,6 +717,118 @@ namespace IxvoLia.Model
                 }
             }
         }
+
+        private PenetrationTestType _penetrationTestType = PenetrationTestType.SPT;
+        private int _orderNumber;
+        private ProjectKind _projectKind;
+
+        [Validator(false, true)]
+        public PenetrationTestType PenetrationTestType
+        {
+            get { return _penetrationTestType; }
+            set { UpdateValueAndNotification(value); }
+        }
+
+        [Validator(false, true)]
+        public int OrderNumber
+        {
+            get { return _orderNumber; }
+            set { UpdateValueAndNotification(value); }
+        }
+
+        [Validator(false, true)]
+        public ProjectKind ProjectKind
+        {
+            get { return _projectKind; }
+            set { UpdateValueAndNotification(value); }
+        }
+
+        public Setting CustomSetting => Setting;
+
+        public List<Bore> Bores => BoreList.ToList();
+
+        public IEnumerable<Sample> Samples => BoreList.SelectMany(c => c.SampleList);
+
+        public IEnumerable<Bore> ReportActiveBores => BoreList.Where(c => c.Export);
+
+        public bool IsModified => !IsSampleProject && (string.IsNullOrEmpty(FileName) || !File.Exists(FileName) || HasModified(FileName));
+
+        public IEnumerable<Bore> EnumerateBores()
+        {
+            return BoreList.OrderBy(c => c.BoreTechniques).ThenBy(c => c.PriorityOrder);
+        }
+
+        public bool Save()
+        {
+            return Save(FileName);
+        }
+
+        public void ForceSave()
+        {
+            if (!string.IsNullOrEmpty(FileName)) Save(FileName);
+        }
+
+        public void SetDefaultValues()
+        {
+            OutputMode = OutputMode.OutputFull;
+            ConvertDpToSpt = false;
+            SptDpTestResultTo50 = false;
+            SptDpTestResultTo3032 = false;
+        }
+
+        public bool ValidateObject(object item)
+        {
+            BaseModel model = item as BaseModel;
+            return model == null || model.ValidateModelTotal();
+        }
+
+        public string GetAllObjectInvalidMessages(Bore bore)
+        {
+            List<string> messages = new List<string>();
+            if (bore.BoringMethod == null) messages.Add("The boring method is missing.");
+            if (!bore.StartDate.HasValue || !bore.FinishDate.HasValue) messages.Add("The start and finish dates are missing.");
+            if (bore.LayerValidationStatus != LayerValidationStatus.Valid) messages.Add(bore.LayerValidationStatus.ToValidationString());
+            messages.AddRange(bore.SampleList.Where(c => !c.ValidateModelTotal()).Select(c => string.Format("Sample {0} is not valid.", c.Number)));
+            messages.AddRange(bore.TestList.Where(c => !c.ValidateModelTotal()).Select(c => string.Format("{0} {1} is not valid.", c.GetType().Name.Replace("Model", string.Empty), c.Number)));
+            return string.Join(Environment.NewLine, messages);
+        }
+
+        public string ComputeHash()
+        {
+            return MD5.Create().ComputeHash(ToXml().OuterXml.GetBytes()).ConvertToHexString();
+        }
+
+        // sets the backing field "_name" of property "Name" and tells the views
+        private void UpdateValueAndNotification(object value, [CallerMemberName] string propertyName = null)
+        {
+            FieldInfo field = GetType().GetField("_" + char.ToLower(propertyName[0]) + propertyName.Substring(1), BindingFlags.NonPublic | BindingFlags.Instance);
+            if (Equals(field.GetValue(this), value)) return;
+            field.SetValue(this, value);
+            NotifyPropertyChanged(propertyName);
+        }
+
+        private void NotifyPropertyChanged<T>(Expression<Func<T>> property)
+        {
+            NotifyPropertyChanged(((MemberExpression)property.Body).Member.Name);
+        }
+
+        private void DependentModelPropertyValueChanged(object value)
+        {
+            NotifyPropertyChanged("BoreList");
+        }
+
+        private void ItemHasBeenModified(BaseModel item, string propertyName)
+        {
+            item.ValidateModel(string.Empty);
+            NotifyPropertyChanged(propertyName);
+        }
+
+        private void SetValidation(PropertyInfo property, object value)
+        {
+            (value as BaseModel)?.ValidateModelTotal();
+            NotifyPropertyChanged(property.Name);
+        }
+
         #endregion
     }
 }

@@ -1,9 +1,9 @@
-using FontAwesome.WPF;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -41,7 +41,7 @@ namespace IxvoLia.View
         private List<Action> _actionDisposableInClose;
         private List<Action> _actionDisposableInExit;
 
-        public LanreZo.License.License License { get; private set; }
+        public LanreZo.License.License License { get; private set; } = new LanreZo.License.License();
 
         internal List<Func<LanreZo.LicenseCommandType, string, string>> FollowingFunctions;
 
@@ -291,7 +291,7 @@ namespace IxvoLia.View
 
         internal void ShowMessage(string message)
         {
-            ShowMessage(message, MessageType.INFORMATION);
+            ShowMessage(message, MessageType.Info);
         }
 
         internal void ShowMessage(string message, MessageType messageType)
@@ -325,12 +325,12 @@ namespace IxvoLia.View
                 string img = IMG_INFORMATION;
                 switch (messageType)
                 {
-                    case MessageType.ASK:
+                    case MessageType.Question:
                         {
                             img = IMG_ASK;
                             break;
                         }
-                    case MessageType.ERROR:
+                    case MessageType.Error:
                         {
                             img = IMG_ERROR;
                             break;
@@ -345,7 +345,7 @@ namespace IxvoLia.View
                             img = IMG_LICENSE;
                             break;
                         }
-                    case MessageType.INFORMATION:
+                    case MessageType.Info:
                         {
                             img = IMG_INFORMATION;
                             break;
@@ -430,7 +430,7 @@ namespace IxvoLia.View
 
         internal void InitializeHourGlassTimerAndClearMessageTimer()
         {
-            _dtHourGlass = new DispatcherTimer();
+            _dtHourGlass = new DispatcherTimer(DispatcherPriority.Normal, Application.Current.Dispatcher);
             _dtHourGlass.Tick += (s, e) =>
             {
                 CommandManager.InvalidateRequerySuggested();
@@ -451,6 +451,16 @@ namespace IxvoLia.View
 
                 LanreZo.Images.GetBitmapImageAsync(img, onImageLoaded);
             }
+
+            ProjectManager.ActiveProjectChanged += (s, a) =>
+            {
+                CurrentProject = ProjectManager.ActiveProject;
+                this.viewProject.DataContext = CurrentProject;
+            };
+            this.mnuItemVerifiedExamples.IsEnabled = mnuItemVerifiedExamples_CanExecute(null, false);
+            this.imgExpandToggle.Source = LanreZo.Images.GetBitmapImage("CaretDown");
+            this.rgcLanguages.ItemsSource = Directory.GetFiles(Path.Combine(Directory.GetCurrentDirectory(), "Language")).Select(Path.GetFileName).ToList();
+            rgsLanguageSelection_SelectionChanged(null, null);
         }
 
         private void ribbonMain_MouseMove(object sender, MouseEventArgs e)
@@ -731,6 +741,13 @@ namespace IxvoLia.View
 
         private void rgsLanguageSelection_SelectionChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
+            if (e != null && e.NewValue != null)
+            {
+                this.Settings.Language = e.NewValue.ToString();
+                ApplyLanguageSetting();
+                this.Settings.WriteXml(SettingFileType.ForMachine, false);
+            }
+
             if (this.License.Validation.Type == LanreZo.ValidationType.UNRESTRICTED) 
             {
                 return;
@@ -743,7 +760,7 @@ namespace IxvoLia.View
 
                 if (this.rdBtnMetric != null)
                 {
-                    if (this.Settings.UnitSystem == UnitSystem.METRIC)
+                    if (this.Settings.UnitSystem == UnitSystem.Metric)
                     {
                         this.rdBtnMetric.IsChecked = true;
                     }
@@ -751,11 +768,11 @@ namespace IxvoLia.View
                     {
                         this.rdBtnSI.IsChecked = true;
                     }
-                    else if (this.Settings.UnitSystem == UnitSystem.EN_kPa)
+                    else if (this.Settings.UnitSystem == UnitSystem.psi)
                     {
                         this.rdBtnEnPsi.IsChecked = true;
                     }
-                    else if (this.Settings.UnitSystem == UnitSystem.EN_ksf)
+                    else if (this.Settings.UnitSystem == UnitSystem.ksf)
                     {
                         this.rdBtnEnKsf.IsChecked = true;
                     }
@@ -811,7 +828,7 @@ namespace IxvoLia.View
                 }
             }
 
-            var boreCollection = MainModel.Project.EnumerateBores();
+            var boreCollection = MainModel.Project == null ? new Bore[0] : MainModel.Project.EnumerateBores();
 
             foreach (var bore in boreCollection)
             {
@@ -835,7 +852,7 @@ namespace IxvoLia.View
 
         private void rdBtnMetric_Click(object sender, RoutedEventArgs e)
         {
-            Settings.UnitSystem = UnitSystem.METRIC;
+            Settings.UnitSystem = UnitSystem.Metric;
 
             this.Settings.WriteXml(SettingFileType.ForMachine, false);
             var selectedItem = this.rgsLanguageSelection.SelectedItem;
@@ -858,7 +875,7 @@ namespace IxvoLia.View
                 }
             }
 
-            var boreCollection = MainModel.Project.EnumerateBores();
+            var boreCollection = MainModel.Project == null ? new Bore[0] : MainModel.Project.EnumerateBores();
             foreach (var bore in boreCollection)
             {
                 try
@@ -898,7 +915,7 @@ namespace IxvoLia.View
                 }
             }
 
-            var boreCollection = MainModel.Project.EnumerateBores();
+            var boreCollection = MainModel.Project == null ? new Bore[0] : MainModel.Project.EnumerateBores();
             foreach (var bore in boreCollection)
             {
                 try
@@ -916,7 +933,7 @@ namespace IxvoLia.View
 
         private void rdBtnEnKsf_Click(object sender, RoutedEventArgs e)
         {
-            Settings.UnitSystem = UnitSystem.EN_ksf;
+            Settings.UnitSystem = UnitSystem.ksf;
             this.Settings.WriteXml(SettingFileType.ForMachine, false);
             var selectedItem = this.rgsLanguageSelection.SelectedItem;
             rgsLanguageSelection_SelectionChanged(sender, null);
@@ -938,7 +955,7 @@ namespace IxvoLia.View
                 }
             }
 
-            var boreCollection = MainModel.Project.EnumerateBores();
+            var boreCollection = MainModel.Project == null ? new Bore[0] : MainModel.Project.EnumerateBores();
             foreach (var bore in boreCollection)
             {
                 try
@@ -956,7 +973,7 @@ namespace IxvoLia.View
 
         private void rdBtnEnPsi_Click(object sender, RoutedEventArgs e)
         {
-            Settings.UnitSystem = UnitSystem.EN_kPa;
+            Settings.UnitSystem = UnitSystem.psi;
             this.Settings.WriteXml(SettingFileType.ForMachine, false);
             var selectedItem = this.rgsLanguageSelection.SelectedItem;
             rgsLanguageSelection_SelectionChanged(sender, null);
@@ -978,7 +995,7 @@ namespace IxvoLia.View
                 }
             }
 
-            var boreCollection = MainModel.Project.EnumerateBores();
+            var boreCollection = MainModel.Project == null ? new Bore[0] : MainModel.Project.EnumerateBores();
             foreach (var bore in boreCollection)
             {
                 try
@@ -1025,7 +1042,7 @@ namespace IxvoLia.View
                 }
             }
 
-            var boreCollection = MainModel.Project.EnumerateBores();
+            var boreCollection = MainModel.Project == null ? new Bore[0] : MainModel.Project.EnumerateBores();
             foreach (var bore in boreCollection)
             {
                 try
@@ -1040,5 +1057,105 @@ namespace IxvoLia.View
                 }
             }
         }
+
+        /// <summary>
+        /// Loads the licence (SOLicenseHelper decides the validation type) and tells the user the case that applies.
+        /// </summary>
+        private void InitializeLicense()
+        {
+            LanreZo.LicenseCommandType command;
+            this.License = SOLicenseHelper.Validate(SOLicenseHelper.DataDirectory, out command);
+
+            this.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                foreach (Func<LanreZo.LicenseCommandType, string, string> followingFunction in FollowingFunctions)
+                {
+                    string text = followingFunction(command, string.Empty);
+
+                    if (text != null)
+                    {
+                        ViewMessage.ShowMessage(SYSTEM_NAME, text, type: MessageType.Warning);
+                    }
+                }
+
+                if (this.License.LicenseStatus == LanreZo.LicenseStatus.Deactivated)
+                {
+                    ViewMessage.ShowDeactivationMessage(this.License.DeactivationCode);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Sets up what the window shares: the translator, the settings and their language.
+        /// </summary>
+        private void InitSheard()
+        {
+            Rand = new Random();
+            TinyTrans = new TINYLib.TinyPlusCtrl();
+            this.Settings = ReadSettingXml() ?? new Setting();
+            ApplyLanguageSetting();
+        }
+
+        private void PopUpMenuItemExit_Click(object sender, RoutedEventArgs e)
+        {
+            foreach (Action action in _actionDisposableInExit)
+            {
+                action();
+            }
+        }
+
+        public ViewMasterState CurrentState
+        {
+            get { return new ViewMasterState() { Id = this.License.Validation.Type.ToString() }; }
+        }
+
+        /// <summary>
+        /// Validates the licence again and shows the deactivation code while the install point is deactivated.
+        /// </summary>
+        internal void DisplayDeactivationWindow()
+        {
+            LanreZo.LicenseCommandType command;
+            this.License = SOLicenseHelper.Validate(SOLicenseHelper.DataDirectory, out command);
+
+            if (this.License.LicenseStatus == LanreZo.LicenseStatus.Deactivated)
+            {
+                ViewMessage.ShowDeactivationMessage(this.License.DeactivationCode);
+            }
+        }
+
+        internal void SetScale(byte scaleLevel)
+        {
+            ScaleLevel = scaleLevel;
+            CustomScaleRate = ViewScale.ScaleRates[scaleLevel];
+            this.pnlMaster.LayoutTransform = new ScaleTransform(CustomScaleRate, CustomScaleRate);
+        }
+
+        private void rbtnProjectSettings_Click(object sender, RoutedEventArgs e)
+        {
+            if (ProjectManager.ActiveProject != null)
+            {
+                new ViewSetting(ProjectManager.ActiveProject) { Owner = this }.ShowDialog();
+            }
+        }
+
+        private void rbtnLicense_Click(object sender, RoutedEventArgs e)
+        {
+            new ViewReactivate(this) { Owner = this }.ShowDialog();
+        }
+
+        private void borderRibbonAboutSoftware_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            new ViewAboutSoftware() { Owner = this }.ShowDialog();
+        }
+
+        private void borderRibbonAboutUs_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            new ViewAboutUs() { Owner = this }.ShowDialog();
+        }
+    }
+
+    public class ViewMasterState
+    {
+        public string Id { get; set; }
     }
 }

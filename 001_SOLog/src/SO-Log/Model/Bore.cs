@@ -1,26 +1,13 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using System.Data;
 using System.Linq;
 using System.Xml;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO.Compression;
-using System.Drawing.Printing;
-using System.Collections.Concurrent;
-using System.Drawing.Imaging;
-using System.Net.NetworkInformation;
-using System.Security.Cryptography;
-using System.Device.Location;
-using System.IO.Ports;
-using System.Management;
-using System.Media;
 using System.Reflection;
-using System.Security.Principal;
 using IxvoLia.Shared;
-using System.Windows;
-using System.Windows.Controls;
+using IxvoLia.View.Shared;
 
 namespace IxvoLia.Model {
     public partial class Bore : BaseModel {
@@ -38,7 +25,7 @@ namespace IxvoLia.Model {
 
         public bool BoreTechniquesCompatible => CurrentDataBoreTechniques.Zip(CurrentDataBoreTechniquesIsEnabled, (used, enabled) => !used || enabled).All(c => c);
 
-        public bool[] CurrentDataBoreTechniques => LayerCollection.SelectMany(c => new bool[] { c.USCS != null, c.SoilDensity.TrueForAll(t => t != null), c.SpecificGravity.TrueForAll(t => t != null), c.Compaction.TrueForAll(t => t != null), c.DirectShear.TrueForAll(t => t != null), c.UnconfinedCompression != null, c.TriaxialCompression.TrueForAll(t => t != null), c.Consolidation.TrueForAll(t => t != null), c.Permeability.TrueForAll(t => t != null), c.Chemical.TrueForAll(t => t != null), c.GSTests.Any(), c.SptDPTests.Any(), c.InsituSoilDensity.Any(), c.InsituDirectShear.Any(), c.PLT.Any(), }).ToArray();
+        public bool[] CurrentDataBoreTechniques => new bool[] { ListLTI_USCS.Any(), ListLTI_SoilDensity.Any(), ListLTI_SpecificGravity.Any(), ListLTI_Compaction.Any(), ListLTS_DirectShear.Any(), ListLTS_UnconfinedCompression.Any(), ListLTS_TriaxialCompression.Any(), ListLTC_Consolidation.Any(), ListLTP_Permeability.Any(), ListLTCH_Chemical.Any(), ListFT_SptDP.Any(), ListFT_InsituSoilDensity.Any(), ListFT_InsituDirectShear.Any(), ListFT_PLT.Any() };
 
         public bool[] CurrentDataBoreTechniquesIsEnabled => BoreTechniquesIsEnabled(CurrentDataBoreTechniques);
 
@@ -126,39 +113,39 @@ namespace IxvoLia.Model {
 
         SpecificTestList _SpecificTestList;
 
-        public SpecificTestList SpecificTestList => _SpecificTestList ?? (_SpecificTestList = new SpecificTestList { Parent = this });
+        public SpecificTestList SpecificTestList => _SpecificTestList ?? (_SpecificTestList = new SpecificTestList(this));
 
-        public ObservableCollection<ModelUSCS> ListLTI_USCS => LayerCollection.SelectMany(c => c.USCSCollection).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelUSCS> ListLTI_USCS => TestList.OfType<ModelUSCS>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelSoilDensity> ListLTI_SoilDensity => LayerCollection.SelectMany(c => c.SoilDensityTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelSoilDensity> ListLTI_SoilDensity => TestList.OfType<ModelSoilDensity>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelSpecificGravity> ListLTI_SpecificGravity => LayerCollection.SelectMany(c => c.SpecificGravityTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelSpecificGravity> ListLTI_SpecificGravity => TestList.OfType<ModelSpecificGravity>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelCompaction> ListLTI_Compaction => LayerCollection.SelectMany(c => c.CompactionTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelCompaction> ListLTI_Compaction => TestList.OfType<ModelCompaction>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelDirectShear> ListLTS_DirectShear => LayerCollection.SelectMany(c => c.DirectShearTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelDirectShear> ListLTS_DirectShear => TestList.OfType<ModelDirectShear>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelUnconfinedCompression> ListLTS_UnconfinedCompression => LayerCollection.SelectMany(c => c.UnconfinedCompressionTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelUnconfinedCompression> ListLTS_UnconfinedCompression => TestList.OfType<ModelUnconfinedCompression>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelTriaxialCompression> ListLTS_TriaxialCompression => LayerCollection.SelectMany(c => c.TriaxialCompressionTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelTriaxialCompression> ListLTS_TriaxialCompression => TestList.OfType<ModelTriaxialCompression>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelConsolidation> ListLTC_Consolidation => LayerCollection.SelectMany(c => c.ConsolidationTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelConsolidation> ListLTC_Consolidation => TestList.OfType<ModelConsolidation>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelPermeability> ListLTP_Permeability => LayerCollection.SelectMany(c => c.PermeabilityTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelPermeability> ListLTP_Permeability => TestList.OfType<ModelPermeability>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelChemical> ListLTCH_Chemical => LayerCollection.SelectMany(c => c.ChemicalTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelChemical> ListLTCH_Chemical => TestList.OfType<ModelChemical>().ToNonNullObservableCollection(this);
 
         public bool ConvertDpToSptIsEnable => (Depth != null && Depth.HasValue) || SampleList.Any(c => c.Depth != null && c.Depth.HasValue);
 
         public bool SptDpTestResultTo50IsEnable => (Depth != null && Depth.HasValue) || SampleList.Any(c => c.Depth != null && c.Depth.HasValue);
 
-        public ObservableCollection<ModelSptDp> ListFT_SptDP => LayerCollection.SelectMany(c => c.GSTests).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelSptDp> ListFT_SptDP => TestList.OfType<ModelSptDp>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelInsituSoilDensity> ListFT_InsituSoilDensity => LayerCollection.SelectMany(c => c.InsituSoilDensity).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelInsituSoilDensity> ListFT_InsituSoilDensity => TestList.OfType<ModelInsituSoilDensity>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelInsituDirectShear> ListFT_InsituDirectShear => LayerCollection.SelectMany(c => c.InsituDirectShear).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelInsituDirectShear> ListFT_InsituDirectShear => TestList.OfType<ModelInsituDirectShear>().ToNonNullObservableCollection(this);
 
-        public ObservableCollection<ModelPLT> ListFT_PLT => LayerCollection.SelectMany(c => c.PLT).ToNonNullObservableCollection(this);
+        public ObservableCollection<ModelPLT> ListFT_PLT => TestList.OfType<ModelPLT>().ToNonNullObservableCollection(this);
 
         public LayerValidationStatus LayerValidationStatus => LayerCollection.LayerValidationStatus;
 
@@ -174,12 +161,12 @@ namespace IxvoLia.Model {
                 {
                     return true;
                 }
-                double MaxLayerDepth = LayerCollection.Max(s => s.BottomDepth.Value);
+                double MaxLayerDepth = LayerCollection.Max(s => s.Depth.Value);
                 if (MaxLayerDepth > Depth.Value)
                 {
                     return false;
                 }
-                double MinLayerDepth = LayerCollection.Min(s => s.TopDepth.Value);
+                double MinLayerDepth = LayerCollection.Min(s => s.Ceil);
                 if (MinLayerDepth < 0)
                 {
                     return false;
@@ -193,14 +180,14 @@ namespace IxvoLia.Model {
         public Granularity GetDepthGranularity(double depth) {
             var d = depth;
             var q = Depth.Value == 0 ? 10 : Depth.Value / 10;
-            var t = LayerCollection.Where(l => Math.Abs(d - l.TopDepth.Value) <= q || Math.Abs(d - l.BottomDepth.Value) <= q);
+            var t = LayerCollection.Where(l => Math.Abs(d - l.Ceil) <= q || Math.Abs(d - l.Depth.Value) <= q);
             if (t.Count() > 0) {
                 var w = t.Min(s => s.LayerGranularity);
-                if (w == Granularity.FineGrained) {
-                    return Granularity.FineGrained;
+                if (w == Granularity.Fine) {
+                    return Granularity.Fine;
                 }
             }
-            return Granularity.CoarseGrained;
+            return Granularity.Coarse;
         }
 
         Dictionary<string, bool> _TestTypeHasAnyFineGrained = new Dictionary<string, bool>();
@@ -223,7 +210,8 @@ namespace IxvoLia.Model {
                     item.Bore = this;
 
                     TestTypeHasAnyFineGrained.TryGetValue(item.TestCategory.ToString(), out bool hasFineGrained);
-                    TestTypeHasAnyFineGrained[item.TestCategory.ToString()] = hasFineGrained | item.ProcedureType == ProcedureType.FineGrained;
+                    TestTypeHasAnyFineGrained[item.TestCategory.ToString()] = hasFineGrained | item.Granularity == Granularity.Fine;
+
 
                 }
 
@@ -249,7 +237,8 @@ namespace IxvoLia.Model {
         public int TestCount(TestType testType) => TestList.Count(t => t.TestType == testType);
 
         public void SortTests() {
-            var prop = TypeDescriptor.GetProperties(typeof(BaseTest)).Find("TestNumber", true);
+            var prop = TypeDescriptor.GetProperties(typeof(BaseTest)).Find("Number", true);
+
             if (prop != null) {
                 ListSortDirection d = ListSortDirection.Ascending;
                 var t = XLinqModelHelper.Ordering<BaseTest>(d, prop);
@@ -303,7 +292,7 @@ namespace IxvoLia.Model {
 
             }
 
-            if (Starter.CloudStatus == CloudStatus.Valid) {
+            if (!MassUpdate) {
 
                 if (VerificationPassed("") == false) {
 
@@ -313,7 +302,7 @@ namespace IxvoLia.Model {
 
             }
 
-            if (LayerValidationStatus == Shared.LayerValidationStatus.Unbuildable) {
+            if (LayerValidationStatus != Shared.LayerValidationStatus.Valid) {
 
                 return false;
 
@@ -332,47 +321,37 @@ namespace IxvoLia.Model {
         }
 
         public bool VerificationPassed(string modelName) {
-            return true;
+            return SampleList.All(s => s.ValidateModelTotal()) && TestList.Where(t => string.IsNullOrEmpty(modelName) || t.GetType().Name == modelName).All(t => t.ValidateModelTotal());
         }
 
         public override XmlDocument ToXml() {
             try {
                 XmlDocument doc = new XmlDocument();
                 var element = doc.CreateElement("Bore");
-                var xmlglobal = default(XmlDocument);
-                var dynamicGlobal = typeof(Global);
-                MethodInfo method = dynamicGlobal.GetMethod("PropertiesToXML");
-                if (method != null) {
-                    xmlglobal = (XmlDocument)method.Invoke(Global, new object[] { this });
-                    if (xmlglobal != null)
-                        foreach (XmlElement item in xmlglobal.DocumentElement.ChildNodes)
-                            element.AppendChild(doc.ImportNode(item, true));
-                }
-                else {
-                    if (this != null) foreach (PropertyInfo item in typeof(Bore).GetProperties()) if (item.PropertyType.IsValueType || item.PropertyType == typeof(string)) element.SetAttribute(item.Name, $"{item.GetValue(this)}");
-                }
+                foreach (PropertyInfo item in typeof(Bore).GetProperties()) if (Parser.IsSaved(item)) element.SetAttribute(item.Name, Parser.ToText(item.GetValue(this)));
 
-                var modelAttribute = ModelAttribute.Get(this);
-                if (modelAttribute != null) element.SetAttribute("ModelAttribute", modelAttribute.ToXml);
+
+                foreach (Sample sample in SampleList) element.AppendChild(doc.ImportNode(sample.ToXml().DocumentElement, true));
+                foreach (BaseTest test in TestList) element.AppendChild(Parser.TestToXml(doc, test, SampleList.IndexOf(test.Sample)));
                 doc.AppendChild(element);
                 return doc;
             }
             catch (Exception ex) {
-                SOTrace.TraceError($"{GetType()}.{System.Reflection.MethodBase.GetCurrentMethod().Name} {ex.Message}");
+                System.Diagnostics.Trace.TraceError($"{GetType()}.{System.Reflection.MethodBase.GetCurrentMethod().Name} {ex.Message}");
                 return null;
             }
         }
 
         public override bool FromXml(XmlDocument xmlDocument) {
             try {
-                var modelAttribute = xmlDocument.DocumentElement.GetAttribute("ModelAttribute");
-                if (modelAttribute != null) ModelAttribute = new ModelAttribute().FromXml(modelAttribute);
+                foreach (XmlElement node in xmlDocument.DocumentElement.ChildNodes.OfType<XmlElement>().Where(n => n.Name == "Sample")) { Sample sample = new Sample(); XmlDocument sampleDocument = new XmlDocument(); sampleDocument.AppendChild(sampleDocument.ImportNode(node, true)); sample.FromXml(sampleDocument); SampleList.Add(sample); }
+                foreach (XmlElement node in xmlDocument.DocumentElement.ChildNodes.OfType<XmlElement>().Where(n => n.Name == "Test")) TestList.Add(Parser.TestFromXml(node, SampleList));
 
                 var propertyList = new List<PropertyInfo>(GetType().GetProperties());
                 var keys = xmlDocument.DocumentElement.Attributes.Cast<XmlAttribute>();
                 foreach (XmlAttribute attrib in keys){
                     try {
-                        var item = propertyList.Where(c => c != null && c.CanWrite && c.Name == attrib.Name && attrib.Value != "").Select(s => s).FirstOrDefault();
+                        var item = propertyList.Where(c => c != null && Parser.IsSaved(c) && c.Name == attrib.Name && attrib.Value != "").Select(s => s).FirstOrDefault();
 
                         if (item != null) {
                             var propertyType = Nullable.GetUnderlyingType(item.PropertyType) ?? item.PropertyType;
@@ -382,6 +361,10 @@ namespace IxvoLia.Model {
                             else if (item.PropertyType == typeof(string)) {
                                 item.SetValue(this, attrib.Value, null);
                             }
+                            else if (item.PropertyType == typeof(TextDouble)) {
+                                item.SetValue(this, new TextDouble(attrib.Value), null);
+                            }
+
                             else {
                                 MethodInfo method = propertyType.GetMethod("Parse", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string) }, null);
                                 if (method != null) {
@@ -396,19 +379,69 @@ namespace IxvoLia.Model {
                         }
                     }
                     catch (Exception ex) {
-                        SOTrace.TraceError($"{GetType()}.{System.Reflection.MethodBase.GetCurrentMethod().Name} {ex.Message}");
+                        System.Diagnostics.Trace.TraceError($"{GetType()}.{System.Reflection.MethodBase.GetCurrentMethod().Name} {ex.Message}");
                     }
                 }
 
                 return true;
             }
             catch (Exception ex) {
-                SOTrace.TraceError($"{GetType()}.{System.Reflection.MethodBase.GetCurrentMethod().Name} {ex.Message}");
+                System.Diagnostics.Trace.TraceError($"{GetType()}.{System.Reflection.MethodBase.GetCurrentMethod().Name} {ex.Message}");
                 return false;
             }
         }
 
+        public Bore() {
+            _SampleList.CollectionChanged += SampleList_CollectionChanged;
+            _TestList.CollectionChanged += TestList_CollectionChanged;
+        }
+
+        public string Code => Name;
+
+        int _PriorityOrder;
+        [Validator(false, true)]
+        public int PriorityOrder { get => _PriorityOrder; set => SetPropertyValue(ref _PriorityOrder, value); }
+
+        public bool Flag { get; set; }
+
+        public bool MassUpdate { get; set; }
+
+        public bool NoValidate { get; set; }
+
+        public string SelectedNodeColor { get; set; }
+
+        public NotifyCollectionChangedEventHandler OnCollectionChanged;
+
+        public StratigraphyColumnRect StratigraphyColumnRect { get; set; }
+
+        void RefreshBoreTechniques() {
+            OnPropertyChanged("BoreTechniques");
+            OnPropertyChanged("BoreTechniquesCompatible");
+        }
+
+        BoreTechniques FTBoreCollection_GetBoreTechniques() => BoringMethod == Shared.BoringMethod.TestPit ? BoreTechniques.HandExcavated : BoreTechniques.MachineExcavated;
+
+        // the SPT/DP (index 10 of CurrentDataBoreTechniques) is driven from a machine-made borehole, not in a hand-dug pit
+        bool[] BoreTechniquesIsEnabled(bool[] used) => used.Select((u, i) => i != 10 || BoreTechniques == BoreTechniques.MachineExcavated).ToArray();
+
+        // the layers follow the samples: each sample closes a layer at its depth; the layer holds the rows of its depth range
+        public void UpdateBoreSampleList() {
+            if (MassUpdate || _LayerCollection == null) return;
+            _LayerCollection.Bore = this;
+            _LayerCollection.LayerList.Clear();
+            double ceil = 0;
+            foreach (Sample sample in SampleList.Where(s => s.Depth != null && s.Depth.IsValid).OrderBy(s => s.Depth.Value)) {
+                Layer layer = new Layer { LayerCollection = _LayerCollection, Number = _LayerCollection.LayerList.Count + 1, Depth = sample.Depth, Ceil = ceil };
+                foreach (BaseTest test in TestList.Where(t => t.Sample == sample || (t.Sample == null && t.Depth != null && t.Depth.Value > ceil && t.Depth.Value <= sample.Depth.Value))) layer.Elements.Add(test);
+                layer.USCS = layer.ModelUSCS?.CalculatedUSCS.ToString();
+                _LayerCollection.LayerList.Add(layer);
+                ceil = sample.Depth.Value;
+            }
+            OnPropertyChanged("LayerCollection");
+        }
+
         public bool IsNullBore { get; set; } = false;
+
 
         public static Bore NullBore => new Bore { IsNullBore = true, SelectedNodeColor = "BorderOfficeBrush" };
 
@@ -417,20 +450,21 @@ namespace IxvoLia.Model {
                 if (!ConfirmationMessage()) return;
             }
 
-            List<BaseModel> childModelCollection = Fn.XmlGetCollectionType(typeToFind: objectItem.GetType(), modelClass: this, isDeepSearch: true);
+            List<BaseModel> childModelCollection = TestList.Where(t => t == objectItem || t.Sample == objectItem).Cast<BaseModel>().ToList();
             if (childModelCollection != null) {
                 foreach(BaseModel subItem in childModelCollection) {
-                    subItem.DeleteItem(subItem, confirmation: false);
+                    TestList.Remove((BaseTest)subItem);
                 }
             }
 
             List<Sample> List = new List<Sample>(SampleList);
-            if (objectItem.ToString() == "Sample") {
+            if (objectItem is Sample) {
                 foreach (Sample m in SampleList) {
                     if (m == objectItem) {
                         List.Remove(m);
                         SampleList = new ObservableCollection<Sample>(List);
                         OnPropertyChanged("SampleList");
+                        UpdateBoreSampleList();
                     }
                 }
             }
@@ -453,178 +487,23 @@ namespace IxvoLia.Model {
             OnPropertyChanged("ListLTCH_Chemical");
             OnPropertyChanged("ValidationStatus");
 
-            ModelValidationButton.ReValidate(this);
+            ValidateModel(string.Empty);
 
         }
 
+        bool ConfirmationMessage() => ViewMessage.ShowMessage("Information", "Are you sure to delete the selected item?", "Yes", "No", null, MessageType.Question) == MessageResult.Button1;
+
         public override void InsertItem(BaseModel itemToBeInserted) {
-
-            void generateScheduledTest(TestType t) {
-
-                if (Project.Equipments.Exists(e => e.TestType == t) == false) {
-
-                    SOMessageBox.Show(RHelper.Phrase("EquipmentNotFound"), RHelper.Phrase("NoEquipment"), MessageBoxButton.OK, MessageBoxImage.Warning);
-
-                    return;
-
-                }
-
-                Pastdue pastDue = TestList.Where(c => c.GetType().Name == t.ToString() + "Pastdue").Select(c => (Pastdue)c).FirstOrDefault();
-
-                pastDue = Fn.RecursiveCreateItem(itemToBeInserted.GetType().Name, true, pastDue);
-
-                pastDue.TestType = t;
-
-                pastDue.Tester = (User)Starter.LoggedInUser;
-
-                pastDue.TestNumber = TestList.Where(bt => bt.TestCategory == TestCategory.Pastdue).Count() + 1;
-
-                pastDue.Sample = (Sample)pastDue.ClassFactory<Sample>(this);
-
-                pastDue.Sample.SampleNumber = TestList.Where(bt => bt.TestCategory == TestCategory.Pastdue).Count() + 1;
-
-                pastDue.Sample.Bore = this;
-
-                pastDue.Equipment = Project.Equipments.Find(e => e.TestType == t);
-
-                pastDue.ProcedureType = ProcedureType.CoarseGrained;
-
-                pastDue.Date = DateTime.Now.Date;
-
-                pastDue.TestStatus = TestStatus.Reported;
-
-                AttachNewItem(pastDue);
-
+            // a new test row of the kind being edited goes to the selected sample of this bore
+            BaseTest testing = itemToBeInserted as BaseTest;
+            if (testing == null) return;
+            Sample selectedSample = GlobalStandardData.SelectedSample;
+            if (selectedSample != null && selectedSample.Bore == this) {
+                testing.Sample = selectedSample;
+                testing.Depth = selectedSample.Depth;
             }
-
-            BorePage BorePage = XamlHelper.GetVisualParent<BorePage>(XamlHelper.GetVisualParent<UIElement>(itemToBeInserted as DependencyObject));
-
-            var trv = default(System.Windows.Controls.TreeView);
-
-            var visualParent1 = default(UIElement);
-
-            if (BorePage != null) visualParent1 = XamlHelper.GetVisualParent<UIElement>(BorePage as DependencyObject);
-
-            if (visualParent1 != null) {
-
-                var projectPage = visualParent1 as ProjectPage;
-
-                trv = projectPage == null ? null : (System.Windows.Controls.TreeView)projectPage.MyTreeView;
-
-            }
-
-            if (BorePage != null && BorePage.MyTabControl.SelectedIndex == 1) {
-
-                var EditingBorePage = BorePage;
-
-                if (EditingBorePage != null && EditingBorePage.MyTabControl.SelectedIndex == 1) {
-
-                    switch (EditingBorePage.SpecificTestControl.SelectedIndex) {
-
-                        case 0:
-
-                            generateScheduledTest(TestType.SoilDensity);
-
-                            break;
-
-                        case 1:
-
-                            generateScheduledTest(TestType.USCS);
-
-                            break;
-
-                        case 2:
-
-                            generateScheduledTest(TestType.SpecificGravity);
-
-                            break;
-
-                        case 3:
-
-                            generateScheduledTest(TestType.Compaction);
-
-                            break;
-
-                        case 4:
-
-                            generateScheduledTest(TestType.DirectShear);
-
-                            break;
-
-                        case 5:
-
-                            generateScheduledTest(TestType.UnconfinedCompression);
-
-                            break;
-
-                        case 6:
-
-                            generateScheduledTest(TestType.TriaxialCompression);
-
-                            break;
-
-                        case 7:
-
-                            generateScheduledTest(TestType.Consolidation);
-
-                            break;
-
-                        case 8:
-
-                            generateScheduledTest(TestType.Permeability);
-
-                            break;
-
-                        case 9:
-
-                            generateScheduledTest(TestType.Chemical);
-
-                            break;
-
-                    }
-
-                }
-
-                return;
-
-            }
-
-            if (visualParent1 == null) return;
-
-            if (trv.CheckPropertyNames("SelectedSampleNode", "SelectedTestNode", c => c.GetType() == typeof(TreeViewItem))) {
-
-                var SelectedNode = (TreeViewItem)trv.SelectedItem;
-
-                var sampleNode = SelectedNode;
-
-                if (sampleNode == null) return;
-
-                var selectedSample = (BaseModel)sampleNode.DataContext;
-
-                DependencyObject selectedObject = selectedSample;
-
-                while (selectedObject is TreeViewItem) {
-                    selectedObject = selectedObject.GetParentObject();
-                }
-
-                if (selectedObject.CheckPropertyNames("Bore")) {
-
-                    if (((Bore)selectedObject).FindName(selectedSample.Name) != null) return;
-
-                }
-
-                BaseTest testing = (BaseTest)itemToBeInserted.ClassFactory<BaseTest>(selectedObject);
-
-                testing.Sample = (Sample)selectedObject;
-
-                testing.Bore = ((Sample)testing.Sample).Bore;
-
-                testing.AttachNewItem(selectedObject.GetParent());
-
-                OnPropertyChanged("AvailableSamples");
-
-            }
-
+            TestList.Add(testing);
+            OnPropertyChanged("AvailableSamples");
         }
 
     }

@@ -1,12 +1,4 @@
 using System.Collections.Generic;
-using SO.Lib.Helper;
-using SO.Lib.PropertyEditor;
-using SOLog.Core;
-using SOLog.Print;
-using SOLog.Log;
-using SOLog.LogTest;
-using SOLog.LogTestInsitu;
-using SOLog.Properties;
 using IxvoLia.Shared;
 
 namespace IxvoLia.Model
@@ -22,6 +14,7 @@ namespace IxvoLia.Model
         private int _currentPageIndex;
         private int _totalPages;
         public double LimitationDepth;
+        public ExportMode ExportMode;
         private OutputMode _outputMode;
         private double _depthScale;
         private double _widthScale;
@@ -90,22 +83,36 @@ namespace IxvoLia.Model
         #endregion
 
         #region Public Methods
+        /// <summary>
+        /// Sets the page window of the log (page index of the total, depth per page, ending at LimitationDepth) and the drawing scales.
+        /// </summary>
+        public void SetPage(int pageIndex, int totalPages, double depthPerPage, double logHeight, double widthScale)
+        {
+            _totalPages = totalPages;
+            CurrentPageIndex = pageIndex;
+            DepthPerPage = depthPerPage;
+            LimitationDepth = (pageIndex + 1) * depthPerPage;
+            _logHeight = logHeight;
+            _widthScale = widthScale;
+            _depthScale = logHeight / depthPerPage;
+        }
+        public List<ElementItem> GetItemsGWT() => BoringLog.GetItemsGWT(Bore, _widthScale, _depthScale);
         public List<ElementItem> LabelItemsLocation(bool continuous, bool checkForBoringEnd, bool preventChangingHorzontalAlignment, params ElementItem[] labelItems) => LabelItems.Location(_depthPerPage, LimitationDepth, continuous, _depthScale, checkForBoringEnd, _logHeight, preventChangingHorzontalAlignment, labelItems);
-        public List<ElementItem> GetItemsRuler() => _outputMode == OutputMode.Screen ? Ruler.GetItems(Bore.Spt, DepthScale.DepthScaleSpt, _widthScale, _depthScale) : Ruler.GetItemsPrint(Bore.Spt, DepthScale.DepthScaleSpt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsELV() => Ruler.GetItemsELV(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsSampleType() => BoringLog.GetItemsSampleType(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsUSCS() => BoringLog.GetItemsUSCS(Bore.Spt, ApplicationSettings.ColumnWidthUscs, ApplicationSettings.ColumnWidthUscsDescription, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsSptDigit() => BoringLog.GetItemsSptDigit(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsSoilParticles() => BoringLog.GetItemsSoilParticles(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsFines() => BoringLog.GetItemsFines(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsAtterbergLimits() => BoringLog.GetItemsAtterbergLimits(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsPhysicalCharacteristic() => BoringLog.GetItemsPhysicalCharacteristic(Bore.Spt, _widthScale);
-        public List<ElementItem> GetItemsLabDST() => BoringLog.GetItemsLabDST(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsInsituDST() => BoringLog.GetItemsInsituDST(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsQu() => BoringLog.GetItemsUnconfinedCompression(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsConsolidation() => BoringLog.GetItemsConsolidation(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsTriaxialCompression() => BoringLog.GetItemsTriaxialCompression(Bore.Spt, _widthScale, _depthScale);
-        public List<ElementItem> GetItemsOtherTests() => BoringLog.GetItemsOtherTests(Bore.Spt, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsRuler() => ExportMode == ExportMode.Preview ? Ruler.GetItems(Bore, DepthScale.DepthScaleSpt, _widthScale, _depthScale) : Ruler.GetItemsPrint(Bore, DepthScale.DepthScaleSpt, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsELV() => Ruler.GetItemsELV(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsSampleType() => BoringLog.GetItemsSampleType(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsUSCS() => BoringLog.GetItemsUSCS(Bore, ApplicationSettings.ColumnWidthUscs, ApplicationSettings.ColumnWidthUscsDescription, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsSptDigit() => BoringLog.GetItemsSptDigit(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsSoilParticles() => BoringLog.GetItemsSoilParticles(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsFines() => BoringLog.GetItemsFines(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsAtterbergLimits() => BoringLog.GetItemsAtterbergLimits(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsPhysicalCharacteristic() => BoringLog.GetItemsPhysicalCharacteristic(Bore, _widthScale);
+        public List<ElementItem> GetItemsLabDST() => BoringLog.GetItemsLabDST(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsInsituDST() => BoringLog.GetItemsInsituDST(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsQu() => BoringLog.GetItemsUnconfinedCompression(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsConsolidation() => BoringLog.GetItemsConsolidation(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsTriaxialCompression() => BoringLog.GetItemsTriaxialCompression(Bore, _widthScale, _depthScale);
+        public List<ElementItem> GetItemsOtherTests() => BoringLog.GetItemsOtherTests(Bore, _widthScale, _depthScale);
         #endregion
     }
 }

@@ -1,6 +1,3 @@
-using Microsoft.Research.DynamicDataDisplay;
-using Microsoft.Research.DynamicDataDisplay.DataSources;
-using Microsoft.Research.DynamicDataDisplay.PointMarkers;
 using SOLog.Control;
 using SOLog.Helper;
 using IxvoLia.Model;
@@ -12,8 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Printing;
-using PdfSharp.Xps;
-using FontAwesome.WPF;
 using System.Windows.Xps;
 using System.Windows.Media.Effects;
 using System.Windows.Xps.Serialization;

@@ -4,12 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Device.Location;
 using SOLog.Properties;
 using IxvoLia.Shared;
-using GMap.NET.WindowsPresentation;
-using GMap.NET.MapProviders;
-using GMap.NET;
 using System.Windows.Threading;
 
 namespace IxvoLia.View.Shared

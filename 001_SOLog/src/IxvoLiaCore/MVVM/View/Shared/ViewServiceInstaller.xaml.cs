@@ -1,4 +1,3 @@
-using System.Management;
 using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics;

@@ -1,9 +1,5 @@
 using System.Windows;
-using IxvoLia.LogService.Host;
-using IxvoLia.WcfService;
 using IxvoLia.Model;
-using IxvoLia.Service;
-using LanreZo.Shared;
 using IxvoLia.Shared;
 using System.Configuration;
 

@@ -4,13 +4,9 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using IxvoLia.LogService.Host;
 using System.Dynamic;
-using IxvoLia.WcfService;
 using IxvoLia.Model;
-using IxvoLia.Service;
 using System.Windows.Media.Imaging;
-using LanreZo.Shared;
 using IxvoLia.Shared;
 
 

@@ -1,10 +1,6 @@
 using System.Windows;
 using System.IO;
-using IxvoLia.LogService.Host;
-using IxvoLia.WcfService;
 using IxvoLia.Model;
-using IxvoLia.Service;
-using LanreZo.Shared;
 using IxvoLia.Shared;
 
 

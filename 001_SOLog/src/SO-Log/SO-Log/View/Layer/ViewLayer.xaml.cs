@@ -1,4 +1,5 @@
 using Microsoft.Win32;
+using PdfSharp.Pdf;
 using LanreZo.Model.DOM;
 using LanreZo.View.Document;
 using SOLog.Manager;

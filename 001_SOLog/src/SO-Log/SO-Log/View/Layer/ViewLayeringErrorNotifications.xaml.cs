@@ -1,5 +1,3 @@
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,0 +1,8 @@
+namespace IxvoLia.Shared
+{
+    public enum UserGroup
+    {
+        ReadOnly,
+        ReadWrite
+    }
+}

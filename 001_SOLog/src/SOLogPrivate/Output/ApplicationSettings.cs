@@ -1,0 +1,11 @@
+namespace IxvoLia.Shared
+{
+    /// <summary>
+    /// Widths (px) of the report's soil columns.
+    /// </summary>
+    public static class ApplicationSettings
+    {
+        public static double ColumnWidthUscs = 30;
+        public static double ColumnWidthUscsDescription = 150;
+    }
+}
