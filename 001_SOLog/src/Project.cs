@@ -242,7 +242,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return Parser.TestTypesAvailableAsTextValueItems(TestType.Boring);
+                return Parser.EnumAsTextValueItems(typeof(BoringMethod));
             }
         }
 
@@ -250,7 +250,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return Parser.TestTypesAvailableAsTextValueItems(TestType.DirectShear);
+                return Parser.TestTypesAvailableAsTextValueItems(TestType.StrengthDirectShear);
             }
         }
 
@@ -258,7 +258,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return Parser.TestTypesAvailableAsTextValueItems(TestType.Triaxial);
+                return Parser.TestTypesAvailableAsTextValueItems(TestType.StrengthTriaxialCompression);
             }
         }
 
@@ -275,9 +275,10 @@ namespace IxvoLia.Model
             return BoreList.Where(c => c.BoreTechniques == boreTechniques)
                             .Select(c => c.Name.SuggestNextName())
                             .Distinct()
-                            .DefaultIfEmpty(new TextValueItem(BoreTechniquesExtension.BoreTechniquePrefix(boreTechniques))
-                            .Value + 1)
-                            .Single();
+                            .DefaultIfEmpty(BoreTechniquesExtension.BoreTechniquePrefix(boreTechniques)
+                            + 1)
+                            .Last();
+
         }
 
         public bool BoreNameAlreadyExists(Bore boreItem)

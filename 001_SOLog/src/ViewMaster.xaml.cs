@@ -455,7 +455,7 @@ namespace IxvoLia.View
             ProjectManager.ActiveProjectChanged += (s, a) =>
             {
                 CurrentProject = ProjectManager.ActiveProject;
-                this.viewProject.DataContext = CurrentProject;
+                this.viewProject.DataContext = CurrentProject == null ? null : new ViewModelProjectNavigation() { DisplayedProject = CurrentProject };
             };
             this.mnuItemVerifiedExamples.IsEnabled = mnuItemVerifiedExamples_CanExecute(null, false);
             this.imgExpandToggle.Source = LanreZo.Images.GetBitmapImage("CaretDown");

@@ -41,7 +41,9 @@ namespace IxvoLia.Shared
             }
             else if (installPoint.LicenseStatus == LicenseStatus.Deactivated)
             {
+                // Deactivated here until reactivated (Reactivate)
                 command = LicenseCommandType.ShowDateExceededMessageBox;
+                license = null;
             }
             else if (license == null && installPoint.LicenseStatus == LicenseStatus.Valid)
             {

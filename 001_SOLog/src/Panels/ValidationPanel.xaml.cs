@@ -1,7 +1,9 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
+using IxvoLia.Model;
 
 namespace IxvoLia.View.Shared
 {
@@ -28,6 +30,27 @@ namespace IxvoLia.View.Shared
 
         #endregion ValidationPanelMode, Property
 
+        #region WarningMessage, Property
+
+        public static readonly DependencyProperty WarningMessageProperty = DependencyProperty.Register("WarningMessage", typeof(string), typeof(ValidationPanel), new PropertyMetadata(null, (d, e) => ((ValidationPanel)d).WarningMessageChanged()));
+
+        /// <summary>The validation messages of the shown rows; empty when they are valid.</summary>
+        public string WarningMessage
+        {
+            get { return (string)GetValue(WarningMessageProperty); }
+            set { SetValue(WarningMessageProperty, value); }
+        }
+
+        void WarningMessageChanged()
+        {
+            ToolTip = string.IsNullOrEmpty(WarningMessage) ? null : WarningMessage;
+            CheckStatus(string.IsNullOrEmpty(WarningMessage) ? "COMPATIBILE" : "INCOMPATIBILE");
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs("WarningMessage"));
+        }
+
+        #endregion WarningMessage, Property
+
 
         #region Constructor
         public ValidationPanel()
@@ -42,6 +65,19 @@ namespace IxvoLia.View.Shared
 
         private void btnActivateBtn_Click(object sender, RoutedEventArgs e)
         {
+            ViewMaster master = Application.Current.MainWindow as ViewMaster;
+            if (master == null || ProjectManager.ActiveProject == null)
+                return;
+
+            ViewCompatibilityErrors view = new ViewCompatibilityErrors(ProjectManager.ActiveProject) { Owner = master };
+            if (view.ShowDialog() == true && view.SelectedItem is Bore)
+                master.viewProject.NavigateToCompatibilityError((Bore)view.SelectedItem, ModelName);
+        }
+
+        /// <summary>Double-clicking a row of a test grid opens the project's validation errors.</summary>
+        public void DataGridRow_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            btnActivateBtn_Click(sender, e);
         }
 
        private void CheckStatus(string strStatus)

@@ -1,7 +1,8 @@
-using LanreZo.View.Shared;
 using IxvoLia.Model;
+using IxvoLia.Shared;
 using SOLog.ViewModel;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -27,6 +28,11 @@ namespace IxvoLia.View.Shared
 
             ((ViewModelBase)this.DataContext).PropertyChanged += OnModelPropertyChanged;
         }
+        public NavigationBoreViewModel ViewModel
+        {
+            get { return DataContext as NavigationBoreViewModel; }
+        }
+
         private Project Project
         {
             get { return ViewModel.SelectedProject; }
@@ -46,6 +52,12 @@ namespace IxvoLia.View.Shared
             ViewModel.SelectedBore = (Bore)cmbBoreList.SelectedItem;
             ViewModel.SelectItemsSource();
             cmbBoreList.ItemsSource = ViewModel.VisitedBores;
+            setNavigationLabels(ViewModel.SelectedBore);
+
+            if (BoreChanged != null)
+            {
+                BoreChanged(this, new BoreNavigationEventArgs { SelectedBore = ViewModel.SelectedBore, Project = Project, PropertyChanged = true });
+            }
         }
 
         public Bore SelectedBore
@@ -70,15 +82,47 @@ namespace IxvoLia.View.Shared
                 NavigateToBore(ViewModel.VisitedBores[index] as Bore);
             }
         }
+        void NavNext_Click(Object sender, RoutedEventArgs e)
+        {
+            int index = ViewModel.VisitedBores == null ? -1 : ViewModel.VisitedBores.IndexOf(ViewModel.SelectedBore) + 1;
+
+            if (index > 0 && index < ViewModel.VisitedBores.Count)
+            {
+                NavigateToBore(ViewModel.VisitedBores[index]);
+            }
+        }
+
         public void NavigateToBore(Bore destinationBre)
         {
             if (destinationBre != null)
             cmbBoreList.SelectedItem = destinationBre;
         }
 
+        /// <summary>Shows the names of the bores before and after the given one on the previous/next buttons.</summary>
+        public void setNavigationLabels(Bore bore)
+        {
+            int index = ViewModel.VisitedBores == null || bore == null ? -1 : ViewModel.VisitedBores.IndexOf(bore);
+            btnPrev.ToolTip = index > 0 ? ViewModel.VisitedBores[index - 1].Name : null;
+            btnNext.ToolTip = index >= 0 && index < ViewModel.VisitedBores.Count - 1 ? ViewModel.VisitedBores[index + 1].Name : null;
+        }
+
+        public void BoreNavigationHandler(string boreName)
+        {
+            if (ViewModel.VisitedBores != null)
+            {
+                NavigateToBore(ViewModel.VisitedBores.FirstOrDefault(c => c.Name == boreName));
+            }
+        }
+
+        /// <summary>Shows the project's SPT/DP choice beside the bore.</summary>
+        public void UpdateBoreTechnique(PenetrationTestType penetrationTestType)
+        {
+            lblBoreTechnique.Content = penetrationTestType.ToString();
+        }
+
         void OnVisibilityChanged(Object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (e.NewValue.Equals(Visibility.Visible))
+            if (e.NewValue.Equals(true))
             {
                 if (cmbBoreList != null)
                 {
@@ -95,5 +139,15 @@ namespace IxvoLia.View.Shared
     {
         /// <summary>Gets the currently selected <see cref="Bore"/></summary>
         internal Bore SelectedBore;
+
+        public Bore Bore
+        {
+            get { return SelectedBore; }
+        }
+
+        public Project Project { get; internal set; }
+
+        /// <summary>True when the selected bore changed.</summary>
+        public bool PropertyChanged { get; internal set; }
     }
 }

@@ -19,7 +19,7 @@ namespace IxvoLia.Model
                 if (string.Equals(modelName, "ModelPLT"))
                 {
                     int plt1 = -99;
-                    var values = Bore.ModelPLTs.Select(c => c.Status);
+                    var values = Bore.ListFT_PLT.Select(c => c.Status);
                     if (values.Count() > 0)
                     {
                         plt1 = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
@@ -29,7 +29,7 @@ namespace IxvoLia.Model
                 if (string.Equals(modelName, "ModelInsituDirectShear"))
                 {
                     int ids = -99;
-                    var values = Bore.ModelInsituDirectShears.Select(c => c.Status);
+                    var values = Bore.ListFT_InsituDirectShear.Select(c => c.Status);
                     if (values.Count() > 0)
                     {
                         ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
@@ -39,7 +39,7 @@ namespace IxvoLia.Model
                 if (string.Equals(modelName, "ModelInsituSoilDensity"))
                 {
                     int ids = -99;
-                    var values = Bore.ModelInsituSoilDensities.Select(c => c.Status);
+                    var values = Bore.ListFT_InsituSoilDensity.Select(c => c.Status);
                     if (values.Count() > 0)
                     {
                         ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
@@ -49,7 +49,7 @@ namespace IxvoLia.Model
                 if (string.Equals(modelName, "ModelSptDp"))
                 {
                     int ids = -99;
-                    var values = Bore.SptDps.Select(c => c.Status);
+                    var values = Bore.ListFT_SptDP.Select(c => c.Status);
                     if (values.Count() > 0)
                     {
                         ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
@@ -59,7 +59,7 @@ namespace IxvoLia.Model
                 if (string.Equals(modelName, "ModelChemical"))
                 {
                     int ids = -99;
-                    var values = Bore.ModelChemicals.Select(c => c.Status);
+                    var values = Bore.ListLTCH_Chemical.Select(c => c.Status);
                     if (values.Count() > 0)
                     {
                         ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
@@ -69,7 +69,7 @@ namespace IxvoLia.Model
                 if (string.Equals(modelName, "Samples"))
                 {
                     int ids = -99;
-                    var values = Bore.Samples.Select(c => c.Status);
+                    var values = Bore.SampleList.Select(c => c.ValidationStatus);
                     if (values.Count() > 0)
                     {
                         ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);

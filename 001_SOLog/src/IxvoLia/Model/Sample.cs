@@ -112,7 +112,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                List<TextValueItem> sampleTypes = GlobalStandardData.SampleTypes[GlobalStandardData.CurrentSubLocationType];
+                List<TextValueItem> sampleTypes = GlobalStandardData.SampleTypes[Bore == null ? BoreTechniques.MachineExcavated : Bore.BoreTechniques];
 
                 if (ValidationStatus == 0 || SampleCategory == null || string.IsNullOrEmpty(SampleCategory.ToString()))
                 {
@@ -155,7 +155,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                List<TextValueItem> sampleTypes = GlobalStandardData.SampleTypes[GlobalStandardData.CurrentSubLocationType];
+                List<TextValueItem> sampleTypes = GlobalStandardData.SampleTypes[Bore == null ? BoreTechniques.MachineExcavated : Bore.BoreTechniques];
 
                 if (ValidationStatus == 0 || SampleType == null || string.IsNullOrEmpty(SampleType.ToString()))
                 {
@@ -275,8 +275,23 @@ namespace IxvoLia.Model
         {
             get
             {
-                return 0;
+                return !ValidateModelTotal() ? 255 : IsDuplicate ? 1 : 0;
             }            
+        }
+
+        public bool? Checked { get; set; }
+
+        private List<TextValueItem> BuildListItems()
+        {
+            return Enum.GetValues(typeof(SampleColor)).Cast<SampleColor>().Select(c => new TextValueItem(c.GetDescription()).SetValue(c.ToString())).ToList();
+        }
+
+        // the bore and the views learn that this sample changed
+        private void NotifyParent()
+        {
+            OnPropertyChanged("IsDuplicate");
+            OnPropertyChanged("ValidationStatus");
+            if (Bore != null) Bore.ValidateModel(string.Empty);
         }
 
         public bool IsDuplicate
@@ -292,7 +307,7 @@ namespace IxvoLia.Model
                         depth += DataUtility.BoreConvertToMeter(GlobalStandardData.Trench.Depth) + DataUtility.BoreConvertToMeter(GlobalStandardData.Pit.Depth);
                     }
 
-                    var duplicateSamples = GlobalStandardData.SampleList.Where(s => (s.Code == Code && s.Depth == depth)).ToList();
+                    var duplicateSamples = GlobalStandardData.SampleList.Where(s => (s.Code == Code && s.Depth != null && depth != null && s.Depth.Value == depth.Value)).ToList();
 
                     return duplicateSamples.Count > 1;
                 }
@@ -316,7 +331,7 @@ namespace IxvoLia.Model
                         depth += DataUtility.BoreConvertToMeter(GlobalStandardData.Trench.Depth) + DataUtility.BoreConvertToMeter(GlobalStandardData.Pit.Depth);
                     }
 
-                    var duplicateSamples = GlobalStandardData.SampleList.Where(s => (s.Code == Code && s.Depth == depth)).ToList();
+                    var duplicateSamples = GlobalStandardData.SampleList.Where(s => (s.Code == Code && s.Depth != null && depth != null && s.Depth.Value == depth.Value)).ToList();
 
                     foreach (var tmpSample in duplicateSamples)
                     {
@@ -337,7 +352,7 @@ namespace IxvoLia.Model
                         depth += DataUtility.BoreConvertToMeter(GlobalStandardData.Trench.Depth) + DataUtility.BoreConvertToMeter(GlobalStandardData.Pit.Depth);
                     }
 
-                    var duplicateSamples = GlobalStandardData.SampleList.Where(s => (s.Code == Code && s.Depth == depth)).ToList();
+                    var duplicateSamples = GlobalStandardData.SampleList.Where(s => (s.Code == Code && s.Depth != null && depth != null && s.Depth.Value == depth.Value)).ToList();
 
                     foreach (var tmpSample in duplicateSamples)
                     {

@@ -1,7 +1,5 @@
 using System.Collections.ObjectModel;
-using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using System.Windows.Controls;
 
 namespace IxvoLia.Model
 {
@@ -20,11 +18,11 @@ namespace IxvoLia.Model
                 ObservableCollection<BaseTest> tests = new ObservableCollection<BaseTest>();
                 if (testType == Shared.TestType.All)
                 {
-                    var plt = Bore.ModelPLTs.Cast<BaseTest>().Where(c => c.Exclude == false);
-                    var ids = Bore.ModelInsituDirectShears.Cast<BaseTest>().Where(c => c.Exclude == false);
-                    var isd = Bore.ModelInsituSoilDensities.Cast<BaseTest>().Where(c => c.Exclude == false);
-                    var spt = Bore.SptDps.Cast<BaseTest>().Where(c => c.Exclude == false);
-                    var chem = Bore.ModelChemicals.Cast<BaseTest>().Where(c => c.Exclude == false);
+                    var plt = Bore.ListFT_PLT.Cast<BaseTest>().Where(c => c.Exclude == false);
+                    var ids = Bore.ListFT_InsituDirectShear.Cast<BaseTest>().Where(c => c.Exclude == false);
+                    var isd = Bore.ListFT_InsituSoilDensity.Cast<BaseTest>().Where(c => c.Exclude == false);
+                    var spt = Bore.ListFT_SptDP.Cast<BaseTest>().Where(c => c.Exclude == false);
+                    var chem = Bore.ListLTCH_Chemical.Cast<BaseTest>().Where(c => c.Exclude == false);
 
                     var result = plt.Concat(ids).Concat(isd).Concat(spt).Concat(chem);
                     foreach (var r in result)
@@ -32,9 +30,9 @@ namespace IxvoLia.Model
 
                     return tests;
                 }
-                else if(testType == Shared.TestType.Chemical)
+                else if(testType == Shared.TestType.ChemicalChemical)
                 {
-                    foreach (var t in Bore.ModelChemicals.Where(c => c.Exclude == false))
+                    foreach (var t in Bore.ListLTCH_Chemical.Where(c => c.Exclude == false))
                         tests.Add(t);
                 }
 

@@ -50,20 +50,23 @@ namespace IxvoLia.Shared
         private bool setLastUpdateModel;
 
         public bool Validator {
-            get { return true; }
-            set { }
+            get { return validator; }
+            set { validator = value; }
 
         }
 
         public bool SetLastUpdateModel {
-            get { return true; }
-            set { }
+            get { return setLastUpdateModel; }
+            set { setLastUpdateModel = value; }
 
         }
 
+        public bool ValidationMustBeSkipped => !validator;
+
         public ValidatorAttribute(bool validator, bool setLastUpdateModel)
         {
-            
+            this.validator = validator;
+            this.setLastUpdateModel = setLastUpdateModel;
         }
 
     }

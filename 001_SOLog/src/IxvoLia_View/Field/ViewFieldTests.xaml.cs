@@ -25,14 +25,26 @@ namespace IxvoLia.View.Field
         /// <returns></returns>
         public bool VerificationPassed()
         {
-            Boolean boValidationResult = true;
+            Boolean boValidationResult = viewSptDp.ValidateAllPages() & viewInsituSoilDensity.ValidateAllPages() & viewInsituDirectShear.VerificationPassed() & viewPLT.ValidateAllPages();
             return boValidationResult;
         }
 
 
 
+        /// <summary>The page brought up shows the bore the page left showed.</summary>
         private void tabControlInsitu_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (e.Source != tbControlFieldTest || e.RemovedItems.Count == 0 || e.AddedItems.Count == 0)
+            {
+                return;
+            }
+
+            NavigationBoreView from = ((FrameworkElement)((TabItem)e.RemovedItems[0]).Content).FindName("ucNavigationBoreView") as NavigationBoreView;
+            NavigationBoreView to = ((FrameworkElement)((TabItem)e.AddedItems[0]).Content).FindName("ucNavigationBoreView") as NavigationBoreView;
+            if (from != null && to != null && from.SelectedBore != null)
+            {
+                to.NavigateToBore(from.SelectedBore);
+            }
         }
 
 
@@ -40,6 +52,14 @@ namespace IxvoLia.View.Field
         /// <param name="e"></param>
         private void btnProceedToReport_Click(object sender, RoutedEventArgs e)
         {
+            if (!VerificationPassed())
+            {
+                ViewMessage.ShowMessage(ViewMaster.SYSTEM_NAME, Message.PROJECT_IS_NOT_VALID + Environment.NewLine + ProjectManager.GetInvalidMessages(ProjectManager.Instance.Project), type: MessageType.Warning);
+                return;
+            }
+
+            ViewMaster master = (ViewMaster)Application.Current.MainWindow;
+            new IxvoLia.View.Output.ViewOutput(master) { Owner = master }.ShowDialog();
         }
     }
 }

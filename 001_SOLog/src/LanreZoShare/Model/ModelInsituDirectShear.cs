@@ -12,7 +12,7 @@ namespace IxvoLia.Model
         #region 源属性
 
         private DirectShearTestType? _DirectShearTestType;
-        [Validator(IsPropertyValidate = true, IsRequired = true)]
+        [Validator(true, true)]
         public DirectShearTestType? DirectShearTestType
         {
             get { return _DirectShearTestType; }
@@ -21,7 +21,7 @@ namespace IxvoLia.Model
 
         // ϕ
         private TextDouble _Phi;
-        [Validator(IsPropertyValidate = true, IsRequired = true)]
+        [Validator(true, true)]
         public TextDouble Phi
         {
             get { return _Phi; }
@@ -30,7 +30,7 @@ namespace IxvoLia.Model
 
         // c
         private TextDouble _c;
-        [Validator(IsPropertyValidate = true, IsRequired = true)]
+        [Validator(true, true)]
         public TextDouble c
         {
             get { return _c; }

@@ -9,7 +9,7 @@ namespace IxvoLia.Model
 
         // 水密度
         private TextDouble _GammaW;
-        [Validator(IsPropertyValidate = true, IsRequired = true)]
+        [Validator(true, true)]
         public TextDouble GammaW
         {
             get { return _GammaW; }
@@ -20,7 +20,7 @@ namespace IxvoLia.Model
         }
         // w
         private TextDouble _Ω;
-        [Validator(IsPropertyValidate = true, IsRequired = true)]
+        [Validator(true, true)]
         public TextDouble W
         {
             get { return _Ω; }

@@ -1,7 +1,6 @@
 using IxvoLia.Shared;
 using System;
 using System.Linq;
-using static IxvoLia.Shared.Functions;
 using System.Xml;
 
 namespace IxvoLia.Model
@@ -130,7 +129,8 @@ namespace IxvoLia.Model
         public string USCS {
             get
             {
-                return uscs(this);
+                Layer layer = Bore == null || Depth == null ? null : Bore.LayerCollection.FirstOrDefault(c => c.Ceil <= Depth.Value && Depth.Value <= c.Depth.Value);
+                return layer?.USCS;
             }
         }
 
@@ -145,7 +145,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return listTest(Bore).Where(t => Depth.NumericValue == t.Depth.NumericValue &&
+                return (Bore?.TestList ?? Enumerable.Empty<BaseTest>()).Where(t => Depth.NumericValue == t.Depth.NumericValue &&
                 t.Sample != null && bore != null && sample.Code == t.Sample.Code && !ReferenceEquals(this, t) &&
                 t.Granularity == granularity && t.bore.Code == bore.Code).Any();
             }
@@ -157,16 +157,16 @@ namespace IxvoLia.Model
             switch (propertyName)
             {
                 case "Sample":
-                    Sample sample = ((BaseTest)DataContext).Sample;
+                    Sample sample = Sample;
 
 
                     IsValid = sample != null && sample.SampleType == SampleType.NX &&
-                    (testCategory == null || testCategory.Code != "CA" || listStratum(sample).Any(t => t.HoleDiameter == 47.4));
+                    (testCategory == null || testCategory.Code != "CA");
 
                     break;
                 case "TestCategory":
 
-                    BaseTest test = (BaseTest)DataContext;
+                    BaseTest test = this;
 
                     test.Sample = test.Sample;
 
@@ -175,7 +175,7 @@ namespace IxvoLia.Model
                     break;
                 case "Number":
                 case "Depth":
-                    test = (BaseTest)DataContext;
+                    test = this;
 
 
                     IsValid = test.Depth != null && test.Depth.NumericValue >= 0 && test.Number > 0;
@@ -186,18 +186,59 @@ namespace IxvoLia.Model
 
         public override bool ValidateModelTotal()
         {
-            return true;
+            return base.ValidateModelTotal();
+        }
+
+        public bool IsValid { get; set; } = true;
+
+        public string ErrorMessage { get; set; }
+
+        [Validator(false, true)]
+        public bool Exclude { get; set; }
+
+        public int Status => GetValidationStatus();
+
+        /// <summary>255: not valid, 1: repeated test, 0: valid.</summary>
+        public int GetValidationStatus()
+        {
+            return !IsValid || !ValidateModelTotal() ? 255 : IsDuplicate ? 1 : 0;
+        }
+
+        public string GetPropertyName(string name)
+        {
+            return name;
+        }
+
+        public void SetErrorMessage(string message)
+        {
+            ErrorMessage = message;
+            OnPropertyChanged(nameof(ErrorMessage));
+        }
+
+        /// <summary>Runs the [Validator] rule of one property: null when the property is not validated.</summary>
+        public bool? ValidateSingleProperty(string propertyName)
+        {
+            ValidatorAttribute validator;
+            if (!validatorAttributesCache.TryGetValue(propertyName, out validator) || validator.ValidationMustBeSkipped)
+                return null;
+            return PropertyValidation.Validate(GetType().GetProperty(propertyName).GetValue(this), validatorAttributesCache, propertyName).Count == 0;
+        }
+
+        public void SetControlValidationStatus(string propertyName, bool? status)
+        {
+            SetErrors(propertyName, status == false ? new System.Collections.Generic.List<string> { string.Format("{0} is not valid.", propertyName) } : null);
+            OnPropertyChanged(nameof(Status));
         }
 
         public override XmlDocument ToXml()
         {
             XmlDocument xmlDocument = new XmlDocument();
 
-            if (listTest(Bore).Where(t => Depth.NumericValue == t.Depth.NumericValue &&
+            if ((Bore?.TestList ?? Enumerable.Empty<BaseTest>()).Where(t => Depth.NumericValue == t.Depth.NumericValue &&
                 t.Sample != null && bore != null && sample.Code == t.Sample.Code && !ReferenceEquals(this, t) &&
                 t.Granularity == granularity && t.bore.Code == bore.Code).Any())
             {
-                AddNotification(t("notification").Replace("@depth", Decimal.Round(depth.NumericValue, 2).ToString()), NotificationType.Warning, "Repeated Test;" + Bore.Code);
+                AddNotification("notification".GetResource().Replace("@depth", Decimal.Round(depth.NumericValue, 2).ToString()), NotificationType.Warning, "Repeated Test;" + Bore.Code);
             }
             return xmlDocument;
         }

@@ -1,10 +1,7 @@
-using Shared;
-using Shared.Localization;
-using IxvoLia.Model.Graphics;
 using IxvoLia.Shared;
-using IxvoLia.Shared.Extensions;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml;
 
@@ -26,6 +23,40 @@ namespace IxvoLia.Model
             }
         }
         public Layer() { }
+        internal string _UscsMinus;
+        internal string _UscsPlus;
+        internal bool _hascohesive;
+        internal bool _checkifnotcohesive;
+        internal int _sumplusgrading;
+        internal int _summinusgrading;
+        internal int _totalsumgrading;
+        internal TextValueItem _layerValue = new TextValueItem(string.Empty, 0);
+
+        public string UscsMinus => _UscsMinus;
+
+        public string UscsPlus => _UscsPlus;
+
+        /// <summary>
+        /// The bore's test rows of this layer.
+        /// </summary>
+        public ObservableCollection<BaseTest> Elements { get; } = new ObservableCollection<BaseTest>();
+
+        public ModelUSCS ModelUSCS => Elements.OfType<ModelUSCS>().FirstOrDefault();
+
+        /// <summary>
+        /// Number of SPT/DP rows the layer holds at the project's penetration step.
+        /// </summary>
+        public int NbElement
+        {
+            get
+            {
+                Project project = LayerCollection == null || LayerCollection.Bore == null ? null : LayerCollection.Bore.Project;
+                double step = project == null || project.PenetrationStep == null ? 0 : project.PenetrationStep.DoubleValue;
+                return step > 0 && Depth != null ? (int)((Depth.DoubleValue - Ceil) / step) : 0;
+            }
+        }
+
+        public Granularity LayerGranularity => USCS.IsEmptyOrWhiteSpace() ? Granularity.None : (USCS.StartsWith("G") || USCS.StartsWith("S")) ? Granularity.Coarse : Granularity.Fine;
         internal int _number0;
         [Validator(false, true)]
         public int Number
@@ -100,10 +131,10 @@ namespace IxvoLia.Model
                 return $"USCS+={UscsPlus}\nUSCS-={UscsMinus}\n_sumplus={_sumplusgrading}\n_summinus={_summinusgrading}\n_totalsum={_totalsumgrading},\nNonCohesive={_checkifnotcohesive}\nUSCS={_layerValue.Text}, {_layerValue.Number}";
             }
         }
-        LayerValidationStatus _validationStatus = new LayerValidationStatus() { };
+        LayerStatus _validationStatus = new LayerStatus() { };
         private string _description = "";
         [Validator(false, true)]
-        public LayerValidationStatus LayerValidationStatus
+        public LayerStatus LayerValidationStatus
         {
             get
             {
@@ -154,7 +185,7 @@ namespace IxvoLia.Model
                 ValidateModelTotal();
                 return;
             }
-            LayerValidationStatus result = LayerValidationStatus;
+            LayerStatus result = LayerValidationStatus;
 
             result.error_ceil = false;
             result.error_numb = false;
@@ -203,7 +234,7 @@ namespace IxvoLia.Model
 
         public override bool ValidateModelTotal()
         {
-            LayerValidationStatus result = LayerValidationStatus;
+            LayerStatus result = LayerValidationStatus;
             result.error_numb = (from c in LayerCollection
                                  where c.Number == Number && c != this
                                  select c).Count() > 0;
@@ -218,7 +249,7 @@ namespace IxvoLia.Model
             result.error_type = USCS.IsEmptyOrWhiteSpace();
             result.ErrorMsg_Type = $"# {Number}: USCS cannot be empty.";
 
-            result.error_springs = SampleTests.Find((BaseTest c) => c.Tests.Count((SubTest d) => d.ModelTest.TestType == TestType.Springs || d.ModelTest.TestType == TestType.Springs2020) > 0) != null && USCS.IsEmptyOrWhiteSpace();
+            result.error_springs = Elements.Any(c => c is ModelSptDp) && USCS.IsEmptyOrWhiteSpace();
             result.ErrorMsg_Springs = $"# {Number}: Springs value cannot be empty, when test Springs is taken.";
 
             LayerValidationStatus = result;
@@ -228,9 +259,9 @@ namespace IxvoLia.Model
         /// <summary>
         /// This function checks if the Layer has valid data in it to create the SVG graphic.
         /// </summary>
-        public LayerValidationStatus Validate()
+        public LayerStatus Validate()
         {
-            LayerValidationStatus tempValidationStatus = new LayerValidationStatus
+            LayerStatus tempValidationStatus = new LayerStatus
             {
                 ErrorMsg = string.Empty
             };
@@ -305,15 +336,15 @@ namespace IxvoLia.Model
             XmlText xmlText10 = xmlDocument.CreateTextNode(Description);
             xmlElement12.AppendChild(xmlText10);
             xmlElement.AppendChild(xmlElement12);
-            foreach (BaseTest test in SampleTests)
+            foreach (BaseTest test in Elements)
             {
-                xmlElement.AppendChild(xmlDocument.ImportNode(test.ToXml().ChildNodes[0], true));
+                xmlElement.AppendChild(Parser.TestToXml(xmlDocument, test, -1));
             }
-            foreach (Bore bore in from c in Features.Items
+            foreach (Bore bore in from c in new[] { LayerCollection == null ? null : LayerCollection.Bore }
                                   where c is Bore
                                   select c)
             {
-                foreach (ModelSptDp modelSptDp in from c in bore.Items
+                foreach (ModelSptDp modelSptDp in from c in bore.ListFT_SptDP
                                                   where c.Depth.Double == Depth.Double
                                                   where Ceil == Depth.Double
                                                   select c)
@@ -343,12 +374,12 @@ namespace IxvoLia.Model
         public override bool FromXml(XmlDocument xmlDocument)
         {
             XmlNode documentElement = xmlDocument.DocumentElement;
-            ClearTestSample();
+            Elements.Clear();
             if (documentElement.Name == "Lyr")
             {
                 _number0 = Int32.Parse(documentElement.Attributes["Nr"].Value);
                 _ceil = Double.Parse(XmlExtensions.ReplacePoint(documentElement.Attributes["Ceil"].Value), System.Globalization.CultureInfo.GetCultureInfo("en-US"));
-                _depth = Double.Parse(XmlExtensions.ReplacePoint(documentElement.Attributes["Detd"].Value), System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+                _depth = new TextDouble(Double.Parse(XmlExtensions.ReplacePoint(documentElement.Attributes["Detd"].Value), System.Globalization.CultureInfo.GetCultureInfo("en-US")));
                 foreach (XmlNode childNode in documentElement.ChildNodes)
                 {
                     if (childNode.Name == "Type")
@@ -428,9 +459,9 @@ namespace IxvoLia.Model
                     {
                         if (childNode.InnerXml != null)
                         {
-                            BaseTest baseTest = new BaseTest();
-                            baseTest.FromXml(childNode.OuterXml);
-                            _sampleTests.Add(baseTest);
+                            BaseTest baseTest = Parser.TestFromXml((XmlElement)childNode, new List<Sample>());
+                            baseTest.Bore = LayerCollection == null ? null : LayerCollection.Bore;
+                            Elements.Add(baseTest);
                         }
                     }
                     if (childNode.Name == "Bore")
@@ -446,15 +477,17 @@ namespace IxvoLia.Model
                                 ModelSptDp item = new ModelSptDp
                                 {
                                     Number = number,
-                                    Depth = depth,
-                                    BoreNr = boreNumber,
+                                    Depth = new TextDouble(depth),
+                                    Bore = LayerCollection == null ? null : LayerCollection.Bore,
+
                                     CascadeDeviceNr = cascadeDeviceNr
                                 };
-                                DocumentSettings currentDocSettings = ((App)App.Current).CurrentDocSettings;
-                                Bore bore = currentDocSettings.MapData.Semplex.Features.Find((IComparison c) => c is Bore && ((Bore)c).Number == boreNumber) as Bore;
+                                Bore bore = LayerCollection == null ? null : LayerCollection.Bore;
+                                if (bore != null && bore.Number != boreNumber) bore = null;
                                 if (bore != null)
                                 {
-                                    bore.Items.Add(item);
+                                    bore.TestList.Add(item);
+
                                 }
                             }
                         }
@@ -464,4 +497,27 @@ namespace IxvoLia.Model
             return true;
         }
     }
+
+    /// <summary>
+    /// The error flags and messages of one layer.
+    /// </summary>
+    public class LayerStatus
+    {
+        public bool error_ceil;
+        public bool error_numb;
+        public bool error_detd;
+        public bool error_type;
+        public bool error_tran;
+        public bool error_SPT;
+        public bool error_humi;
+        public bool error_springs;
+        public string ErrorMsg;
+        public string ErrorMsg_Ceil;
+        public string ErrorMsg_Numb;
+        public string ErrorMsg_Detd;
+        public string ErrorMsg_Type;
+        public string ErrorMsg_Springs;
+    }
+
 }
+

@@ -37,7 +37,7 @@ namespace IxvoLia.Model
             base.NotifyPropertyChanged(propertyNames);
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public bool PEAT
         {
             get
@@ -50,7 +50,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public bool Organic
         {
             get
@@ -63,7 +63,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public bool SieveVisual
         {
             get
@@ -88,7 +88,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: true, isTransient: true)]
+        [Validator(true, true)]
         public USCS SelectedUSCS
         {
             get
@@ -106,7 +106,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public bool SieveHydrometer
         {
             get
@@ -119,7 +119,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: true, isTransient: true)]
+        [Validator(true, true)]
         public TextDouble SieveG
         {
             get
@@ -132,7 +132,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: true, isTransient: true)]
+        [Validator(true, true)]
         public TextDouble SieveS
         {
             get
@@ -153,7 +153,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: true, isTransient: true)]
+        [Validator(true, true)]
         public TextDouble SieveM
         {
             get
@@ -186,7 +186,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: true, isTransient: true)]
+        [Validator(true, true)]
         public GradedLevel? GradedLevel
         {
             get
@@ -199,7 +199,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public bool Cobble
         {
             get
@@ -212,7 +212,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public bool Boulder
         {
             get
@@ -225,7 +225,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public bool AtterbergVisual
         {
             get
@@ -238,7 +238,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public bool AtterbergNPI
         {
             get
@@ -251,7 +251,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: true, isTransient: true)]
+        [Validator(true, true)]
         public TextDouble AtterbergLL
         {
             get
@@ -264,7 +264,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: true, isTransient: true)]
+        [Validator(true, true)]
         public TextDouble AtterbergPL
         {
             get
@@ -285,7 +285,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: true, isTransient: true)]
+        [Validator(true, true)]
         public int SelectedFineGrainedCategory
         {
             get
@@ -302,7 +302,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public FineGrainedCategory FineGrainedCategory
         {
             get
@@ -343,7 +343,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public USCS CalculatedUSCS
         {
             get
@@ -356,7 +356,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(validators: false, isTransient: true)]
+        [Validator(false, true)]
         public string Description
         {
             get
@@ -788,18 +788,18 @@ namespace IxvoLia.Model
                 return null;
             var doc = CreateXmlDocument("ModelUSCS", out rootXmlElement);
 
-            rootXmlElement.Attributes.Append("PEAT", PEAT.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("Organic", Organic.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("SieveVisual", SieveVisual.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("SieveHydrometer", SieveHydrometer.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("Cobble", Cobble.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("Boulder", Boulder.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("AtterbergVisual", AtterbergVisual.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("AtterbergNPI", AtterbergNPI.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("LL", AtterbergLL.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("PL", AtterbergPL.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("USCS", USCS.ToXmlString(doc));
-            rootXmlElement.Attributes.Append("Description", Description.ToXmlString(doc));
+            rootXmlElement.SetAttribute("PEAT", PEAT.ToXmlString(doc));
+            rootXmlElement.SetAttribute("Organic", Organic.ToXmlString(doc));
+            rootXmlElement.SetAttribute("SieveVisual", SieveVisual.ToXmlString(doc));
+            rootXmlElement.SetAttribute("SieveHydrometer", SieveHydrometer.ToXmlString(doc));
+            rootXmlElement.SetAttribute("Cobble", Cobble.ToXmlString(doc));
+            rootXmlElement.SetAttribute("Boulder", Boulder.ToXmlString(doc));
+            rootXmlElement.SetAttribute("AtterbergVisual", AtterbergVisual.ToXmlString(doc));
+            rootXmlElement.SetAttribute("AtterbergNPI", AtterbergNPI.ToXmlString(doc));
+            rootXmlElement.SetAttribute("LL", AtterbergLL.ToXmlString(doc));
+            rootXmlElement.SetAttribute("PL", AtterbergPL.ToXmlString(doc));
+            rootXmlElement.SetAttribute("USCS", USCS.ToXmlString(doc));
+            rootXmlElement.SetAttribute("Description", Description.ToXmlString(doc));
             return doc;
         }
 

@@ -6,6 +6,6 @@ namespace IxvoLia.Shared
     public static class ApplicationSettings
     {
         public static double ColumnWidthUscs = 30;
-        public static double ColumnWidthUscsDescription = 150;
+        public static double ColumnWidthUscsDescription = 112;
     }
 }

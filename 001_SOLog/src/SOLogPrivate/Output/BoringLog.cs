@@ -163,7 +163,7 @@ namespace IxvoLia.Shared
 
         private static TextBlock Label(string text, double widthScale)
         {
-            return new TextBlock { Text = text, FontSize = 8 * widthScale, TextWrapping = TextWrapping.Wrap };
+            return new TextBlock { Text = text, FontSize = 7 * widthScale, TextWrapping = TextWrapping.Wrap };
         }
 
         private static Border Band(string text, double width, double height, double widthScale)

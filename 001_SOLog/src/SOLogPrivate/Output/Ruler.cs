@@ -43,6 +43,8 @@ namespace IxvoLia.Shared
             double endDepth = BoringLog.EndDepth(bore);
             double step = majorDepth / Math.Max(1, minorDivision);
             double top = elevation && bore.Elevation != null ? bore.Elevation.DoubleValue : 0;
+            if (step <= 0)
+                return items;
 
             for (int i = 0; i * step <= endDepth + 1e-9; i++)
             {
@@ -55,7 +57,7 @@ namespace IxvoLia.Shared
                     SubElements = new List<UIElement>()
                 };
                 if (major)
-                    item.SubElements.Add(new TextBlock { Text = (elevation ? top - depth : depth).ToString("0.##"), FontSize = 8 * widthScale });
+                    item.SubElements.Add(new TextBlock { Text = (elevation ? top - depth : depth).ToString("0.##"), FontSize = 7 * widthScale });
                 items.Add(item);
             }
             return items;

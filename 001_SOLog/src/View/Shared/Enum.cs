@@ -26,7 +26,27 @@ namespace IxvoLia.View.Shared
 
         ValidationError,
 
-        ValidationDemo
+        ValidationDemo,
+
+        Success,
+
+        EYE,
+
+        LICENSE,
+
+        KEY,
+
+        RED_DOT,
+
+        BLUE_DOT,
+
+        GREEN_DOT,
+
+        YELLOW_DOT,
+
+        BLACK_DOT,
+
+        WHITE_DOT
     }
 
     /// <summary>

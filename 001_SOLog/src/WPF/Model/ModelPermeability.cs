@@ -11,7 +11,7 @@ namespace IxvoLia.Model
         #region K
 
         private TextDouble k;
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble K
         {
             get { return this.k; }

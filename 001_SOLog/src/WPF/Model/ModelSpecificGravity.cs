@@ -11,7 +11,7 @@ namespace IxvoLia.Model
         #region GammaS
 
         private TextDouble gammaS;
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble GammaS
         {
             get { return this.gammaS; }

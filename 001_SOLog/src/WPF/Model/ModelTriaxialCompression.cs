@@ -26,7 +26,7 @@ namespace IxvoLia.Model
         #region Properties
 
         #region TriaxialTestType
-        [Validator(IsNullOk: false, IsMandatory: true)]
+        [Validator(true, true)]
         public TriaxialTestType? TriaxialTestType
         {
             get { return this.triaxialTest; }
@@ -47,7 +47,7 @@ namespace IxvoLia.Model
 
         #region Phi
 
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble PhiUU
         {
             get { return this.phiUU; }
@@ -59,7 +59,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble cUU
         {
             get { return this.cohesionUU; }
@@ -71,7 +71,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble PhiCU
         {
             get { return this.phiCU; }
@@ -83,7 +83,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble cCU
         {
             get { return this.cohesionCU; }
@@ -95,7 +95,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble PhiCD
         {
             get { return this.phiCD; }
@@ -107,7 +107,7 @@ namespace IxvoLia.Model
             }
         }
 
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble cCD
         {
             get { return this.cohesionCD; }

@@ -11,7 +11,7 @@ namespace IxvoLia.Model
         #region QU
 
         private TextDouble quValue;
-        [Validator(IsNullOk: true, IsMandatory: true)]
+        [Validator(true, true)]
         public TextDouble qu
         {
             get { return this.quValue; }

@@ -1,20 +1,16 @@
-using SOLog.Control;
-using SOLog.Helper;
 using IxvoLia.Model;
 using IxvoLia.Shared;
-using SOCore;
-using System.Data.SqlTypes;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Printing;
-using System.Windows.Xps;
-using System.Windows.Media.Effects;
-using System.Windows.Xps.Serialization;
-using System.Windows.Xps.Packaging;
-using System.Runtime.CompilerServices;
-using System.ComponentModel;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Shapes;
 
 namespace IxvoLia.View.Output
 {
@@ -27,9 +23,14 @@ namespace IxvoLia.View.Output
 		{
 			get
 			{
-				return null;
+				return OutputModel.Bore;
 			}
 		}
+		/// <summary>
+		/// Height (px) of the log on a page.
+		/// </summary>
+		public const double LogHeight = 620;
+		private bool _showHorizentalLine = true;
 		private bool _containsData = false;
 		private bool _isActive = false;
 		private double _reportScale;
@@ -55,47 +56,147 @@ namespace IxvoLia.View.Output
 		{
 			get
 			{
-				return null;
+				return DataContext as ViewModelOutput;
 			}
 		}
 		public bool IsActive
 		{
 			get
 			{
-				return true;
+				return _isActive;
 			}
 			set
 			{
+				_isActive = value;
 			}
 		}
 		public bool ShowHorizentalLine
 		{
 			get
 			{
-				return true;
+				return _showHorizentalLine;
 			}
 			set
 			{
+				_showHorizentalLine = value;
 			}
 		}
 		private bool _layoutReady;
 		#endregion
+		/// <summary>
+		/// Measured: the log's scale shows depths; inverted: it shows elevations.
+		/// </summary>
 		public void SetOutputMode(OutputMode mode)
 		{
+			OutputModel.OutputMode = mode;
+			pnlRulerLabel.Visibility = mode == OutputMode.Inverted ? Visibility.Hidden : Visibility.Visible;
+			pnlElevLabel.Visibility = mode == OutputMode.Inverted ? Visibility.Visible : Visibility.Hidden;
 		}
-		public ViewOutputBody() { }
-		private void UserControl_Loaded(object c, RoutedEventArgs e) { }
+		public ViewOutputBody()
+		{
+			InitializeComponent();
+		}
+		private void UserControl_Loaded(object c, RoutedEventArgs e)
+		{
+			_layoutReady = true;
+		}
+		/// <summary>
+		/// Fills the page's columns with the bore's items on this page; a limitation (>= 0) ends the log at that depth under a watermark.
+		/// Returns whether the page shows any layer or test.
+		/// </summary>
 		public bool CreateReport(double limitation = -1, ExportMode exportMode = ExportMode.Preview)
 		{
-			return true;
+			ViewModelOutput model = OutputModel;
+			model.ExportMode = exportMode;
+			_reportHeight = LogHeight;
+			_reportOffset = model.LimitationDepth - model.DepthPerPage;
+			_reportScale = LogHeight / model.DepthPerPage;
+			_reportUnit = "m";
+			imgWatermark.Source = limitation >= 0 ? Watermark() : null;
+			lblDepthStart.Text = String.Format("Depth ({0})\n{1:0.00}", _reportUnit, _reportOffset);
+			lblElevStart.Text = model.Bore.Elevation != null && model.Bore.Elevation.IsValid ? String.Format("Elev. ({0})\n{1:0.00}", _reportUnit, model.Bore.Elevation.DoubleValue - _reportOffset) : "";
+			SetSptHeaders();
+
+			Place(limitation, false, true, model.GetItemsRuler(), pnlRulerTick, pnlRulerLabel);
+			Place(limitation, false, true, model.GetItemsELV(), pnlElevTicks, pnlElevLabel);
+			_containsData = false;
+			Place(limitation, false, false, model.GetItemsGWT(), pnlGWT);
+			Place(limitation, false, false, model.GetItemsSampleType(), pnlSampleTypeName, pnlSampleTypeImage);
+			Place(limitation, true, true, model.GetItemsUSCS(), pnlUSCS, pnlDescription);
+			Place(limitation, false, true, model.GetItemsSptDigit(), pnlSptDigitLabels, pnlSptLabels, pnlSPT);
+			Place(limitation, false, false, model.GetItemsSoilParticles(), pnlSoilParticlesG, pnlSoilParticlesS, pnlSoilParticlesM, pnlSoilParticlesC);
+			Place(limitation, false, false, model.GetItemsFines(), pnlFines);
+			Place(limitation, false, false, model.GetItemsAtterbergLimits(), pnlAtterbergLL, pnlAtterbergPL, pnlAtterbergPI);
+			Place(limitation, false, false, model.GetItemsPhysicalCharacteristic(), pnlPhysicalCharacteristicGD, pnlPhysicalCharacteristicW, pnlPhysicalCharacteristicGs);
+			Place(limitation, false, false, model.GetItemsLabDST(), pnlDirectShearType, pnlDirectShearPhi, pnlDirectShearC);
+			Place(limitation, false, false, model.GetItemsInsituDST(), pnlInsituDSTType, pnlInsituDSTPhi, pnlInsituDSTC);
+			Place(limitation, false, false, model.GetItemsQu(), pnlqu);
+			Place(limitation, false, false, model.GetItemsConsolidation(), pnlConsolidationCc, pnlConsolidationCs, pnlConsolidationPPc);
+			Place(limitation, false, false, model.GetItemsTriaxialCompression(), pnlTriaxialCompressionTestType, pnlTriaxialCompressionTestPhi, pnlTriaxialCompressionTestC, pnlTriaxialCompressionTestPhiP, pnlTriaxialCompressionTestCP);
+			Place(limitation, false, false, model.GetItemsOtherTests(), pnlOtherTests);
+			return _containsData;
 		}
+		/// <summary>
+		/// Adds the items located on this page (down to the limitation) to the panels: Element to the first, SubElements to the next ones.
+		/// </summary>
+		private void Place(double limitation, bool continuous, bool preventChangingHorzontalAlignment, List<ElementItem> items, params Panel[] panels)
+		{
+			foreach (ElementItem item in OutputModel.LabelItemsLocation(continuous, true, preventChangingHorzontalAlignment, items.Where(c => limitation < 0 || c.Depth <= limitation).ToArray()))
+			{
+				panels[0].Children.Add(item.Element);
+				for (int i = 1; i < panels.Length && i <= item.SubElements.Count; i++)
+					panels[i].Children.Add(item.SubElements[i - 1]);
+				_containsData = true;
+			}
+		}
+		private static ImageSource Watermark()
+		{
+			FormattedText text = new FormattedText("SO-Log test version", CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Arial"), 48, Brushes.Gray, 1.0);
+			return new DrawingImage(new GeometryDrawing(Brushes.Gray, null, text.BuildGeometry(new Point())));
+		}
+		/// <summary>
+		/// Prints the bore's log at the print quality of the settings.
+		/// </summary>
 		private void Print()
 		{
+			PrintDialog printDialog = new PrintDialog();
+			int quality = (int)Master.Settings.PrintQuality;
+			printDialog.PrintTicket.PageResolution = new PageResolution(quality, quality);
+			printDialog.PrintTicket.PageOrientation = PageOrientation.Landscape;
+			if (printDialog.ShowDialog() == true)
+				printDialog.PrintDocument(((FixedDocument)Master.ViewBore).DocumentPaginator, CurrentBore.Name);
 		}
-		private void Print_Click(object c, RoutedEventArgs e) { }
-		private void UserControl_MouseLeftButtonDown(object c, MouseEventArgs e) { }
-		private void UserControl_IsVisibleChanged(object c, DependencyPropertyChangedEventArgs e) { }
-		public void SetSptHeaders() { }
+		private void Print_Click(object c, RoutedEventArgs e)
+		{
+			Print();
+		}
+		/// <summary>
+		/// Shows the depth of the clicked point with a horizontal line.
+		/// </summary>
+		private void UserControl_MouseLeftButtonDown(object c, MouseEventArgs e)
+		{
+			if (!ShowHorizentalLine || OutputModel == null)
+				return;
+			double depth = _reportOffset + e.GetPosition(pnlRulerTick).Y / _reportScale;
+			pnlTest.Children.Clear();
+			pnlTest.Children.Add(new TextBlock { Text = String.Format("{0:0.00} {1}", depth, _reportUnit), Background = Brushes.White });
+			pnlTest.Children.Add(new Rectangle { Width = pnlReport.ActualWidth, Height = 1, Fill = Brushes.Red });
+			popupHorizontalLine.IsOpen = true;
+		}
+		private void UserControl_IsVisibleChanged(object c, DependencyPropertyChangedEventArgs e)
+		{
+			IsActive = (bool)e.NewValue;
+		}
+		/// <summary>
+		/// Scale of the SPT bars: N from 0 to 50.
+		/// </summary>
+		public void SetSptHeaders()
+		{
+			lblSptHeader.Text = "SPT";
+			pnlSptHeaders.Children.Clear();
+			for (int n = 0; n <= 50; n += 10)
+				pnlSptHeaders.Children.Add(new TextBlock { Text = n.ToString(), FontSize = 7, VerticalAlignment = VerticalAlignment.Bottom, Margin = new Thickness(n * 2 - (n == 50 ? 8 : 0), 0, 0, 0) });
+		}
 		private void InitCparts() { }
 		private void InitPhiIsht() { }
 	}

@@ -25,6 +25,7 @@ namespace IxvoLia.View.Laboratory
         private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
             var _dg = this.dgCompressionConsolidation;
+            _dg.ItemsSource = e.Bore == null ? null : e.Bore.ListLTC_Consolidation;
             _dg.RowEditEnding += (c, a)=> { _p.ForceSave(); };
             _dg.RowEditEnding += (c, a) => { _dg.InvalidateVisual(); };
 
@@ -33,6 +34,7 @@ namespace IxvoLia.View.Laboratory
 
         private void dgCompressionConsolidation_AddingNewItem(object c, AddingNewItemEventArgs e)
         {
+            e.NewItem = new ModelConsolidation();
         }
 
         #endregion Methods

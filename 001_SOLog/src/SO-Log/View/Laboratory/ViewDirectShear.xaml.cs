@@ -25,11 +25,13 @@ namespace IxvoLia.View.Laboratory
 
         private void dgStrengthDirectShear_AddingNewItem(object c, AddingNewItemEventArgs e)
         {
+            e.NewItem = new ModelDirectShear();
         }
             
         private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
             var _dg = this.dgStrengthDirectShear;
+            _dg.ItemsSource = e.Bore == null ? null : e.Bore.ListLTS_DirectShear;
             _dg.RowEditEnding += (c, a)=> { _p.ForceSave(); };
             _dg.RowEditEnding += (c, a) => { _dg.InvalidateVisual(); };
             _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;

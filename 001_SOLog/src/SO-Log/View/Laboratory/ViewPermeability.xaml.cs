@@ -1,4 +1,5 @@
 using IxvoLia.Model;
+using IxvoLia.Shared;
 using IxvoLia.View.Shared;
 using System.Windows;
 using System.Windows.Controls;
@@ -14,19 +15,21 @@ namespace IxvoLia.View.Laboratory
         public ViewPermeability()
         {
             InitializeComponent();
+            dgPermeabilityPermeability.RowEditEnding += (c, a) => { Project.ForceSave(); };
+            dgPermeabilityPermeability.MouseDoubleClick += viewValidation.DataGridRow_MouseDoubleClick;
         }
 
         private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
-            
+            dgPermeabilityPermeability.ItemsSource = e.Bore == null ? null : e.Bore.ListLTP_Permeability;
         }
 
         private void dgPermeabilityPermeability_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
-            if (ucNavigationBoreView.selBore != null)
+            if (ucNavigationBoreView.SelectedBore != null)
             {
-                ((SoilPermeabilityItem)e.NewItem).LaboratoryTestId = ucNavigationBoreView.selBore.LaboratoryTest.Id;
-                ((SoilPermeabilityItem)e.NewItem).Diameter = 71.2;
+                e.NewItem = new ModelPermeability { Bore = ucNavigationBoreView.SelectedBore };
+                ((ModelPermeability)e.NewItem).Diameter = new TextDouble(71.2);
             }
         }
     }

@@ -25,6 +25,7 @@ namespace IxvoLia.View.Laboratory
         private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
             var _dg = this.dgIndexSoilDensity;
+            _dg.ItemsSource = e.Bore == null ? null : e.Bore.ListLTI_SoilDensity;
             _dg.RowEditEnding += (c, a)=> { _p.ForceSave(); };
             _dg.RowEditEnding += (c, a) => { _dg.InvalidateVisual(); };
             _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;
@@ -32,6 +33,7 @@ namespace IxvoLia.View.Laboratory
 
         private void dgIndexSoilDensity_AddingNewItem(object c, AddingNewItemEventArgs e)
         {
+            e.NewItem = new ModelSoilDensity();
         }
         #endregion Methods
     }

@@ -25,6 +25,7 @@ namespace IxvoLia.View.Laboratory
         private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
             var _dg = this.dgIndexSpecificGravity;
+            _dg.ItemsSource = e.Bore == null ? null : e.Bore.ListLTI_SpecificGravity;
             _dg.RowEditEnding += (c, a)=> { _p.ForceSave(); };
             _dg.RowEditEnding += (c, a) => { _dg.InvalidateVisual(); };
             _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;    
@@ -33,6 +34,7 @@ namespace IxvoLia.View.Laboratory
 
         private void dgIndexSpecificGravity_AddingNewItem(object c, AddingNewItemEventArgs e)
         {
+            e.NewItem = new ModelSpecificGravity();
         }
 
         #endregion Methods

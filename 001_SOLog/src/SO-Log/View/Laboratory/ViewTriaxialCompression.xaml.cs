@@ -15,19 +15,21 @@ namespace IxvoLia.View.Laboratory
         public ViewTriaxialCompression()
         {
             InitializeComponent();
+            dgStrengthTriaxialCompression.RowEditEnding += (c, a) => { Project.ForceSave(); };
+            dgStrengthTriaxialCompression.MouseDoubleClick += viewValidation.DataGridRow_MouseDoubleClick;
         }
 
         private void dgStrengthTriaxialCompression_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
-            if (ucNavigationBoreView.selBore != null)
+            if (ucNavigationBoreView.SelectedBore != null)
             {
-                ((SoilTriaxialItem)e.NewItem).LaboratoryTestId = ucNavigationBoreView.selBore.LaboratoryTest.Id;
+                e.NewItem = new ModelTriaxialCompression { Bore = ucNavigationBoreView.SelectedBore };
             }
         }
 
         private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
-
+            dgStrengthTriaxialCompression.ItemsSource = e.Bore == null ? null : e.Bore.ListLTS_TriaxialCompression;
         }
     }
 }

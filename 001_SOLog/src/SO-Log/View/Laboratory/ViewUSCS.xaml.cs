@@ -1,4 +1,3 @@
-using LanreZo.Model.Core;
 using IxvoLia.Model;
 using IxvoLia.View.Shared;
 using System;
@@ -27,12 +26,14 @@ namespace IxvoLia.View.Laboratory
         {
             get
             {
-                return null;
+                return ProjectManager.Instance.Project;
             }
         }
         public ViewUSCS()
         {
             InitializeComponent();
+            dgIndexUSCS.RowEditEnding += (c, a) => { CurrentProject.ForceSave(); };
+            dgIndexUSCS.MouseDoubleClick += viewValidation.DataGridRow_MouseDoubleClick;
         }
 
         private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
@@ -42,40 +43,40 @@ namespace IxvoLia.View.Laboratory
             if ((e.Project == null) || (e.PropertyChanged))
             {
             dgIndexUSCS.ItemsSource = null;
-            if (e.Bore is EarthBore)
+            if (e.Bore is Bore)
             {
-                EarthBore earthBore = null;
+                Bore earthBore = null;
 
-                earthBore = e.Bore as EarthBore;
+                earthBore = e.Bore as Bore;
 
                 if (earthBore != null)
                 {
-                    earthBore.EarthBoreLaboratories.USCSTestList.IsChanged = true;
-                    dgIndexUSCS.ItemsSource = earthBore.EarthBoreLaboratories.USCSTestList;
+                    earthBore.ValidateModel(string.Empty);
+                    dgIndexUSCS.ItemsSource = earthBore.ListLTI_USCS;
                 }
             }
-            else if (e.Bore is SampleBore)
+            else if (e.Bore is Bore)
             {
-                SampleBore sampleBore = null;
+                Bore sampleBore = null;
 
-                sampleBore = e.Bore as SampleBore;
+                sampleBore = e.Bore as Bore;
 
                 if (sampleBore != null)
                 {
-                    sampleBore.EarthBoreLaboratories.USCSTestList.IsChanged = true;
-                    dgIndexUSCS.ItemsSource = sampleBore.EarthBoreLaboratories.USCSTestList;
+                    sampleBore.ValidateModel(string.Empty);
+                    dgIndexUSCS.ItemsSource = sampleBore.ListLTI_USCS;
                 }
             }
-            else if (e.Bore is WaterBore)
+            else if (e.Bore is Bore)
             {
-                WaterBore waterBore = null;
+                Bore waterBore = null;
 
-                waterBore = e.Bore as WaterBore;
+                waterBore = e.Bore as Bore;
 
                 if (waterBore != null)
                 {
-                    waterBore.EarthBoreLaboratories.USCSTestList.IsChanged = true;
-                    dgIndexUSCS.ItemsSource = waterBore.EarthBoreLaboratories.USCSTestList;
+                    waterBore.ValidateModel(string.Empty);
+                    dgIndexUSCS.ItemsSource = waterBore.ListLTI_USCS;
                 }
             }
             }
@@ -89,7 +90,7 @@ namespace IxvoLia.View.Laboratory
         {
             try
             {
-            EarthBoreLaboratory_USCSTest earthBoreLaboratory_USCSTest = new EarthBoreLaboratory_USCSTest(null, ucNavigationBoreView.Bore as EarthBore);
+            ModelUSCS earthBoreLaboratory_USCSTest = new ModelUSCS { Bore = ucNavigationBoreView.SelectedBore };
 
             e.NewItem = earthBoreLaboratory_USCSTest;
             }
@@ -100,7 +101,7 @@ namespace IxvoLia.View.Laboratory
 
         internal bool IsTestSelected()
         {
-            return dgIndexUSCS.SelectedItem is EarthBoreLaboratory_USCSTest;
+            return dgIndexUSCS.SelectedItem is ModelUSCS;
         }
     }
 }

@@ -1,4 +1,3 @@
-using LanreZo.Model.Core;
 using IxvoLia.Model;
 using IxvoLia.View.Shared;
 using System;
@@ -27,12 +26,14 @@ namespace IxvoLia.View.Laboratory
         {
             get
             {
-                return null;
+                return ProjectManager.Instance.Project;
             }
         }
         public ViewUnconfinedCompression()
         {
             InitializeComponent();
+            dgStrengthUnconfinedCompression.RowEditEnding += (c, a) => { CurrentProject.ForceSave(); };
+            dgStrengthUnconfinedCompression.MouseDoubleClick += viewValidation.DataGridRow_MouseDoubleClick;
         }
 
         private void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
@@ -42,40 +43,40 @@ namespace IxvoLia.View.Laboratory
             if ((e.Project == null) || (e.PropertyChanged))
             {
             dgStrengthUnconfinedCompression.ItemsSource = null;
-            if (e.Bore is EarthBore)
+            if (e.Bore is Bore)
             {
-                EarthBore earthBore = null;
+                Bore earthBore = null;
 
-                earthBore = e.Bore as EarthBore;
+                earthBore = e.Bore as Bore;
 
                 if (earthBore != null)
                 {
-                    earthBore.EarthBoreLaboratories.UnconfinedCompressionList.IsChanged = true;
-                    dgStrengthUnconfinedCompression.ItemsSource = earthBore.EarthBoreLaboratories.UnconfinedCompressionList;
+                    earthBore.ValidateModel(string.Empty);
+                    dgStrengthUnconfinedCompression.ItemsSource = earthBore.ListLTS_UnconfinedCompression;
                 }
             }
-            else if (e.Bore is SampleBore)
+            else if (e.Bore is Bore)
             {
-                SampleBore sampleBore = null;
+                Bore sampleBore = null;
 
-                sampleBore = e.Bore as SampleBore;
+                sampleBore = e.Bore as Bore;
 
                 if (sampleBore != null)
                 {
-                    sampleBore.EarthBoreLaboratories.UnconfinedCompressionList.IsChanged = true;
-                    dgStrengthUnconfinedCompression.ItemsSource = sampleBore.EarthBoreLaboratories.UnconfinedCompressionList;
+                    sampleBore.ValidateModel(string.Empty);
+                    dgStrengthUnconfinedCompression.ItemsSource = sampleBore.ListLTS_UnconfinedCompression;
                 }
             }
-            else if (e.Bore is WaterBore)
+            else if (e.Bore is Bore)
             {
-                WaterBore waterBore = null;
+                Bore waterBore = null;
 
-                waterBore = e.Bore as WaterBore;
+                waterBore = e.Bore as Bore;
 
                 if (waterBore != null)
                 {
-                    waterBore.EarthBoreLaboratories.UnconfinedCompressionList.IsChanged = true;
-                    dgStrengthUnconfinedCompression.ItemsSource = waterBore.EarthBoreLaboratories.UnconfinedCompressionList;
+                    waterBore.ValidateModel(string.Empty);
+                    dgStrengthUnconfinedCompression.ItemsSource = waterBore.ListLTS_UnconfinedCompression;
                 }
             }
             }
@@ -89,7 +90,7 @@ namespace IxvoLia.View.Laboratory
         {
             try
             {
-            EarthBoreLaboratory_UnconfinedCompressionTest earthBoreLaboratory_UnconfinedCompressionTest = new EarthBoreLaboratory_UnconfinedCompressionTest(null, ucNavigationBoreView.Bore as EarthBore);
+            ModelUnconfinedCompression earthBoreLaboratory_UnconfinedCompressionTest = new ModelUnconfinedCompression { Bore = ucNavigationBoreView.SelectedBore };
 
             e.NewItem = earthBoreLaboratory_UnconfinedCompressionTest;
             }
@@ -100,7 +101,7 @@ namespace IxvoLia.View.Laboratory
 
         internal bool IsTestSelected()
         {
-            return dgStrengthUnconfinedCompression.SelectedItem is EarthBoreLaboratory_UnconfinedCompressionTest;
+            return dgStrengthUnconfinedCompression.SelectedItem is ModelUnconfinedCompression;
         }
     }
 }

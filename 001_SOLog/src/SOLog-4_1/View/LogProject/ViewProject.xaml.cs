@@ -1,12 +1,8 @@
-using LanreZo;
 using IxvoLia.Model;
 using IxvoLia.Shared;
-using IxvoLia.Shared.Data;
 using IxvoLia.View.Field;
 using IxvoLia.View.Laboratory;
 using IxvoLia.View.Layer;
-using IxvoLia.View.Platform;
-using IxvoLia.View.Project;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -61,18 +57,23 @@ namespace IxvoLia.View.LogProject
             {
                 this.rBtnLaboratoryTest.IsChecked = false;
                 this.rBtnFieldTest.IsChecked = true;
+                this.viewFieldTests.viewSptDp.NavigateToBore(destinationBore);
             }
             else
             {
                 this.rBtnLaboratoryTest.IsChecked = true;
                 this.rBtnFieldTest.IsChecked = false;
+                this.viewLaboratoryTests.viewUSCS.ucNavigationBoreView.NavigateToBore(destinationBore);
             }
+            this.viewLayer.NavigateToCompatibilityErrorBore(destinationBore);
         }
 
         #endregion Methods
 
         private void RbtnLayers_Checked(object sender, RoutedEventArgs e)
         {
+            // the layers page opens on the bore selected in the project overview
+            this.viewLayer.NavigateToCompatibilityErrorBore(this.viewProjectOveralInfo.viewProjectBores.SelectedBore);
         }
     }
 

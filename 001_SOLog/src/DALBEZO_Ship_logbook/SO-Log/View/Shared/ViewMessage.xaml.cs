@@ -57,7 +57,7 @@ namespace IxvoLia.View.Shared
                     break;
 
                 // Warning
-                case MessageType.Alert:
+                case MessageType.Warning:
                     imgMessageType.Source = new BitmapImage(new Uri("../../Images/Icons/Messagebox_Warning.png", UriKind.Relative));
                     lblCaption.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#fcb10c"));
                     break;

@@ -1,8 +1,5 @@
 using IxvoLia.Model;
-using System.Linq;
-using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 
 namespace IxvoLia.View.Laboratory
 {
@@ -17,7 +14,7 @@ namespace IxvoLia.View.Laboratory
            
             get {
 
-                return (from n in Manager.GeologyManager.GetInstance().geologyList where n.Key == ucNavigationBoreView.SelectedBore.Geology.Classification select n.Value.Geology).FirstOrDefault();
+                return ProjectManager.Instance.Project;
 
 
             }
@@ -28,16 +25,20 @@ namespace IxvoLia.View.Laboratory
         public ViewCompaction()
         {
             InitializeComponent();
+            dgIndexCompaction.RowEditEnding += (c, a) => { _CurrentProject.ForceSave(); };
+            dgIndexCompaction.MouseDoubleClick += viewValidation.DataGridRow_MouseDoubleClick;
 
     
         }
 
         private void ucNavigationBoreView_BoreChanged(object sender, IxvoLia.View.Shared.BoreNavigationEventArgs e)
         {
+            dgIndexCompaction.ItemsSource = e.Bore == null ? null : e.Bore.ListLTI_Compaction;
         }
 
         private void dgIndexCompaction_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
+            e.NewItem = new ModelCompaction();
         }
 
         internal bool IsViewReady()

@@ -1,8 +1,5 @@
 using IxvoLia.Model;
-using System.Linq;
-using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 
 namespace IxvoLia.View.Laboratory
 {
@@ -17,7 +14,7 @@ namespace IxvoLia.View.Laboratory
             get {
 
                 
-                return (from n in Manager.GeologyManager.GetInstance().geologyList where n.Key == ucNavigationBoreView.SelectedBore.Geology.Classification select n.Value.Geology).FirstOrDefault();
+                return ProjectManager.Instance.Project;
             
             }
         
@@ -27,14 +24,18 @@ namespace IxvoLia.View.Laboratory
         public ViewChemical()
         {
             InitializeComponent();
+            dgChemicalChemical.RowEditEnding += (c, a) => { _CurrentProject.ForceSave(); };
+            dgChemicalChemical.MouseDoubleClick += viewValidation.DataGridRow_MouseDoubleClick;
         }
 
         private void ucNavigationBoreView_BoreChanged(object sender, IxvoLia.View.Shared.BoreNavigationEventArgs e)
         {
+            dgChemicalChemical.ItemsSource = e.Bore == null ? null : e.Bore.ListLTCH_Chemical;
         }
 
         private void dgChemicalChemical_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
+            e.NewItem = new ModelChemical();
         }
 
         internal bool IsViewReady()

@@ -1,13 +1,10 @@
 using Microsoft.Win32;
 using PdfSharp.Pdf;
-using LanreZo.Model.DOM;
-using LanreZo.View.Document;
 using SOLog.Manager;
 using IxvoLia.Model;
-using IxvoLia.Shared.CompatibilityManager.Model;
+using IxvoLia.View.Shared;
 using System;
 using System.Linq;
-using System.Printing;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -22,7 +19,7 @@ namespace IxvoLia.View.Layer
 
         public Model.Project CurrentProject
         {
-            get { return ((SOLog.MainWindow)SOLog.IModules.Shared.SharedModel.allModulesTabs.First(w => w.GetType() == typeof(MasterProjectManager))._application).currentProject; }
+            get { return ProjectManager.Instance.Project; }
         }
 
   
@@ -35,6 +32,21 @@ namespace IxvoLia.View.Layer
 
         private void ucNavigationBoreView_BoreChanged(object sender, IxvoLia.View.Shared.BoreNavigationEventArgs e)
         {
+            dgLayers.ItemsSource = e.Bore == null ? null : e.Bore.LayerCollection.LayerList;
+        }
+
+        private void btnAutomaticLayering_Click(object sender, RoutedEventArgs e)
+        {
+            Bore bore = ucNavigationBoreView.SelectedBore;
+            if (bore == null)
+                return;
+
+            bore.LayerCollection.AutomaticLayeringCommand.Execute(null);
+
+            // 1: tests the boring method does not allow, 2: a layer above the ground, 4: a layer below the bore's depth
+            int mode = ((int)bore.LayerValidationStatus & 1) | (bore.LayerCollection.Any(c => c.Ceil < 0) ? 2 : 0) | (bore.Depth != null && bore.LayerCollection.Any(c => c.Depth.Value > bore.Depth.Value) ? 4 : 0);
+            if (mode > 0)
+                new ViewLayeringErrorNotifications(mode) { Owner = Window.GetWindow(this) }.ShowDialog();
         }
 
 
@@ -55,7 +67,7 @@ namespace IxvoLia.View.Layer
                         doc.Save(saveC.FileName);
                         doc.Close();
 
-                        UIEssentialsManager.GetInstance().ShowWindow("StandardDll", "CALCOLO AVVIATO", "La stampa è stata completata con successo");
+                        ViewMessage.ShowMessage("CALCOLO AVVIATO", "La stampa è stata completata con successo", type: MessageType.Success);
                     }
 
             }
@@ -68,7 +80,7 @@ namespace IxvoLia.View.Layer
                 {
 
                   
-                    ucNavigationBoreView.SelectBore(destinationBore);
+                    ucNavigationBoreView.NavigateToBore(destinationBore);
                    
     
                 }

@@ -33,7 +33,7 @@ namespace IxvoLia.View.Layer
                 pnlHigherDepth.Visibility = Visibility.Collapsed;
 
 
-            this.Unloaded += (sender, e) => ((SOLog.MainWindow)Application.Current.MainWindow).isDialogCustomOpened = false;
+            this.Unloaded += (sender, e) => ((ViewMaster)Application.Current.MainWindow).IsCommandRunning = false;
         }
 
     

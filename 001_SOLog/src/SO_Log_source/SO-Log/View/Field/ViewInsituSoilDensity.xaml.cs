@@ -1,15 +1,10 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using SOLog.Localization.Controls;
-using SOLog.Localization.View;
 using IxvoLia.Model;
-using IxvoLia.Model.Additionals;
-using SOLog.Post;
 using IxvoLia.View.Shared;
 using IxvoLia.Shared;
-using SOLog.Classes;
-using SOLog.Settings.View;
 
 namespace IxvoLia.View.Field
 {
@@ -17,7 +12,7 @@ namespace IxvoLia.View.Field
     {
         private Project CurrentProject
         {
-            get { return GenericManager.CurrentProject; }
+            get { return ProjectManager.Instance.Project; }
         }
 
         #region constructor
@@ -26,6 +21,8 @@ namespace IxvoLia.View.Field
         {
             InitializeComponent();
             ucNavigationBoreView.BoreChanged += new BoreNavigationEventHandler(ucNavigationBoreView_BoreChanged);
+            dgInsituSoilDensity.RowEditEnding += (c, a) => { CurrentProject.ForceSave(); };
+            dgInsituSoilDensity.MouseDoubleClick += viewValidation.DataGridRow_MouseDoubleClick;
         }
 
         #endregion
@@ -34,14 +31,14 @@ namespace IxvoLia.View.Field
 
         void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
-            CurrentProject.LoadDataGridFromDb(ref dgInsituSoilDensity);
+            dgInsituSoilDensity.ItemsSource = ucNavigationBoreView.SelectedBore == null ? null : ucNavigationBoreView.SelectedBore.ListFT_InsituSoilDensity;
         }
 
         #endregion
 
         private void dgInsituSoilDensity_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
-            InsituSoilDensity insituSoilDensity = new InsituSoilDensity(GenericManager.GenerateId());
+            ModelInsituSoilDensity insituSoilDensity = new ModelInsituSoilDensity();
             e.NewItem = insituSoilDensity;
         }
 
@@ -66,7 +63,7 @@ namespace IxvoLia.View.Field
 
         internal bool ValidateAllPages()
         {
-            return true;
+            return CurrentProject.BoreList.All(b => b.ListFT_InsituSoilDensity.All(t => t.ValidateModelTotal()));
         }
         #endregion
     }

@@ -1,14 +1,9 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using SOLog.Localization.Controls;
-using SOLog.Localization.View;
 using IxvoLia.Model;
-using IxvoLia.Model.Additionals;
-using SOLog.Post;
 using IxvoLia.View.Shared;
-using SOLog.Classes;
-using SOLog.Settings.View;
 using IxvoLia.Shared;
 
 namespace IxvoLia.View.Field
@@ -17,7 +12,7 @@ namespace IxvoLia.View.Field
     {
         private Project CurrentProject
         {
-            get { return GenericManager.CurrentProject; }
+            get { return ProjectManager.Instance.Project; }
         }
 
         #region constructor
@@ -26,6 +21,8 @@ namespace IxvoLia.View.Field
         {
             InitializeComponent();
             ucNavigationBoreView.BoreChanged += new BoreNavigationEventHandler(ucNavigationBoreView_BoreChanged);
+            dgPLT.RowEditEnding += (c, a) => { CurrentProject.ForceSave(); };
+            dgPLT.MouseDoubleClick += viewValidation.DataGridRow_MouseDoubleClick;
         }
 
         #endregion
@@ -34,14 +31,14 @@ namespace IxvoLia.View.Field
 
         void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
-            CurrentProject.LoadDataGridFromDb(ref dgPLT);
+            dgPLT.ItemsSource = ucNavigationBoreView.SelectedBore == null ? null : ucNavigationBoreView.SelectedBore.ListFT_PLT;
         }
 
         #endregion
 
         private void dgPLT_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
-            PLT plt = new PLT(GenericManager.GenerateId());
+            ModelPLT plt = new ModelPLT();
             e.NewItem = plt;
         }
 
@@ -66,7 +63,7 @@ namespace IxvoLia.View.Field
 
         internal bool ValidateAllPages()
         {
-            return true;
+            return CurrentProject.BoreList.All(b => b.ListFT_PLT.All(t => t.ValidateModelTotal()));
         }
         #endregion
     }

@@ -1,16 +1,11 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using SOLog.Localization.Controls;
-using SOLog.Localization.View;
 using IxvoLia.Model;
-using IxvoLia.Model.Additionals;
-using SOLog.Post;
 using IxvoLia.Shared;
 using IxvoLia.View.Shared;
 using System.Windows.Input;
 using System.Collections.Generic;
-using SOLog.Classes;
-using SOLog.Settings.View;
 
 namespace IxvoLia.View.Field
 {
@@ -18,7 +13,7 @@ namespace IxvoLia.View.Field
     {
         private Project CurrentProject
         {
-            get { return GenericManager.CurrentProject; }
+            get { return ProjectManager.Instance.Project; }
         }
 
         #region constructor
@@ -27,6 +22,7 @@ namespace IxvoLia.View.Field
         {
             InitializeComponent();
             ucNavigationBoreView.BoreChanged += new BoreNavigationEventHandler(ucNavigationBoreView_BoreChanged);
+            dgSptDp.RowEditEnding += (c, a) => { CurrentProject.ForceSave(); };
         }
 
         #endregion
@@ -35,13 +31,14 @@ namespace IxvoLia.View.Field
 
         void ucNavigationBoreView_BoreChanged(object sender, BoreNavigationEventArgs e)
         {
-            CurrentProject.LoadDataGridFromDb(ref dgSptDp);
+            dgSptDp.ItemsSource = ucNavigationBoreView.SelectedBore == null ? null : ucNavigationBoreView.SelectedBore.ListFT_SptDP;
+            pnlPenetrationTestTypeConvertion.DataContext = grdTests.DataContext = CurrentProject;
         }
         #endregion
 
         private void dgSptDp_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
-            PenetrationTest sptDp = new PenetrationTest(GenericManager.GenerateId());
+            ModelSptDp sptDp = new ModelSptDp { PenetrationTestType = CurrentProject.PenetrationTestType };
             e.NewItem = sptDp;
         }
 
@@ -68,8 +65,8 @@ namespace IxvoLia.View.Field
                     pnlInfo.Visibility = Visibility.Visible;
                     chkConvertDpToSpt.IsChecked = true;
                     pnlInfo.Visibility = Visibility.Collapsed;
-                    GenericManager.Borehole.BoreTechnique = BoreTechniques.SPT;
-                    var gesamtListe = dgSptDp.ItemsSource as List<PenetrationTest>;
+                    CurrentProject.PenetrationTestType = PenetrationTestType.SPT;
+                    var gesamtListe = dgSptDp.ItemsSource as IList<ModelSptDp>;
                     if (gesamtListe == null)
                     {
                         return;
@@ -77,15 +74,15 @@ namespace IxvoLia.View.Field
 
                     foreach (var itemAllStack in gesamtListe)
                     {
-                        itemAllStack.PenetrationTestType = BoreTechniques.SPT;
+                        itemAllStack.PenetrationTestType = PenetrationTestType.SPT;
                     }
                 }
                 else
                 {
                     pnlPenetrationTestTypeConvertion.Visibility = Visibility.Hidden;
                     pnlInfo.Visibility = Visibility.Hidden;
-                    GenericManager.Borehole.BoreTechnique = BoreTechniques.DP1;
-                    var gesamtListe = dgSptDp.ItemsSource as List<PenetrationTest>;
+                    CurrentProject.PenetrationTestType = PenetrationTestType.DP;
+                    var gesamtListe = dgSptDp.ItemsSource as IList<ModelSptDp>;
                     if (gesamtListe == null)
                     {
                         return;
@@ -93,11 +90,11 @@ namespace IxvoLia.View.Field
                     foreach (var itemAllStack in gesamtListe)
                     {
                        
-                            itemAllStack.PenetrationTestType = BoreTechniques.DP1;
+                            itemAllStack.PenetrationTestType = PenetrationTestType.DP;
                         
                     }
                 }
-                CurrentProject.LoadDataGridFromDb(ref dgSptDp);
+                dgSptDp.ItemsSource = ucNavigationBoreView.SelectedBore == null ? null : ucNavigationBoreView.SelectedBore.ListFT_SptDP;
             }
         }
 
@@ -115,8 +112,8 @@ namespace IxvoLia.View.Field
                     pnlPenetrationTestTypeConvertion.Visibility = Visibility.Visible;
                     pnlInfo.Visibility = Visibility.Visible;
                     chkConvertDpToSpt.IsChecked = true;
-                    GenericManager.Borehole.BoreTechnique = BoreTechniques.SPT; 
-                    var gesamtListe = dgSptDp.ItemsSource as List<PenetrationTest>;
+                    CurrentProject.PenetrationTestType = PenetrationTestType.SPT; 
+                    var gesamtListe = dgSptDp.ItemsSource as IList<ModelSptDp>;
                     if (gesamtListe == null)
                     {
                         return;
@@ -124,15 +121,15 @@ namespace IxvoLia.View.Field
 
                     foreach (var itemAllStack in gesamtListe)
                     {
-                        itemAllStack.PenetrationTestType = BoreTechniques.SPT;
+                        itemAllStack.PenetrationTestType = PenetrationTestType.SPT;
                     }
                 }
                 else
                 {
                     pnlPenetrationTestTypeConvertion.Visibility = Visibility.Hidden;
                     pnlInfo.Visibility = Visibility.Hidden;
-                    GenericManager.Borehole.BoreTechnique = BoreTechniques.DP1;
-                    var gesamtListe = dgSptDp.ItemsSource as List<PenetrationTest>;
+                    CurrentProject.PenetrationTestType = PenetrationTestType.DP;
+                    var gesamtListe = dgSptDp.ItemsSource as IList<ModelSptDp>;
                     if (gesamtListe == null)
                     {
                         return;
@@ -140,9 +137,9 @@ namespace IxvoLia.View.Field
 
                     foreach (var itemAllStack in gesamtListe)
                     {
-                        if (itemAllStack.PenetrationTestType == BoreTechniques.SPT)
+                        if (itemAllStack.PenetrationTestType == PenetrationTestType.SPT)
                         {
-                            itemAllStack.PenetrationTestType = BoreTechniques.DP1;
+                            itemAllStack.PenetrationTestType = PenetrationTestType.DP;
                         }
                     }
             }
@@ -155,61 +152,61 @@ namespace IxvoLia.View.Field
         internal bool ValidateAllPages()
         {
             Project iProjekt = CurrentProject;
-            ucNavigationBoreView.UpdateBoreTechnique(GenericManager.Borehole.BoreTechnique);
-            foreach (Bore iBore in iProjekt.Bores)
+            ucNavigationBoreView.UpdateBoreTechnique(CurrentProject.PenetrationTestType);
+            foreach (Bore iBore in iProjekt.BoreList)
             {
-                if (iBore.BoreTechnique == BoreTechniques.SPT)
+                if (iBore.PenetrationTestType == PenetrationTestType.SPT)
                 {
-                    iBore.PenetrationTestList = Functions.FourToThreeBlow(iBore.PenetrationTestList);
+                    Functions.FourToThreeBlow(iBore.ListFT_SptDP);
                 }
-                else if (iBore.BoreTechnique == BoreTechniques.DP1)
+                else if (iBore.PenetrationTestType == PenetrationTestType.DP)
                 {
                     DPType dpType = chkTestResultTo3032.IsChecked == true ? DPType.DPD30_32 : DPType.DPD50;
                     switch (dpType)
                     {
                         //Abstossversuch DPL
                         case DPType.DPL:
-                            iBore.PenetrationTestList = Functions.DPLPenetration(iBore.PenetrationTestList);
+                            Functions.DPLPenetration(iBore.ListFT_SptDP);
                         break;
 
                         //Diameter 16mm
                         case DPType.DPM16:
-                            iBore.PenetrationTestList = Functions.DPD16Blow(iBore.PenetrationTestList);
+                            Functions.DPD16Blow(iBore.ListFT_SptDP);
                         break;
 
                         //Diameter 25mm
                         case DPType.DPM25:
-                            iBore.PenetrationTestList = Functions.DPD25Blow(iBore.PenetrationTestList);
+                            Functions.DPD25Blow(iBore.ListFT_SptDP);
                         break;
 
                         //DPSH
                         case DPType.DPSH:
-                            iBore.PenetrationTestList = Functions.DPSHBlow(iBore.PenetrationTestList);
+                            Functions.DPSHBlow(iBore.ListFT_SptDP);
                         break;
 
                         //DPH
                         case DPType.DPH:
-                            iBore.PenetrationTestList = Functions.DPHBlow(iBore.PenetrationTestList);
+                            Functions.DPHBlow(iBore.ListFT_SptDP);
                         break;
 
                         //EN ISO 22476-2 Diameter 50mm
                         case DPType.DPD50:
-                            iBore.PenetrationTestList = Functions.DPD50Blow(iBore.PenetrationTestList);
+                            Functions.DPD50Blow(iBore.ListFT_SptDP);
                         break;
 
                         //Diameter 35mm
                         case DPType.DPM35:
-                            iBore.PenetrationTestList = Functions.DPD35Blow(iBore.PenetrationTestList);
+                            Functions.DPD35Blow(iBore.ListFT_SptDP);
                             break;
                        //Diameter 30|32mm
                         case DPType.DPD30_32:
-                            iBore.PenetrationTestList = Functions.DPD50Blow(iBore.PenetrationTestList);
+                            Functions.DPD50Blow(iBore.ListFT_SptDP);
                         break;
                     }
                }
 
             }
-            return true;
+            return iProjekt.BoreList.All(b => b.ListFT_SptDP.All(t => t.ValidateModelTotal()));
         }
         #endregion
     }

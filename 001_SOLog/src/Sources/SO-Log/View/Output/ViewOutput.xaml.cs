@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -8,7 +9,6 @@ using System.ComponentModel;
 using System.Windows.Documents;
 using System.Collections.Generic;
 using IxvoLia.Model;
-using SOLog.Resource.CustomMessageBox;
 using IxvoLia.Shared;
 using IxvoLia.View.Shared;
 
@@ -24,7 +24,7 @@ namespace IxvoLia.View.Output
         {
             get
             {
-                return SO_LOG.currentProject;
+                return ProjectManager.Instance.Project;
             }
         }
 
@@ -57,10 +57,10 @@ namespace IxvoLia.View.Output
         public ViewOutput(ViewMaster masterView, ExportMode exportMode = ExportMode.Preview)
         {
             ViewMaster = masterView;
-            _Bores = SO_LOG.currentProject.ExtractBores(ino: Inolog.Measured).ToArray();
+            _Bores = CurrentProject.BoreList.ToArray();
 
             //Create List of Selected Bores
-            _SelectedBoreIndices = SO_LOG.AppUnit.SortOutputLogMode == SortOutputLogMode.Hole
+            _SelectedBoreIndices = ViewMaster.Settings.SortOutputLogMode == SortOutputLogMode.Alphabetic
                 ? SOMethods.SortBoreIndicesByHole(_Bores)
                 : SOMethods.SortBoreIndicesBySeries(_Bores);
 
@@ -85,20 +85,20 @@ namespace IxvoLia.View.Output
                 Thread.Sleep(500);
 
                 //Show PDF File
-                CustomMessageBox messageBox = new CustomMessageBox();
-                messageBox.TitleText = SO_LOG.GetResource("STR_OUTPUT_SHOW_PDF_FILE");
-                messageBox.MessageText = String.Format(SO_LOG.GetCurrentLanguageText("STR_OUTPUT_ASK_SHOW_PDF_FILE"), fileName);
-                messageBox.Owner = this;
-
-                if (messageBox.ShowDialog() == MessageBoxResult.OK)
+                if (ViewMessage.ShowMessage(IMLocal.Text("Show PDF file"), String.Format(IMLocal.Text("The file {0} has been written. Do you want to open it?"), fileName), IMLocal.Text("Yes"), IMLocal.Text("No"), null, MessageType.Question) == MessageResult.Button1)
                 {
                     var filePath = Environment.CurrentDirectory + "\\" + fileName;
                     if (File.Exists(filePath))
                     {
-                        SO_LOG.ShowFilePdf(filePath);
+                        Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true });
                     }
                 }
 
+            }
+            else
+            {
+                lblMessage.Text = String.Format(IMLocal.Text("The file {0} could not be written."), fileName);
+                pnlMessage.Visibility = Visibility.Visible;
             }
         }
 
@@ -107,7 +107,9 @@ namespace IxvoLia.View.Output
         //Create PDF
         public bool CreatePdf(string fileName)
         {
-            return true;
+            DocumentPaginator paginator = ((IDocumentPaginatorSource)ViewReport.FlowDocumentViewer.Document).DocumentPaginator;
+            PdfSharp.Xps.XpsModel.XpsConverter.Convert(paginator).Save(fileName);
+            return File.Exists(fileName);
         }
 
         private static List<PageContent> GetPageContents(object source)
@@ -141,7 +143,7 @@ namespace IxvoLia.View.Output
                 _BoreIndex = _SelectedBoreIndices[_SelectedBoreIndex];
                 ViewMaster.ChangeBoreViewModel(_Bores[_BoreIndex]);
 
-                var project = SO_LOG.currentProject;
+                var project = CurrentProject;
 
                 ViewMaster.ChangeProjectView(project, _OutputMode);
                 ViewReport.BoreDocument = _ViewMaster.ViewBore;
@@ -161,7 +163,7 @@ namespace IxvoLia.View.Output
                 _BoreIndex = _SelectedBoreIndices[_SelectedBoreIndex];
                 ViewMaster.ChangeBoreViewModel(_Bores[_BoreIndex]);
 
-                var project = SO_LOG.currentProject;
+                var project = CurrentProject;
 
                 ViewMaster.ChangeProjectView(project, _OutputMode);
                 ViewReport.BoreDocument = _ViewMaster.ViewBore;
@@ -173,16 +175,12 @@ namespace IxvoLia.View.Output
         //Command: OK
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
-            var project = SO_LOG.currentProject;
+            var project = CurrentProject;
 
             //Verify if order has been already accepted
             if (ExportMode == ExportMode.Preview)
             {
-                CustomMessageBox messageBox = new CustomMessageBox();
-                messageBox.TitleText = SO_LOG.GetResource("STR_OUTPUT_ORDERING");
-                messageBox.MessageText = SO_LOG.GetResource("STR_ORDER_ASK_USER_MESSAGE");
-                messageBox.Owner = this;
-                if (messageBox.ShowDialog() == MessageBoxResult.Yes)
+                if (ViewMessage.ShowMessage(IMLocal.Text("Ordering"), IMLocal.Text("Do you order this report?"), IMLocal.Text("Yes"), IMLocal.Text("No"), null, MessageType.Question) == MessageResult.Button1)
                 {
                     DialogResult = true;
                 }
@@ -194,7 +192,7 @@ namespace IxvoLia.View.Output
 
             if (OrderNumber.Increment() != project.OrderNumber)
             {
-                project.Options.SetDefaultValues();
+                project.SetDefaultValues();
                 project.OrderNumber = OrderNumber.Increment();
             }
         }
@@ -212,10 +210,10 @@ namespace IxvoLia.View.Output
         private void SetOutputMode(OutputMode outputMode, bool reloadPrinetedSummary)
         {
             //Change Output Mode on Options
-            var project = SO_LOG.currentProject;
+            var project = CurrentProject;
 
             _OutputMode = outputMode;
-            project.Options.OutputMode = outputMode;
+            project.OutputMode = outputMode;
 
             //Master
             ViewMaster.ChangeProjectView(project, outputMode);
@@ -273,7 +271,8 @@ namespace IxvoLia.View.Output
 
         private void Window_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-
+            if (IsVisible && _Bores.Any())
+                (CurrentProject.OutputMode == OutputMode.Inverted ? rbInverted : rbMeasured).IsChecked = true;
         }
 
         private void Window_ContentRendered(object sender, EventArgs e)

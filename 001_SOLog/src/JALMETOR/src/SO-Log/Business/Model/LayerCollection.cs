@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using IxvoLia.Shared;
@@ -7,8 +9,15 @@ using System.Collections.Specialized;
 
 namespace IxvoLia.Model
 {
-    public class LayerCollection : BaseModel
+    public class LayerCollection : BaseModel, IEnumerable<Layer>
     {
+        public IEnumerator<Layer> GetEnumerator() => LayerList.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => LayerList.GetEnumerator();
+
+        // bit 1: test kinds the bore's technique does not allow, bit 2: layers out of the bore's depth
+        public LayerValidationStatus LayerValidationStatus => (LayerValidationStatus)((Bore == null || Bore.BoreTechniquesCompatible ? 0 : (int)LayerValidationStatus.Compatibility) | (Bore == null || Bore.Depth == null || Bore.LayeringDepthOK ? 0 : (int)LayerValidationStatus.FinalDepth));
+
         private Bore _bore;
         public Bore Bore
         {
@@ -30,7 +39,7 @@ namespace IxvoLia.Model
 
         public void RefreshIsEnableLayeringUSCS()
         {
-            IsEnableLayeringUSCS = LayerList.All(c => c.ModelUSCS.Percent <= 0) && Bore.Tests.Any(c => c.TestType is IxvoLia.Shared.ISO14688 && c.ModelUSCS.IsUSCS.DataValue.UsedToBe(USCS.OK));
+            IsEnableLayeringUSCS = LayerList.All(c => c.ModelUSCS == null) && Bore.TestList.OfType<ModelUSCS>().Any();
         }
 
         bool m_automaticLayeringIsUscsWithoutPercentage;
@@ -51,33 +60,33 @@ namespace IxvoLia.Model
         private void LayerList_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             var index = 0;
-            foreach (var item in Bore.Tests)
+            foreach (var item in Bore.TestList)
             {
-                var modelElement = item as ModelingElement;
+                var modelElement = item;
                 if (modelElement == null)
                 {
                     index++;
                     continue;
                 }
 
-                var modelSPTDP = modelElement.ModelBoreInformation as ModelSptDp;
+                var modelSPTDP = modelElement as ModelSptDp;
                 if (modelSPTDP != null)
                 {
                     modelSPTDP.Level1 = index;
                 }
-                var modelUSCS = modelElement.ModelBoreInformation as IxvoLia.Model.ModelUSCS;
+                var modelUSCS = modelElement as IxvoLia.Model.ModelUSCS;
                 if (modelUSCS != null)
                 {
                     modelUSCS.Level1 = index;
                 }
 
-                modelElement.ModelBoreInformation.Elements.CollectionChanged += (o, e2) =>
+                (LayerList.FirstOrDefault(l => l.Elements.Contains(item)) ?? new Layer()).Elements.CollectionChanged += (o, e2) =>
                 {
                     if (e2.Action == NotifyCollectionChangedAction.Move)
                         return;
                     for (int i = 0; i < LayerList.Count; i++)
                     {
-                        LayerList[i].Level2 = i + 1;
+                        LayerList[i].Number = i + 1;
                     }
 
                     foreach (var item2 in LayerList)
@@ -119,17 +128,17 @@ namespace IxvoLia.Model
                     if (objPrevLayer.Elements.Count < objPrevLayer.NbElement)
                     {
                         var next_layer = LayerList[location + i];
-                        var depth_start = next_layer.ModelUSCS.DepthStart;
-                        var end_depth = next_layer.Elements.Count == 0 ? next_layer.ModelUSCS.Depth.ebAISQltE3() : next_layer.ModelUSCS.Depth.ebAISQltE3();
+                        var depth_start = next_layer.Ceil;
+                        var end_depth = next_layer.Depth.DoubleValue;
 
-                        var attractor = end_depth - (next_layer.EndDepth - next_layer.StartDepth);
+                        var attractor = end_depth - (next_layer.Depth.DoubleValue - next_layer.Ceil);
                         var start_depth = (double)(Math.Round(attractor * 2, MidpointRounding.AwayFromZero) / 2);
 
                         if (next_layer.Elements.Count == 0)
                         {
                             start_depth -= 0.25;
-                            next_layer.ModelUSCS.StartDepth = start_depth.AOfChGSIJW();
-                            end_depth = attractor.ebAISQltE3();
+                            next_layer.Ceil = start_depth;
+                            end_depth = attractor;
                         }
                         else
                         {
@@ -142,13 +151,10 @@ namespace IxvoLia.Model
 
                         for (var j = next_layer.Elements.Count; j < next_layer.NbElement; j++)
                         {
-                            var mSptDp = new ModelSptDp(Bore, new Shared.SPTChoc(
-                                Bore.SPTHammer),
-                                "",
-                                0.ZBJ1cMEX8()
-                                );
-                            mSptDp.NumChoc = j;
+                            var mSptDp = new ModelSptDp { Bore = Bore, Depth = new TextDouble(start_depth + (end_depth - start_depth) * j / next_layer.NbElement) };
+                            mSptDp.Number = j + 1;
                             next_layer.Elements.Add(mSptDp);
+                            Bore.TestList.Add(mSptDp);
                         }
                         break;
                     }
@@ -164,9 +170,9 @@ namespace IxvoLia.Model
             // last layer properties, logging and erasing
             var layerLocation = LayerList.IndexOf(objSptHammer);
             // log the depth_start
-            var MU_down_layer_DepthStart = objSptHammer.ModelUSCS.DepthStart;
+            var MU_down_layer_DepthStart = objSptHammer.Ceil;
             // log the end depth
-            var MU_down_layer_EndDepth = objSptHammer.ModelUSCS.Depth;
+            var MU_down_layer_EndDepth = objSptHammer.Depth.DoubleValue;
 
             var MU_running_down = MU_down_layer_EndDepth;
             // clearing the element from the inspector area
@@ -174,13 +180,13 @@ namespace IxvoLia.Model
             {
                 if (objSptHammer.Elements[objSptHammer.Elements.Count - 1] is Model.ModelSptDp)
                 {
-                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Choc = new Shared.SPTChoc(Bore.SPTHammer, 0);
-                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).AffectBoringIfBelongToLayer = false;
+                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Value = new TextDouble(0.0);
+                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Exclude = true;
                     ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Level3 = 0;
                 }
                 if (objSptHammer.Elements[objSptHammer.Elements.Count - 1] is Model.ModelUSCS)
                 {
-                    ((Model.ModelUSCS)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).AffectBoringIfBelongToLayer = false;
+                    ((Model.ModelUSCS)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Exclude = true;
                     ((Model.ModelUSCS)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Level3 = 0;
                 }
 
@@ -195,26 +201,26 @@ namespace IxvoLia.Model
                 if (!objSptHammer.Elements.Any(item => item.Depth == MU_running_down))
                 {
 
-                    if (Bore.ModelSptDps.Any(item => Math.Round(item.Depth * 4, MidpointRounding.AwayFromZero) / 4 == MU_running_down))
+                    if (Bore.ListFT_SptDP.Any(item => Math.Round(item.Depth * 4, MidpointRounding.AwayFromZero) / 4 == MU_running_down))
                     {
-                        if (Bore.ModelUSCSs.Any(item => item.Start == MU_running_down))
+                        if (Bore.ListLTI_USCS.Any(item => item.Depth == MU_running_down))
                         {
-                            ModelUSCS temp = Bore.ModelUSCSs.First(item => item.Start == MU_running_down);
-                            temp.AffectBoringIfBelongToLayer = true;
+                            ModelUSCS temp = Bore.ListLTI_USCS.First(item => item.Depth == MU_running_down);
+                            temp.Exclude = false;
                             objSptHammer.Elements.Add(temp);
                         }
                     }
                     else
                     {
-                        if (Bore.ModelUSCSs.Count >= 10 && !Bore.ModelUSCSs.Any(item => item.Start == MU_running_down))
+                        if (Bore.ListLTI_USCS.Count >= 10 && !Bore.ListLTI_USCS.Any(item => item.Depth == MU_running_down))
                         {
 
-                            Model.ModelUSCS mUSCS_temp = new Model.ModelUSCS(Bore);
-                            mUSCS_temp.AffectBoringIfBelongToLayer = true;
-                            mUSCS_temp.StartDepth = MU_running_down.AOfChGSIJW();
-                            mUSCS_temp.EndDepth = MU_running_down.AOfChGSIJW();
+                            Model.ModelUSCS mUSCS_temp = new Model.ModelUSCS { Bore = Bore };
+                            mUSCS_temp.Exclude = false;
+                            mUSCS_temp.Depth = new TextDouble(MU_running_down);
+                            mUSCS_temp.Number = Bore.ListLTI_USCS.Count + 1;
                             objSptHammer.Elements.Add(mUSCS_temp);
-                            Bore.ModelUSCSs.Add(mUSCS_temp);
+                            Bore.TestList.Add(mUSCS_temp);
 
                         }
                     }
@@ -225,15 +231,15 @@ namespace IxvoLia.Model
             if (layerLocation == LayerList.Count - 1)
             {
                 // re-draw the image of the last element if custom)
-                if (objSptHammer.ModelUSCS.Id == -1)
+                if (objSptHammer.ModelUSCS != null)
                 {
-                    objSptHammer.SetBorderUSCS();
+                    objSptHammer.USCS = objSptHammer.ModelUSCS.CalculatedUSCS.ToString();
                 }
                 // change the new depth
-                objSptHammer.ModelUSCS.Depth = MU_down_layer_EndDepth;
-                if (objSptHammer.LinkedLayerSet != null && objSptHammer.LinkedLayerSet.Percentages != null && objSptHammer.LinkedLayerSet.Percentages.Count > 0)
+                if (objSptHammer.ModelUSCS != null) objSptHammer.ModelUSCS.Depth = new TextDouble(MU_down_layer_EndDepth);
+                if (Bore.Depth != null && objSptHammer.Depth.DoubleValue > Bore.Depth.DoubleValue)
                 {
-                    return (objSptHammer.LinkedLayerSet.Percentages[objSptHammer.LinkedLayerSet.Percentages.Count - 1].ThicknessModeling - objSptHammer.ThicknessMetterModeling).Round(2);
+                    return Math.Round(objSptHammer.Depth.DoubleValue - Bore.Depth.DoubleValue, 2).ToString();
 
                 }
             }
@@ -269,8 +275,9 @@ namespace IxvoLia.Model
 
         public void Execute(object parameter)
         {
-
+            _layerCollection.Bore.UpdateBoreSampleList();
         }
+
 
         public bool CanExecute(object parameter)
         {
