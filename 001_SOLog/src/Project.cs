@@ -553,7 +553,8 @@ namespace IxvoLia.Model
         {
             foreach (var property in GetType().GetProperties())
             {
-                if (!string.IsNullOrEmpty(propertyName) && property.Name != propertyName)
+                if ((!string.IsNullOrEmpty(propertyName) && property.Name != propertyName) || property.Name == nameof(MapImage))
+
                     continue;
 
                 ValidatorAttribute validator = (ValidatorAttribute)Attribute.GetCustomAttribute(property, typeof(ValidatorAttribute));
@@ -598,7 +599,7 @@ namespace IxvoLia.Model
         {
             XmlDocument xmlDocument = new XmlDocument();
             XmlElement element = xmlDocument.CreateElement("Project");
-            foreach (PropertyInfo property in GetType().GetProperties()) if (Parser.IsSaved(property)) element.SetAttribute(property.Name, Parser.ToText(property.GetValue(this)));
+            foreach (PropertyInfo property in GetType().GetProperties()) if (property.Name != nameof(MapImage) && Parser.IsSaved(property)) element.SetAttribute(property.Name, Parser.ToText(property.GetValue(this)));
             if (_mapImage != null) element.SetAttribute("MapImage", Convert.ToBase64String(_mapImage));
             if (Setting != null) element.AppendChild(xmlDocument.ImportNode(Setting.ToXml().DocumentElement, true));
             foreach (Bore bore in BoreList) element.AppendChild(xmlDocument.ImportNode(bore.ToXml().DocumentElement, true));
@@ -610,7 +611,7 @@ namespace IxvoLia.Model
         {
             XmlElement element = xmlDocument.DocumentElement;
             if (element == null || element.Name != "Project") return false;
-            foreach (PropertyInfo property in GetType().GetProperties()) if (Parser.IsSaved(property) && element.HasAttribute(property.Name)) property.SetValue(this, Parser.FromText(element.GetAttribute(property.Name), property.PropertyType));
+            foreach (PropertyInfo property in GetType().GetProperties()) if (property.Name != nameof(MapImage) && Parser.IsSaved(property) && element.HasAttribute(property.Name)) property.SetValue(this, Parser.FromText(element.GetAttribute(property.Name), property.PropertyType));
             if (element.HasAttribute("MapImage")) _mapImage = Convert.FromBase64String(element.GetAttribute("MapImage"));
             XmlElement settingElement = element["Setting"];
             if (settingElement != null)
@@ -764,10 +765,14 @@ namespace IxvoLia.Model
             return Save(FileName);
         }
 
+        // an edited row: revalidate, rebuild the layers, write the file
         public void ForceSave()
         {
+            ValidateModelTotal();
+            foreach (Bore bore in BoreList) bore.UpdateBoreSampleList();
             if (!string.IsNullOrEmpty(FileName)) Save(FileName);
         }
+
 
         public void SetDefaultValues()
         {

@@ -467,9 +467,9 @@ namespace IxvoLia.View
         {
             if (e.LeftButton == MouseButtonState.Pressed)
             {
-                if (this.viewProject.viewBoringGroup.viewBoringasdf.mapView.gMapControl != null)
+                if (this.OwnedWindows.OfType<ViewMap>().Any())
                 {
-                    this.viewProject.viewBoringGroup.viewBoringasdf.mapView.gMapControl.Visibility = Visibility.Collapsed;
+                    this.OwnedWindows.OfType<ViewMap>().First().ActiveLayersMap.Visibility = Visibility.Collapsed;
                 }
             }
         }
@@ -480,9 +480,9 @@ namespace IxvoLia.View
             {
                 if (e.LeftButton == MouseButtonState.Pressed)
                 {
-                    if (this.viewProject.viewBoringGroup.viewBoringasdf.mapView.gMapControl != null)
+                    if (this.OwnedWindows.OfType<ViewMap>().Any())
                     {
-                        this.viewProject.viewBoringGroup.viewBoringasdf.mapView.gMapControl.Visibility = Visibility.Collapsed;
+                        this.OwnedWindows.OfType<ViewMap>().First().ActiveLayersMap.Visibility = Visibility.Collapsed;
                     }
                 }
             }

@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 
@@ -37,13 +38,14 @@ namespace IxvoLia.Shared
         public override string ToString()
         {
             return Latitude.ToString(CultureInfo.InvariantCulture) +
-                   SOLangResources.Strings.Coordinate_Seperator + Longitude;
+                   "Coordinate_Seperator".GetResource() + Longitude.ToString(CultureInfo.InvariantCulture);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static GlobalPosition Parse(string globalPosition)
         {
-            return new GlobalPosition();
+            string[] parts = globalPosition.Split(new string[] { "Coordinate_Seperator".GetResource() }, StringSplitOptions.None);
+            return new GlobalPosition { Latitude = double.Parse(parts[0], CultureInfo.InvariantCulture), Longitude = double.Parse(parts[1], CultureInfo.InvariantCulture) };
         }
         #endregion
     }

@@ -48,10 +48,29 @@ namespace IxvoLia.Shared
         public bool IsValid
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return _isValid; }
+            get { return _isValid && (HaveMinimumValue == null || HaveMinimumValue(DoubleValue)); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { _isValid = value; }
         }
+
+        /// <summary>The range a valid value must lie in (none: any number).</summary>
+        public Func<double, bool> HaveMinimumValue { get; set; }
+
+        public Unit Unit { get; set; }
+
+        public double Value => DoubleValue;
+
+        public double Double => DoubleValue;
+
+        public decimal NumericValue => (decimal)DoubleValue;
+
+        public double? ConvertToDouble => IsValid ? DoubleValue : (double?)null;
+
+        public string Text { get { return TextValue; } set { TextValue = value; } }
+
+        public bool HasValue => IsValid;
+
+        public bool IsCorrect => IsValid;
 
         #endregion
 
@@ -104,7 +123,7 @@ namespace IxvoLia.Shared
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static explicit operator TextDouble(double value)
+        public static implicit operator TextDouble(double value)
         {
             return new TextDouble(value);
         }
@@ -119,6 +138,22 @@ namespace IxvoLia.Shared
         public static TextDouble operator +(TextDouble td1, TextDouble td2)
         {
             return new TextDouble(td1.DoubleValue + td2.DoubleValue);
+        }
+
+        public static TextDouble operator -(TextDouble td1, TextDouble td2)
+        {
+            return new TextDouble(td1.DoubleValue - td2.DoubleValue);
+        }
+
+        public int Compare(TextDouble other)
+        {
+            return CompareTo(other);
+        }
+
+        /// <summary>The value, or the given default when the text is not a number.</summary>
+        public decimal GetValueDefault(decimal defaultValue)
+        {
+            return IsValid ? (decimal)DoubleValue : defaultValue;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

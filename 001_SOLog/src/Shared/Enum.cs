@@ -37,7 +37,13 @@ namespace IxvoLia.Shared
 
         Boulder,
 
-        CobbleBoulder
+        CobbleBoulder,
+
+        Gravel,
+
+        Sand,
+
+        Silt
     }
 
     /// <summary>

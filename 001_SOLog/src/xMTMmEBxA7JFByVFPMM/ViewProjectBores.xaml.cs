@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using IxvoLia.Model;
-using IxvoLia.Controller;
+using IxvoLia.Shared;
 using System.Windows.Threading;
 using IxvoLia.View.Shared;
 
@@ -82,7 +82,7 @@ namespace IxvoLia.View.LogProject
 
         public void NavigateToBore(Bore destinationBre)
         {
-            FocusBore();
+            FocusBore(destinationBre);
             ScrollBoreToViewPort(destinationBre, false);
         }
 
@@ -101,7 +101,7 @@ namespace IxvoLia.View.LogProject
                 dgBoreList.SelectedCells.Clear();
             }
 
-            DataGridRow selectedRow = (DataGridRow)dgBoreList.ItemContainerGenerator.ContainerFromIndex(0);
+            DataGridRow selectedRow = (DataGridRow)dgBoreList.ItemContainerGenerator.ContainerFromItem(readFocusBore);
             selectedCell = new DataGridCellInfo(selectedRow.GetCell(BoreColumns.Index));
             dgBoreList.SelectedItem = readFocusBore;
             
@@ -132,6 +132,19 @@ namespace IxvoLia.View.LogProject
             }
 
             CurrentProject.Bores.MoveItemDown(selectedBore);
+        }
+
+        /// <summary>Brings the bore's row into view, and selects it when asked.</summary>
+        void ScrollBoreToViewPort(Bore bore, bool select)
+        {
+            dgBoreList.ScrollIntoView(bore);
+            if (select)
+                dgBoreList.SelectedItem = bore;
+        }
+
+        private void dgBoreList_AddingNewItem(object sender, AddingNewItemEventArgs e)
+        {
+            e.NewItem = new Bore { Name = CurrentProject.BoreNameSuggestion(BoreTechniques.MachineExcavated) };
         }
     }
 }

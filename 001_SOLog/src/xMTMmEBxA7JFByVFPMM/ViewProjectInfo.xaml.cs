@@ -1,11 +1,12 @@
 using System;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using Microsoft.Win32;
 
 using IxvoLia.Model;
-using IxvoLia.Controller;
+using IxvoLia.View.Shared;
 
 namespace IxvoLia.View.LogProject
 {
@@ -20,6 +21,9 @@ namespace IxvoLia.View.LogProject
             InitializeComponent();
         }
 
+        /// <summary>The map dialog while it is open (ViewMaster hides its map while the ribbon is dragged).</summary>
+        internal ViewMap viewMap;
+
         private IxvoLia.Model.Project CurrentProject
         {
             get { return DataContext as IxvoLia.Model.Project; }
@@ -27,7 +31,7 @@ namespace IxvoLia.View.LogProject
 
         private void btnSelectLocation_Click(object sender, RoutedEventArgs e)
         {
-            var openFolderDlg = FileDialogHelper.CreateOpenFileDialog(Window.GetWindow(this));
+            var openFolderDlg = new OpenFileDialog();
             openFolderDlg.Filter = "Picture (*.jpg)|*.jpg|Png (*.png)|*.png";
 
             bool? result = openFolderDlg.ShowDialog();
@@ -38,6 +42,7 @@ namespace IxvoLia.View.LogProject
                 {
                     imgLocationImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(openFolderDlg.FileName));
                     pnlMapImageAction.Visibility = System.Windows.Visibility.Visible;
+                    CurrentProject.MapImage = imgLocationImage.Source;
                 }
                 catch(Exception ex)
                 {
@@ -48,23 +53,60 @@ namespace IxvoLia.View.LogProject
 
         private void btnSaveAs_Click(object sender, RoutedEventArgs e)
         {
+            SaveFileDialog saveFileDialog = new SaveFileDialog() { Filter = "Picture (*.jpg)|*.jpg|Png (*.png)|*.png" };
+
+            if (CurrentProject != null && CurrentProject.MapImageBytes != null && saveFileDialog.ShowDialog(Window.GetWindow(this)) == true)
+            {
+                File.WriteAllBytes(saveFileDialog.FileName, CurrentProject.MapImageBytes);
+            }
+        }
+
+        /// <summary>Edits the project's position on the map; the map's picture becomes the location image when there is none.</summary>
+        private void btnPosition_Click(object sender, RoutedEventArgs e)
+        {
+            viewMap = new ViewMap(CurrentProject.GlobalPosition, false) { Owner = Window.GetWindow(this) };
+            if (viewMap.ShowDialog() == true)
+            {
+                CurrentProject.GlobalPosition = viewMap.GlobalPosition;
+
+                if (CurrentProject.MapImageBytes == null && viewMap.ImageSource is BitmapSource)
+                {
+                    PngBitmapEncoder encoder = new PngBitmapEncoder();
+                    encoder.Frames.Add(BitmapFrame.Create((BitmapSource)viewMap.ImageSource));
+                    MemoryStream stream = new MemoryStream();
+                    encoder.Save(stream);
+                    BitmapImage image = new BitmapImage();
+                    image.BeginInit();
+                    image.StreamSource = stream;
+                    image.EndInit();
+                    CurrentProject.MapImage = image;
+                    imgLocationImage.Source = image;
+                    pnlMapImageAction.Visibility = System.Windows.Visibility.Visible;
+                }
+            }
+            viewMap = null;
         }
 
         private void btnRemove_Click(object sender, RoutedEventArgs e)
         {
             imgLocationImage.Source = null;
             pnlMapImageAction.Visibility = System.Windows.Visibility.Hidden;
+            CurrentProject.MapImage = null;
         }
 
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            if (CurrentProject == null || CurrentProject.LocationInformation == null)
+            imgLocationImage.Source = null;
+            pnlMapImageAction.Visibility = System.Windows.Visibility.Hidden;
+
+            if (CurrentProject == null || CurrentProject.MapImageBytes == null)
                 return;
 
             try
             {
-                var locationImage = ImageHelper.ToImageSource(CurrentProject.LocationInformation);
+                var locationImage = CurrentProject.MapImage;
                 imgLocationImage.Source = locationImage;
+                pnlMapImageAction.Visibility = System.Windows.Visibility.Visible;
             }
             catch(Exception ex)
             {

@@ -4,7 +4,6 @@ using System.Windows.Threading;
 
 using IxvoLia.View.Shared;
 using IxvoLia.Model;
-using IxvoLia.Controller;
 
 
 namespace IxvoLia.View.LogProject

@@ -2,7 +2,7 @@ namespace IxvoLia.Model
 {
     public class ModelPLT : BaseTest
     {
-        public int ValidationStatus => 0;
+        public int ValidationStatus => Status;
 
         public override void ValidateModel(string propertyName)
         {

@@ -38,7 +38,7 @@ namespace IxvoLia.Model
                 AddModel(ref _Value, value);
             }
         }
-        public SptPenetrationUnit PenetrationUnit => _Value?.Unit as SptPenetrationUnit;
+        [Validator(true, true)] public SptPenetrationUnit PenetrationUnit { get { return _PenetrationUnit; } set { AddModel(ref _PenetrationUnit, value); } }
 
         public int NumberOfBlows => _NumberOfBlows;
 
@@ -55,7 +55,7 @@ namespace IxvoLia.Model
         }
 
         public string RelativeDensityConsistencyResult => _PenetrationTestType.HasValue && _Value != null ? 
-            ((SptResultsLimitation)_PenetrationTestType.Value.GetValue()).NValueToRelativeDensityConsistency(_Unit.GetValue(_Value.Value, _UnitSystem.GetValue())).GetDescription() : default(string);
+            NValueToRelativeDensityConsistency(CalculateNValueForField()) : default(string);
 
         public PenetrationTestType? PenetrationTestType
         {
@@ -81,26 +81,70 @@ namespace IxvoLia.Model
             }
         }
 
-        public int ValidationStatus => 0;
+        public int ValidationStatus => Status;
+
+        private SptPenetrationUnit _PenetrationUnit;
+
+        public int Level1 { get; set; }
+
+        public int Level3 { get; set; }
+
+        public int CascadeDeviceNr { get; set; }
+
+        // results above it are refusals: 50 blows when the project asks so, else the settings' limit
+        public int NValueLimit
+        {
+            get
+            {
+                Project project = Bore == null ? null : Bore.Project;
+                return project != null && project.SptDpTestResultTo50 ? 50 : (int)(project == null || project.Setting == null ? SptResultsLimitation._30 : project.Setting.SptResultsLimitation);
+            }
+        }
+
+        // N: blows per 300 mm (EN ISO 22476-3); a refusal entered as the penetration (cm) of the limit blow count is extrapolated to 300 mm
+        public double CalculateNValueForField()
+        {
+            if (Value == null || !Value.IsValid) return 0;
+            return PenetrationUnit == SptPenetrationUnit.Depth ? (Value.DoubleValue > 0 ? NValueLimit * 30.0 / Value.DoubleValue : 0) : Value.DoubleValue;
+        }
+
+        // Terzaghi & Peck (1948): consistency of fine soils, relative density of coarse soils from the N-value
+        string NValueToRelativeDensityConsistency(double n)
+        {
+            if (Granularity == Granularity.Fine)
+                return (n < 2 ? Consistency.VerySoft : n < 4 ? Consistency.Soft : n < 8 ? Consistency.Medium : n < 15 ? Consistency.Stiff : n < 30 ? Consistency.VeryStiff : Consistency.Hard).GetDescription();
+            return (n < 4 ? RelativeDensity.VeryLoose : n < 10 ? RelativeDensity.Loose : n < 30 ? RelativeDensity.Medium : n < 50 ? RelativeDensity.Dense : RelativeDensity.VeryDense).GetDescription();
+        }
+
+        void removeMessage(string key)
+        {
+            SetErrors(key, null);
+        }
+
+        void out_of_range_exception(string key, string text = null, string value = null)
+        {
+            SetErrors(key, new System.Collections.Generic.List<string> { string.Format(key.GetResource(), text, value) });
+        }
 
         public string CalculateResult()
         {
             string[] _CalculateResult = new string[5] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
 
             _CalculateResult[1] = (NumberOfBlows < 0) ? "ModelDynamicPenetrationTesting_WasNotTested".GetResource() : ((NumberOfBlows == 0) ? "ModelDynamicPenetrationTesting_TooEasyToCalculate".GetResource() : NumberOfBlows.ToString());
-            _CalculateResult[4] = ((SptPenetrationUnit)((TextDouble)AddOrGetFromCenterResources(Unit.SPTResult, new TextDouble(Unit.SPTResult, _UnitSystem.GetValue()))).Unit).NValueLimitationConvert((SptResultsLimitation)_PenetrationTestType.GetValue().GetValue()).GetValue();
+            _CalculateResult[4] = NValueLimit.ToString();
             _CalculateResult[2] = string.Format(_CalculateResult[1], _CalculateResult[2], _CalculateResult[4]);
 
             if (_PenetrationTestType.HasValue)
             {
-                string rcResult = ((SptResultsLimitation)_PenetrationTestType.Value.GetValue()).NValueToRelativeDensityConsistency(_Unit.GetValue(_Value.Value, _UnitSystem.GetValue())).GetDescription();
+                string rcResult = RelativeDensityConsistencyResult ?? string.Empty;
                 _CalculateResult[3] = string.Format(rcResult, _CalculateResult[3]);
             }
 
             return string.Format("ModelDynamicPenetrationTesting_CalculateResult1".GetResource(),
-                _PenetrationTestType.GetValue().GetDescription(), GetResource((Value?.Unit as SptPenetrationUnit).Unit.GetDescription()), NValueLimitationConvert(ResultsLimitation.LessThan).GetValue(), 
-                ResultsLimitation.GreaterThan.GetDescription(), NValueLimitationConvert(ResultsLimitation.GreaterThan).GetValue(), NValueLimitationConvert(ResultsLimitation.None).GetValue(), GetResource(BoreTechniques.GetDescription(), false),
-                CalculateNValueForField().CalcValue.GetValue(2).ToString() + " " + CalculateNValueForField().Unit.GetDescription(), Value?.Text + " " + Value?.Unit.GetDescription(), TestRefusal ? "ModelDynamicPenetrationTesting_CalculateResultValuesRefusal".GetResource() : "ModelDynamicPenetrationTesting_CalculateResultValuesAdvance".GetResource(),
+                _PenetrationTestType.GetValueOrDefault().GetDescription(), PenetrationUnit.GetDescription(), "0",
+                ">", NValueLimit.ToString(), ((int)Math.Round(CalculateNValueForField())).ToString(), BoreTechniques.GetDescription(),
+
+                CalculateNValueForField().ToString("0.#") + " blows/300 mm", Value?.Text + " " + PenetrationUnit.GetDescription(), TestRefusal ? "ModelDynamicPenetrationTesting_CalculateResultValuesRefusal".GetResource() : "ModelDynamicPenetrationTesting_CalculateResultValuesAdvance".GetResource(),
                 _CalculateResult[4] + " " + _CalculateResult[1], _CalculateResult[0], _CalculateResult[2], _CalculateResult[3]);
         }
 
@@ -117,15 +161,15 @@ namespace IxvoLia.Model
                 removeMessage("TextDouble_OutOfRange");
                 if ((Value != null) && (Value.IsCorrect == true))
                 {
-                    if (PenetrationUnit.Unit == Unit.SPTResult)
+                    if (PenetrationUnit == SptPenetrationUnit.Blows)
                     {
                         if (Value.Value == 0)
                         {
-                            Results = "HorizontalDistanceCalculateForTheExperience";
+                            Results = "ModelDynamicPenetrationTesting_TooEasyToCalculate".GetResource();
                             int nValue = 0;
                             TextDouble calculateNValue = null;
-                            if (BoreTechniques == BoreTechniques.Direct) calculateNValue = new TextDouble(nValue, "SPTGraphicDataDirect".GetResource());
-                            if (BoreTechniques == BoreTechniques.Wash) calculateNValue = new TextDouble(nValue, "SPTGraphicDataWash".GetResource());
+                            if (BoreTechniques == BoreTechniques.MachineExcavated) calculateNValue = new TextDouble(nValue);
+                            if (BoreTechniques == BoreTechniques.HandExcavated) calculateNValue = new TextDouble(nValue);
                             if (Value.Compare(calculateNValue) == 0) Value = calculateNValue;
                             _NumberOfBlows = -1;
                             out_of_range_exception("TextDouble_OutOfRange", "ModelDynamicPenetrationTesting_MinimumValue".GetResource(), calculateNValue?.Text);
@@ -133,40 +177,47 @@ namespace IxvoLia.Model
                         else
                         {
                             if (!PenetrationTestType.HasValue || PenetrationTestType.Value == default(PenetrationTestType)) out_of_range_exception("ModelDynamicPenetrationTesting_ExceptionPenetrationTestTypeNotSelected");
-                            if (BoreTechniques == default(BoreTechniques)) out_of_range_exception("ModelDynamicPenetrationTesting_ExceptionBoreTechniquesNotSelected");
-                            double value = _Unit.GetValue(Value.Value, _UnitSystem.GetValue());
+                            if (Bore == null) out_of_range_exception("ModelDynamicPenetrationTesting_ExceptionBoreTechniquesNotSelected");
+                            double value = CalculateNValueForField();
                             _NumberOfBlows = ((int)(value + 0.5));
                             if (_NumberOfBlows < 0) _NumberOfBlows = ((int)(-value + 0.5));
-                            double result = ((double)_NumberOfBlows) * PenetrationUnit.PenetrationNValue;
-                            Results = (((result > PenetrationTestType?.GetLifeLimit().Value.GetValue() || PenetrationTestType?.GetLifeLimit().Compare(0.0) != 0) && result < 500) || (NumberOfBlows < 0 && result < (double)0.023)) ? "HorizontalDistanceCalculateForTheExperience" : ((NumberOfBlows < 0 && result >= (double)0.023) ? string.Format("ModelDynamicPenetrationTesting_MinimumResult".GetResource(), AddOrGetFromCenterResources(Unit.SPTResult, new TextDouble(Unit.SPTResult, _UnitSystem.GetValue())).Text) : "ModelDynamicPenetrationTesting_ResultGreaterThan".GetResource());
+                            double result = _NumberOfBlows;
+                            Results = result > NValueLimit ? string.Format("ModelDynamicPenetrationTesting_ResultGreaterThan".GetResource(), NValueLimit) : RelativeDensityConsistencyResult;
                         }
                     }
                     else
-                        Results = "HorizontalDistanceCalculateForTheExperience";
+                        Results = string.Format("ModelDynamicPenetrationTesting_ResultGreaterThan".GetResource(), NValueLimit);
                 }
             }
         }
 
         public override bool ValidateModelTotal()
         {
-            return true;
+            return Value != null && Value.IsValid && PenetrationTestType.HasValue && Depth != null && Depth.IsValid;
         }
 
         public override XmlDocument ToXml()
         {
             XmlDocument xmlDocument = new XmlDocument();
             XmlNode xmlNode = xmlDocument.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(ModelSptDp)));
-            xmlNode.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(PenetrationTestType), (PenetrationTestType?.GetValue())));
-            if (!string.IsNullOrEmpty(_Unit)) xmlNode.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(Unit), _Unit));
+            xmlNode.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(PenetrationTestType), PenetrationTestType));
+            xmlNode.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(PenetrationUnit), PenetrationUnit));
             xmlNode.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(Value), Value));
             xmlNode.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(TestRefusal), TestRefusal));
-            xmlNode.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(BoreTechniques), _BoreTechniques.GetValue()));
+            xmlNode.AppendChild(XmlExtension.CreateEntryXml(xmlDocument, nameof(BoreTechniques), _BoreTechniques));
 
             return xmlDocument;
         }
 
         public override bool FromXml(XmlDocument xmlDocument)
         {
+            XmlElement element = xmlDocument[nameof(ModelSptDp)];
+            if (element == null) return false;
+            PenetrationTestType = (PenetrationTestType?)Parser.FromText(element[nameof(PenetrationTestType)]?.InnerText, typeof(PenetrationTestType?));
+            PenetrationUnit = (SptPenetrationUnit)Parser.FromText(element[nameof(PenetrationUnit)].InnerText, typeof(SptPenetrationUnit));
+            Value = (TextDouble)Parser.FromText(element[nameof(Value)]?.InnerText, typeof(TextDouble));
+            TestRefusal = bool.Parse(element[nameof(TestRefusal)].InnerText);
+            BoreTechniques = (BoreTechniques)Parser.FromText(element[nameof(BoreTechniques)].InnerText, typeof(BoreTechniques));
             return true;
         }
     }

@@ -12,8 +12,8 @@ namespace IxvoLia.Model { [Serializable]
         public static NotificationCollection _MasterNotificationCollection = null;
 	public NotificationCollection MasterNotificationCollection { get { return _MasterNotificationCollection ?? (_MasterNotificationCollection = new NotificationCollection()); } set { _MasterNotificationCollection = value; } } public Dictionary<string, NotificationItem> NotificationItemList { get { return MasterNotificationCollection.SpecifiedObjectNotificationDictionary(this); } }
         internal virtual void NotifyPropertyChanged(params string[] propertyNames) { foreach (string propertyName in propertyNames) PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)); }
-        public virtual void ValidateModel(string propertyName) { foreach (PropertyInfo property in GetType().GetProperties()) if ((string.IsNullOrEmpty(propertyName) || property.Name == propertyName) && validatorAttributesCache.ContainsKey(property.Name)) errors[property.Name] = PropertyValidation.Validate(property.GetValue(this), validatorAttributesCache, property.Name); }
-        public virtual bool ValidateModelTotal() { ValidateModel(string.Empty); return errors.Values.All(c => c == null || c.Count == 0); }
+        public virtual void ValidateModel(string propertyName) { ValidateProperties(propertyName); }
+        public virtual bool ValidateModelTotal() { ValidateProperties(string.Empty); return errors.Values.All(c => c == null || c.Count == 0); }
         protected XmlNode CreateNode(XmlDocument document, string name, string value, bool encoing) { XmlElement node = document.CreateElement(name); node.AppendChild(encoing ? (XmlNode)document.CreateCDataSection(value) : document.CreateTextNode(value)); return node; }
         public virtual XmlDocument ToXml() { return Parser.ModelToXml(this); } public virtual bool FromXml(XmlDocument xmlDocument) { return Parser.ModelFromXml(this, xmlDocument); }
         public DelegateCommand DeleteCommand { get { return _DeleteCommand ?? (_DeleteCommand = new DelegateCommand(ExecuteDelete)); } set { _DeleteCommand = value; } }
@@ -41,6 +41,14 @@ namespace IxvoLia.Model { [Serializable]
                     return attributes;
                 }
             }
+        }
+
+        /// <summary>Runs the [Validator] rules of one property (all when empty) into errors.</summary>
+        private void ValidateProperties(string propertyName)
+        {
+            foreach (PropertyInfo property in GetType().GetProperties())
+                if ((string.IsNullOrEmpty(propertyName) || property.Name == propertyName) && validatorAttributesCache.ContainsKey(property.Name))
+                    errors[property.Name] = PropertyValidation.Validate(property.GetValue(this), validatorAttributesCache, property.Name);
         }
 
         public void OnPropertyChanged([CallerMemberName] string propertyName = null)

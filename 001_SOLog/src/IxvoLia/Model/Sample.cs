@@ -119,7 +119,7 @@ namespace IxvoLia.Model
                     return sampleTypes;
                 }
 
-                return sampleTypes.Where(c => int.Parse(c.Value) == (int)SampleCategory).ToList();
+                return sampleTypes.Where(c => int.Parse(c.Value.ToString()) == (int)SampleCategory).ToList();
             }
         }
 
@@ -162,7 +162,7 @@ namespace IxvoLia.Model
                     return sampleTypes;
                 }
 
-                return sampleTypes.Where(c => int.Parse(c.Value) == (int)SampleType).ToList();
+                return sampleTypes.Where(c => int.Parse(c.Value.ToString()) == (int)SampleType).ToList();
             }
         }
 

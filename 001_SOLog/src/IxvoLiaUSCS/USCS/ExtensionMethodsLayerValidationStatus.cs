@@ -2,7 +2,7 @@ namespace IxvoLia.Shared
 {
     public static class ExtensionMethodsLayerValidationStatus
     {
-        public static string ToValidationString(this LayerValidationStatus layerValidationStatus) { return null; }
+        public static string ToValidationString(this LayerValidationStatus layerValidationStatus) { return layerValidationStatus.GetDescription(); }
 
     }
 

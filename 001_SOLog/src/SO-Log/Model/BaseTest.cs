@@ -2,6 +2,7 @@ using IxvoLia.Shared;
 using System;
 using System.Linq;
 using System.Xml;
+using System.Runtime.CompilerServices;
 
 namespace IxvoLia.Model
 {
@@ -129,7 +130,7 @@ namespace IxvoLia.Model
         public string USCS {
             get
             {
-                Layer layer = Bore == null || Depth == null ? null : Bore.LayerCollection.FirstOrDefault(c => c.Ceil <= Depth.Value && Depth.Value <= c.Depth.Value);
+                Layer layer = Bore == null || Depth == null ? null : Bore.LayerCollection.FirstOrDefault(c => c.Ceil <= Depth.DoubleValue && Depth.DoubleValue <= c.Depth.DoubleValue);
                 return layer?.USCS;
             }
         }
@@ -145,7 +146,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return (Bore?.TestList ?? Enumerable.Empty<BaseTest>()).Where(t => Depth.NumericValue == t.Depth.NumericValue &&
+                return (Bore?.TestList ?? Enumerable.Empty<BaseTest>()).Where(t => Depth != null && t.Depth != null && sample != null && Depth.NumericValue == t.Depth.NumericValue &&
                 t.Sample != null && bore != null && sample.Code == t.Sample.Code && !ReferenceEquals(this, t) &&
                 t.Granularity == granularity && t.bore.Code == bore.Code).Any();
             }
@@ -204,6 +205,16 @@ namespace IxvoLia.Model
             return !IsValid || !ValidateModelTotal() ? 255 : IsDuplicate ? 1 : 0;
         }
 
+        protected void AddModel<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
+        {
+            SetPropertyValue(ref field, value, propertyName);
+        }
+
+        public void InvokePropertyChanged(string propertyName)
+        {
+            OnPropertyChanged(propertyName);
+        }
+
         public string GetPropertyName(string name)
         {
             return name;
@@ -234,7 +245,7 @@ namespace IxvoLia.Model
         {
             XmlDocument xmlDocument = new XmlDocument();
 
-            if ((Bore?.TestList ?? Enumerable.Empty<BaseTest>()).Where(t => Depth.NumericValue == t.Depth.NumericValue &&
+            if ((Bore?.TestList ?? Enumerable.Empty<BaseTest>()).Where(t => Depth != null && t.Depth != null && sample != null && Depth.NumericValue == t.Depth.NumericValue &&
                 t.Sample != null && bore != null && sample.Code == t.Sample.Code && !ReferenceEquals(this, t) &&
                 t.Granularity == granularity && t.bore.Code == bore.Code).Any())
             {

@@ -1,13 +1,26 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Data;
 using System.Linq;
 using System.Xml;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO.Compression;
+using System.Drawing.Printing;
+using System.Collections.Concurrent;
+using System.Drawing.Imaging;
+using System.Net.NetworkInformation;
+using System.Security.Cryptography;
+using System.Device.Location;
+using System.Media;
 using System.Reflection;
+using System.Security.Principal;
 using IxvoLia.Shared;
+using System.Windows;
+using System.Windows.Controls;
 using IxvoLia.View.Shared;
+
 
 namespace IxvoLia.Model {
     public partial class Bore : BaseModel {
@@ -433,7 +446,8 @@ namespace IxvoLia.Model {
             foreach (Sample sample in SampleList.Where(s => s.Depth != null && s.Depth.IsValid).OrderBy(s => s.Depth.Value)) {
                 Layer layer = new Layer { LayerCollection = _LayerCollection, Number = _LayerCollection.LayerList.Count + 1, Depth = sample.Depth, Ceil = ceil };
                 foreach (BaseTest test in TestList.Where(t => t.Sample == sample || (t.Sample == null && t.Depth != null && t.Depth.Value > ceil && t.Depth.Value <= sample.Depth.Value))) layer.Elements.Add(test);
-                layer.USCS = layer.ModelUSCS?.CalculatedUSCS.ToString();
+                layer.USCS = layer.ModelUSCS == null || layer.ModelUSCS.CalculatedUSCS == Shared.USCS.None ? null : layer.ModelUSCS.CalculatedUSCS.ToString(USCSFormat.Abbreviated);
+
                 _LayerCollection.LayerList.Add(layer);
                 ceil = sample.Depth.Value;
             }

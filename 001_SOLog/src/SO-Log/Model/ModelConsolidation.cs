@@ -27,7 +27,7 @@ namespace IxvoLia.Model
             {
                 if (!Cs.IsValid)
                 {
-                    SetErrorMessage(ErrorMessage.CS_CANT_NULL);
+                    SetErrorMessage(Shared.ErrorMessage.CS_CANT_NULL);
                     return;
                 }
             }
@@ -36,7 +36,7 @@ namespace IxvoLia.Model
             {
                 if (!Cc.IsValid)
                 {
-                    SetErrorMessage(ErrorMessage.CC_CANT_NULL);
+                    SetErrorMessage(Shared.ErrorMessage.CC_CANT_NULL);
                     return;
                 }
             }
@@ -45,7 +45,7 @@ namespace IxvoLia.Model
             {
                 if (!PPc.IsValid)
                 {
-                    SetErrorMessage(ErrorMessage.PP_C_CANT_NULL);
+                    SetErrorMessage(Shared.ErrorMessage.PP_C_CANT_NULL);
                     return;
                 }
             }
@@ -55,19 +55,19 @@ namespace IxvoLia.Model
         {
             if (!Cs.IsValid)
             {
-                SetErrorMessage(ErrorMessage.CS_CANT_NULL);
+                SetErrorMessage(Shared.ErrorMessage.CS_CANT_NULL);
                 return false;
             }
 
             if (!Cc.IsValid)
             {
-                SetErrorMessage(ErrorMessage.CC_CANT_NULL);
+                SetErrorMessage(Shared.ErrorMessage.CC_CANT_NULL);
                 return false;
             }
 
             if (!PPc.IsValid)
             {
-                SetErrorMessage(ErrorMessage.PP_C_CANT_NULL);
+                SetErrorMessage(Shared.ErrorMessage.PP_C_CANT_NULL);
                 return false;
             }
 
@@ -85,7 +85,7 @@ namespace IxvoLia.Model
                 foreach (var item in errorMessages)
                     builder.Append($"- {item}" + Environment.NewLine);
 
-                MW.NM.Show(NotificationType.Error, MW.Journal, Defines.TITLE_ERROR_VALIDATION, "", builder.ToString(), false, false);
+                SetErrorMessage(builder.ToString());
                 return false;
             }
             return true;

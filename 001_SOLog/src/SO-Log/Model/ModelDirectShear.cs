@@ -33,13 +33,13 @@ namespace IxvoLia.Model
         {
             if (!Phi.IsValid)
             {
-                SetErrorMessage(ErrorMessage.PHI_CANT_NULL);
+                SetErrorMessage(Shared.ErrorMessage.PHI_CANT_NULL);
                 return false;
             }
 
             if (!c.IsValid)
             {
-                SetErrorMessage(ErrorMessage.C_CANT_NULL);
+                SetErrorMessage(Shared.ErrorMessage.C_CANT_NULL);
                 return false;
             }
 
@@ -55,7 +55,7 @@ namespace IxvoLia.Model
                 foreach (var item in errorMessages)
                     builder.Append($"- {item}" + Environment.NewLine);
 
-                MW.NM.Show(NotificationType.Error, MW.Journal, Defines.TITLE_ERROR_VALIDATION, "", builder.ToString(), false, false);
+                SetErrorMessage(builder.ToString());
                 return false;
             }
             return true;

@@ -36,7 +36,7 @@ namespace IxvoLia.Model
             {
                 if (!GammaW.IsValid)
                 {
-                    SetErrorMessage(ErrorMessage.GAMMA_W_CANT_NULL);
+                    SetErrorMessage(Shared.ErrorMessage.GAMMA_W_CANT_NULL);
                     return;
                 }
             }
@@ -45,7 +45,7 @@ namespace IxvoLia.Model
             {
                 if (!W.IsValid)
                 {
-                    SetErrorMessage(ErrorMessage.W_CANT_NULL);
+                    SetErrorMessage(Shared.ErrorMessage.W_CANT_NULL);
                     return;
                 }
             }
@@ -56,13 +56,13 @@ namespace IxvoLia.Model
 
             if (!GammaW.IsValid)
             {
-                SetErrorMessage(ErrorMessage.GAMMA_W_CANT_NULL);
+                SetErrorMessage(Shared.ErrorMessage.GAMMA_W_CANT_NULL);
                 return false;
             }
 
             if (!W.IsValid)
             {
-                SetErrorMessage(ErrorMessage.W_CANT_NULL);
+                SetErrorMessage(Shared.ErrorMessage.W_CANT_NULL);
                 return false;
             }
 
@@ -78,7 +78,7 @@ namespace IxvoLia.Model
                 foreach (var item in errorMessages)
                     builder.Append($"- {item}" + Environment.NewLine);
 
-                MW.NM.Show(NotificationType.Error, MW.Journal, Defines.TITLE_ERROR_VALIDATION, "", builder.ToString(), false, false);
+                SetErrorMessage(builder.ToString());
                 return false;
             }
             return true;
@@ -157,8 +157,9 @@ namespace IxvoLia.Model
         private double? CalculateGammaD()
         {
 
-            double? gammaW = (GammaW != null && GammaW.IsValid) ? GammaW.GetValueToCalc(CS.UNIT.GAMMA_W_ENGLISH, MW.ACTIVE_UNIT_SYSTEM) : (double?)null;
-            double? w = (W != null && W.IsValid) ? W.GetValueToCalc(CS.UNIT.W_ENGLISH, MW.ACTIVE_UNIT_SYSTEM) : (double?)null;
+            double? gammaW = (GammaW != null && GammaW.IsValid) ? GammaW.DoubleValue : (double?)null;
+            double? w = (W != null && W.IsValid) ? W.DoubleValue : (double?)null;
+
 
             if (gammaW == null || w == null)
                 return null;

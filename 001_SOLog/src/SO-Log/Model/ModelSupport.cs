@@ -30,15 +30,24 @@ namespace IxvoLia.Shared
         // saved with the project: read and writable, with a [Validator] whose second argument is true
         public static bool IsSaved(PropertyInfo property)
         {
-            ValidatorAttribute validator = (ValidatorAttribute)Attribute.GetCustomAttribute(property, typeof(ValidatorAttribute));
-            return validator != null && validator.SetLastUpdateModel && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0;
+            ValidatorAttribute validator = (ValidatorAttribute)property.GetCustomAttributes(typeof(ValidatorAttribute), false).FirstOrDefault();
+            return validator != null && validator.SetLastUpdateModel && property.CanRead && property.CanWrite && IsText(Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
+
         }
+
+        // the values written as text
+        static bool IsText(Type type)
+        {
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(TextDouble) || type == typeof(GlobalPosition);
+        }
+
 
         public static string ToText(object value)
         {
             if (value == null) return string.Empty;
             if (value is DateTime) return ((DateTime)value).ToString("o", CultureInfo.InvariantCulture);
-            if (value is TextDouble) return ((TextDouble)value).TextValue ?? ((TextDouble)value).DoubleValue.ToString(CultureInfo.InvariantCulture);
+            if (value is TextDouble) return ((TextDouble)value).TextValue ?? string.Empty;
+
             if (value is GlobalPosition) return ((GlobalPosition?)value).XmlSerialize();
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
@@ -145,7 +154,13 @@ namespace IxvoLia.Shared
         }
     }
 
+    public class SettingData
+    {
+        public List<string> CustomValueLists { get; set; } = new List<string>();
+    }
+
     public static class BoreTechniquesExtension
+
     {
         public static string BoreTechniquePrefix(BoreTechniques boreTechniques)
         {
@@ -233,7 +248,8 @@ namespace IxvoLia.Shared
         public static XmlElement CreateEntryXml(XmlDocument document, string name, object value = null)
         {
             XmlElement element = document.CreateElement(name);
-            if (value != null) element.AppendChild(document.CreateTextNode(Parser.ToText(value)));
+            string text = Parser.ToText(value);
+            if (text.Length > 0) element.AppendChild(document.CreateTextNode(text));
             return element;
         }
     }

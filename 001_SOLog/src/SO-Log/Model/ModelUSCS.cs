@@ -333,8 +333,8 @@ namespace IxvoLia.Model
                 {
                     return new List<TextValueItem>(
                         new TextValueItem[] {
-                            new TextValueItem((int)FineGrainedCategory.LeanClay, "Lean Clay (CL)"),
-                            new TextValueItem((int)FineGrainedCategory.FatClay, "Fat Clay (CH)"),
+                            new TextValueItem((int)FineGrainedCategory.CL, "Lean Clay (CL)"),
+                            new TextValueItem((int)FineGrainedCategory.CH, "Fat Clay (CH)"),
                             new TextValueItem((int)FineGrainedCategory.Organic, "Organic Clay (OC)"),
                             new TextValueItem((int)FineGrainedCategory.Silt, "Silt (M)"),
                             new TextValueItem((int)FineGrainedCategory.Organic, "Organic Silt (OM)"),
@@ -418,7 +418,7 @@ namespace IxvoLia.Model
                                                             IxvoLia.Shared.USCS.Dual :
                                                             IxvoLia.Shared.USCS.C));
                     else if ((SieveG > 15 && SieveG < 50) && (SieveG > 15 && SieveS < 50)
-                        && (GradedLevel == IxvoLia.Shared.GradedLevel.G || GradedLevel == IxvoLia.Shared.GradedLevel.P))
+                        && (GradedLevel == IxvoLia.Shared.GradedLevel.WellGraded || GradedLevel == IxvoLia.Shared.GradedLevel.PoorlyGraded))
                     {
                         g_USCS = IxvoLia.Shared.USCS.Gravel | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault() | IxvoLia.Shared.USCS.Gravel |
                               ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.C :
@@ -430,7 +430,7 @@ namespace IxvoLia.Model
                     }
                     else if ((SieveG > 50 && SieveG < 100)
                         && (SieveS < 15 || SieveS > 50)
-                        && (GradedLevel == IxvoLia.Shared.GradedLevel.G || GradedLevel == IxvoLia.Shared.GradedLevel.P))
+                        && (GradedLevel == IxvoLia.Shared.GradedLevel.WellGraded || GradedLevel == IxvoLia.Shared.GradedLevel.PoorlyGraded))
                     {
                         g_USCS = IxvoLia.Shared.USCS.Gravel | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault() | IxvoLia.Shared.USCS.Gravel
                             | ((SieveG - SieveS) < 5 ? IxvoLia.Shared.USCS.C :
@@ -472,7 +472,7 @@ namespace IxvoLia.Model
                                                   (((SieveG - SieveS) > 5 && (SieveG - SieveS) < 10) ? IxvoLia.Shared.USCS.Dual :
                                                   IxvoLia.Shared.USCS.C));
                     }
-                    else if (GradedLevel == IxvoLia.Shared.GradedLevel.G || GradedLevel == IxvoLia.Shared.GradedLevel.P)
+                    else if (GradedLevel == IxvoLia.Shared.GradedLevel.WellGraded || GradedLevel == IxvoLia.Shared.GradedLevel.PoorlyGraded)
                     {
                         g_USCS = IxvoLia.Shared.USCS.Gravel | (IxvoLia.Shared.USCS)GradedLevel.GetValueOrDefault()
                             | ((SieveG - SieveS) < 5 ?
@@ -487,7 +487,7 @@ namespace IxvoLia.Model
                 //Silt or Clay
                 else if (SieveM >= 50)
                 {
-                    g_USCS = (IxvoLia.Shared.USCS)(SelectedFineGrainedCategory == -1 ? FineGrainedCategory : ((FineGrainedCategory)SelectedFineGrainedCategory));
+                    g_USCS = (IxvoLia.Shared.USCS)Enum.Parse(typeof(IxvoLia.Shared.USCS), (SelectedFineGrainedCategory == -1 ? FineGrainedCategory : ((FineGrainedCategory)SelectedFineGrainedCategory)).ToString());
                 }
             }
 
@@ -548,7 +548,7 @@ namespace IxvoLia.Model
                     }
                     else
                     {
-                        g_USCS |= (IxvoLia.Shared.USCS)SelectedFineGrainedCategory;
+                        g_USCS |= (IxvoLia.Shared.USCS)Enum.Parse(typeof(IxvoLia.Shared.USCS), ((FineGrainedCategory)SelectedFineGrainedCategory).ToString());
                     }
                 }
 
@@ -663,11 +663,17 @@ namespace IxvoLia.Model
 
             errors[nameof(CalculatedUSCS)] = PropertyValidation.Validate(CalculatedUSCS, validatorAttributesCache, nameof(CalculatedUSCS));
             errors[nameof(Description)] = PropertyValidation.Validate(Description, validatorAttributesCache, nameof(Description));
+            if (!DisableCalculationOfUSCS && string.IsNullOrEmpty(propertyName))
+            {
+                Description = null;
+                CalculatedUSCS = CalculateUSCS();
+            }
         }
 
         public override bool ValidateModelTotal()
         {
-            bool hasError = false;
+            ValidateModel(string.Empty); bool hasError = false;
+
             hasError |= PropertyValidation.ValidateTotal(
                 errors,
                 nameof(AvailableUSCS),
@@ -825,7 +831,32 @@ namespace IxvoLia.Model
             return true;
         }
 
+        public int Level1 { get; set; }
+
+        public int Level3 { get; set; }
+
+        // the values give no USCS symbol: the row shows as not valid
+        void OnAppComponentTestResultInvalidated(EventArgs e)
+        {
+            OnPropertyChanged(nameof(Status));
+        }
+
+        XmlDocument CreateXmlDocument(string name, out XmlElement rootXmlElement)
+        {
+            XmlDocument document = new XmlDocument();
+            rootXmlElement = (XmlElement)document.AppendChild(document.CreateElement(name));
+            return document;
+        }
+
+        bool TryParseXmlDocument(XmlDocument xmlDocument, string name, out XmlElement rootXmlElement, out XmlNodeList nodes)
+        {
+            rootXmlElement = xmlDocument.DocumentElement;
+            nodes = rootXmlElement == null ? null : rootXmlElement.ChildNodes;
+            return rootXmlElement != null && rootXmlElement.Name == name;
+        }
+
         public ModelUSCS() : base()
+
         {
             ResetValues();
             _SieveG = null;

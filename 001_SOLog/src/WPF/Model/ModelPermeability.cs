@@ -24,6 +24,10 @@ namespace IxvoLia.Model
         }
         #endregion K
 
+        [Validator(true, true)]
+        public TextDouble Diameter { get; set; }
+
+
         #endregion Properties
 
         public override void ValidateModel(string propertyName)

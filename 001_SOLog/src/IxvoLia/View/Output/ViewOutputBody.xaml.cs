@@ -1,13 +1,24 @@
+using Microsoft.Research.DynamicDataDisplay;
 using IxvoLia.Model;
 using IxvoLia.Shared;
+using System.Data.SqlTypes;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Printing;
+using PdfSharp.Xps;
+using FontAwesome.WPF;
+using System.Windows.Xps;
+using System.Windows.Media.Effects;
+using System.Windows.Xps.Serialization;
+using System.Windows.Xps.Packaging;
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Input;
-using System.Printing;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
@@ -95,6 +106,45 @@ namespace IxvoLia.View.Output
 		public ViewOutputBody()
 		{
 			InitializeComponent();
+			LayoutReport();
+		}
+		/// <summary>
+		/// Places the named parts in the report grid (row 0 group headers, row 1 column headers, row 2 the log; columns as ReportColumn).
+		/// </summary>
+		private void LayoutReport()
+		{
+			FrameworkElement[] logColumns = { pnlRulerLabel, pnlRulerTick, pnlGWT, pnlSampleTypeName, pnlSampleTypeImage, pnlUSCS, pnlDescription, pnlSptDigitLabels, pnlSptLabels, pnlSPT,
+				pnlSoilParticlesG, pnlSoilParticlesS, pnlSoilParticlesM, pnlSoilParticlesC, pnlFines, pnlAtterbergLL, pnlAtterbergPL, pnlAtterbergPI,
+				pnlPhysicalCharacteristicGD, pnlPhysicalCharacteristicW, pnlPhysicalCharacteristicGs, pnlDirectShearType, pnlDirectShearPhi, pnlDirectShearC,
+				pnlInsituDSTType, pnlInsituDSTPhi, pnlInsituDSTC, pnlqu, pnlTriaxialCompressionTestType, pnlTriaxialCompressionTestPhi, pnlTriaxialCompressionTestC,
+				pnlTriaxialCompressionTestPhiP, pnlTriaxialCompressionTestCP, pnlConsolidationCc, pnlConsolidationCs, pnlConsolidationPPc, pnlOtherTests, pnlElevTicks, pnlElevLabel };
+			for (int i = 0; i < logColumns.Length; i++)
+				SetCell(logColumns[i], 2, i, 1);
+			SetCell(pnlBSTN, 2, 3, 1); SetCell(pnlBSTI, 2, 4, 1); SetCell(pnlBSPTD, 2, 7, 1); SetCell(pnlBSPT, 2, 8, 1);
+			SetCell(bPhysicalCharacteristicWB, 2, 19, 1); SetCell(bTriaxialBodyC, 2, 30, 1); SetCell(bConsolidationBodyC, 2, 34, 1);
+			SetCell(pnlTSTN, 1, 3, 1); SetCell(pnlTSTI, 1, 4, 1); SetCell(pnlTSPTD, 1, 7, 1); SetCell(pnlTSPT, 1, 8, 1);
+			SetCell(bPhysicalCharacteristicWH, 1, 19, 1); SetCell(bTriaxialCHeader, 1, 30, 1); SetCell(bConsolidationHeaderC, 1, 33, 1);
+			SetCell(lblDepthStart, 1, 0, 2); SetCell(pnlSptHeadersFull, 1, 7, 1); SetCell(lblSptHeaderFull, 1, 8, 1); SetCell(pnlSptHeaders, 1, 9, 1); SetCell(lblElevStart, 1, 37, 2);
+			SetCell(lblSptHeader, 0, 7, 3); SetCell(lblAtterbergHeader, 0, 15, 3); SetCell(lblPhysicalCharacteristicHeader, 0, 18, 3); SetCell(lblDirectShearHeader, 0, 21, 3);
+			lblSptHeaderFull.Text = "Density / consistency";
+			lblAtterbergHeader.Text = "Atterberg limits";
+			lblPhysicalCharacteristicHeader.Text = "Physical";
+			lblDirectShearHeader.Content = "Direct shear";
+			lblDirectShearHeader.FontSize = 7;
+			lblDirectShearHeader.Padding = new Thickness(0);
+			lblDirectShearHeader.HorizontalContentAlignment = HorizontalAlignment.Center;
+			pnlReport.ShowGridLines = true;
+			Grid.SetRowSpan(imgWatermark, 2);
+			imgWatermark.Opacity = 0.3;
+			popupHorizontalLine.Placement = PlacementMode.Mouse;
+			popupHorizontalLine.StaysOpen = false;
+			Padding = new Thickness(38);
+		}
+		private static void SetCell(UIElement element, int row, int column, int columnSpan)
+		{
+			Grid.SetRow(element, row);
+			Grid.SetColumn(element, column);
+			Grid.SetColumnSpan(element, columnSpan);
 		}
 		private void UserControl_Loaded(object c, RoutedEventArgs e)
 		{

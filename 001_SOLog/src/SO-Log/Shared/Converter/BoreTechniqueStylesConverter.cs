@@ -11,7 +11,7 @@ namespace IxvoLia.Shared
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var uri = new Uri("Content/Styles/ButtonStylesBoreTechniqueImage.xaml", UriKind.Relative);
-            ResourceDictionary resourceDictionary = (ResourceDictionary)Consta.Windows["ResourceDictionary"];
+            ResourceDictionary resourceDictionary = Application.Current.Resources;
             foreach (ResourceDictionary dict in resourceDictionary.MergedDictionaries)
                 if (dict.Source != null && dict.Source.Equals(uri))
                     return dict;

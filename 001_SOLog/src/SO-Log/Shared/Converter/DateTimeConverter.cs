@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Data;
 
 using LanreZo;
-using SOLog.Properties;
 
 namespace IxvoLia.Shared
 {
@@ -13,11 +12,7 @@ namespace IxvoLia.Shared
         {
             DateTime _dateTime = (DateTime)value;
 
-            return EngineeringDatabase.Instance.Logging.NumberOfDaysInMonth(Settings.Default.CurrentDay) < Settings.Default.CurrentDay
-                ? (_dateTime.Day.Equals(EngineeringDatabase.Instance.Logging.NumberOfDaysInMonth(Settings.Default.CurrentDay))
-                ? "29.03.1992  15:59:00".CovertForJulianCalendars()
-                : _dateTime.AddDays(1).ToString(Settings.Default.DateTimeFormat).CovertForJulianCalendars())
-                : _dateTime.ToString(Settings.Default.DateTimeFormat).CovertForJulianCalendars();
+            return Common.CultureType == CultureType.Persian ? Common.DateTimeToPersian(_dateTime) : _dateTime.ToString(culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

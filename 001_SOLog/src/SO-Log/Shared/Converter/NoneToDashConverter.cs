@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Data;
 using LanreZo;
-using SOLog.Windows;
 
 namespace IxvoLia.Shared
 {

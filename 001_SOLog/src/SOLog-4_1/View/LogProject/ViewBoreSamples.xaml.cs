@@ -1,10 +1,8 @@
-using LanreZo;
 using IxvoLia.Model;
 using IxvoLia.Shared;
-using IxvoLia.Shared.Data;
-using IxvoLia.View.Layer;
 using IxvoLia.View.Shared;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -25,8 +23,8 @@ namespace IxvoLia.View.LogProject
                 this.InitializeComponent();
 
                 // binding
-                this.dgBoreSamples.SetBinding(DataGrid.ItemsSourceProperty, GlobalsShared.GetNewBinding("BoreModel.SelectedModel.BoreSamples", this, BindingMode.TwoWay));
-                this.viewValidation.SetBinding(ValidationPanel.WarningMessageProperty, GlobalsShared.GetNewBinding("BoreModel.BoreSamplesWarningMessage", this, BindingMode.TwoWay));
+                this.dgBoreSamples.SetBinding(DataGrid.ItemsSourceProperty, GlobalsShared.GetNewBinding("DataContext.SampleList", this, BindingMode.TwoWay));
+                this.viewValidation.SetBinding(ValidationPanel.WarningMessageProperty, GlobalsShared.GetNewBinding("DataContext.SamplesWarningMessage", this, BindingMode.OneWay));
             }
             catch (Exception ex)
             {
@@ -44,16 +42,16 @@ namespace IxvoLia.View.LogProject
             {
                 if (this.dgBoreSamples.SelectedItems != null && this.dgBoreSamples.SelectedItems.Count == 1)
                 {
-                    BoreSample lBoreSampleToCopy = this.dgBoreSamples.SelectedItem as BoreSample;
+                    Sample lBoreSampleToCopy = this.dgBoreSamples.SelectedItem as Sample;
 
                     if (lBoreSampleToCopy != null)
                     {
-                        e.NewItem = new BoreSample
+                        e.NewItem = new Sample
                         {
-                            From = lBoreSampleToCopy.To,
-                            To = BoreSample.GetNextSampleTo(lBoreSampleToCopy.To),
-                            Passing200 = lBoreSampleToCopy.Passing200,
-                            Description = lBoreSampleToCopy.Description
+                            Number = lBoreSampleToCopy.Number + 1,
+                            Depth = GetNextSampleTo(lBoreSampleToCopy),
+                            SampleType = lBoreSampleToCopy.SampleType,
+                            Note = lBoreSampleToCopy.Note
                         };
                     }
                 }
@@ -65,5 +63,24 @@ namespace IxvoLia.View.LogProject
         }
 
         #endregion Events
+
+        /// <summary>The depth one step below the sample, the step being its distance to the sample above it (or to the ground).</summary>
+        static TextDouble GetNextSampleTo(Sample sample)
+        {
+            if (sample.Depth == null || sample.Bore == null)
+                return null;
+
+            Sample above = sample.Bore.SampleList.Where(c => c.Depth != null && c.Depth.DoubleValue < sample.Depth.DoubleValue).OrderBy(c => c.Depth.DoubleValue).LastOrDefault();
+            return new TextDouble(2 * sample.Depth.DoubleValue - (above == null ? 0 : above.Depth.DoubleValue));
+        }
+
+        internal void FocusSample()
+        {
+            if (this.dgBoreSamples.Items.Count > 0)
+            {
+                this.dgBoreSamples.SelectedIndex = 0;
+                this.dgBoreSamples.Focus();
+            }
+        }
     }
 }

@@ -7,6 +7,9 @@ namespace IxvoLia.Shared {
         
         [System.ComponentModel.Description("Hand excavated")]
         HandExcavated = 1,
+        
+        [System.ComponentModel.Description("Sample")]
+        Sample = 2,
     }
     
     public enum BoringMethod {
@@ -99,6 +102,15 @@ namespace IxvoLia.Shared {
         
         [System.ComponentModel.Description("CH")]
         CH = 5,
+        
+        [System.ComponentModel.Description("M")]
+        Silt = 6,
+        
+        [System.ComponentModel.Description("C")]
+        Clay = 7,
+        
+        [System.ComponentModel.Description("O")]
+        Organic = 8,
     }
     
     public enum GradedLevel {
@@ -124,12 +136,16 @@ namespace IxvoLia.Shared {
     
     public enum LayerValidationStatus {
         
+        [System.ComponentModel.Description("The layering is valid.")]
         Valid = 0,
         
+        [System.ComponentModel.Description("The tests of the bore do not fit its boring technique.")]
         Compatibility = 1,
         
+        [System.ComponentModel.Description("The layers do not reach the final depth of the bore.")]
         FinalDepth = 2,
         
+        [System.ComponentModel.Description("The tests of the bore do not fit its boring technique, and the layers do not reach the final depth of the bore.")]
         CompatibilityAndFinalDepth = 3,
     }
     
@@ -146,6 +162,12 @@ namespace IxvoLia.Shared {
         
         [System.ComponentModel.Description("10")]
         _10 = 10,
+        
+        [System.ComponentModel.Description("Degree")]
+        Degree = 360,
+        
+        [System.ComponentModel.Description("Gon")]
+        Gon = 400,
     }
     
     public enum NotificationType {
@@ -187,6 +209,12 @@ namespace IxvoLia.Shared {
         
         [System.ComponentModel.Description("h")]
         OutputH = 8,
+        
+        [System.ComponentModel.Description("Measured")]
+        Measured = 9,
+        
+        [System.ComponentModel.Description("Inverted")]
+        Inverted = 10,
     }
     
     public enum PageView {
@@ -324,6 +352,9 @@ namespace IxvoLia.Shared {
         
         [EnumExtension("WL: Wire line", "WL", null)]
         WL = 14,
+        
+        [EnumExtension("NX: NX core", "NX", null)]
+        NX = 15,
     }
     
     public enum SortOutputLogMode {
@@ -375,6 +406,8 @@ namespace IxvoLia.Shared {
         FieldInsituSoilDensity = 11,
         FieldInsituDirectShear = 12,
         FieldPLT = 13,
+
+        All = 14,
     }
     
     public enum TriaxialTestType {

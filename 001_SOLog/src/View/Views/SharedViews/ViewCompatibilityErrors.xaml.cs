@@ -4,9 +4,6 @@ using FontAwesome.WPF;
 using System.Windows.Controls;
 using System.Linq;
 using IxvoLia.Model;
-using SOLog.BLL;
-using SOLog.Data;
-using SOLog.CustomEventArgs;
 using IxvoLia.Shared;
 
 namespace IxvoLia.View.Shared
@@ -49,9 +46,9 @@ namespace IxvoLia.View.Shared
             // Sample
             foreach (Sample sample in Project.Samples.Where(c => Project.ValidateObject(c) == false))
             {
-                foreach (Bore bore in sample.Bores.Where(c => Project.ValidateObject(c) == false))
+                foreach (Bore bore in new[] { sample.Bore }.Where(c => Project.ValidateObject(c) == false))
                 {
-                    pnlErrors.Children.Add(Response("Sample: " + sample.SampleGroup.LabNo + " - Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
+                    pnlErrors.Children.Add(Response("Sample: " + sample.Number + " - Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
                 }
             }
 
@@ -62,13 +59,13 @@ namespace IxvoLia.View.Shared
             }
 
             // Bore PLT
-            foreach (Bore bore in Project.Bores.Where(c => c.Type == BoreType.PSRP || c.Type == BoreType.PLT).Where(c => Project.ValidateObject(c) == false))
+            foreach (Bore bore in Project.Bores.Where(c => c.ListFT_PLT.Any()).Where(c => Project.ValidateObject(c) == false))
             {
                 pnlErrors.Children.Add(Response("Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
             }
 
             // SptDpTest
-            foreach (Bore bore in Project.Bores.Where(c => c.Type == BoreType.SPT || c.Type == BoreType.DPT).Where(c => Project.ValidateObject(c) == false))
+            foreach (Bore bore in Project.Bores.Where(c => c.ListFT_SptDP.Any()).Where(c => Project.ValidateObject(c) == false))
             {
                 pnlErrors.Children.Add(Response("Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
             }
@@ -76,13 +73,13 @@ namespace IxvoLia.View.Shared
             if (pnlErrors.Children.Count > 0) return;
 
             // In-situ | Sample | Bore
-            if (Project.Bores.Where(c => c.BoreTests.Where(b => b.GetType().GetCustomAttributes(false).Length > 0 ? (b.GetType().GetCustomAttributes(false)[0] as TestCategory).Category == TestCategories.Insitu : false).Count() > 0 && Project.ProjectKind == ProjectKind.AGS3).Where(c => c.Type != BoreType.PSRP && c.Type != BoreType.PLT).Count() > 0)
+            if (Project.Bores.Where(c => c.TestList.Where(b => b.TestCategory == TestCategory.Field && !(b is ModelSptDp)).Count() > 0 && Project.ProjectKind == ProjectKind.AGS3).Where(c => !c.ListFT_PLT.Any()).Count() > 0)
             {
                 pnlErrors.Children.Add(Response("Data Transfer: AGS3 does not support in-situ testing data transfer except for SPT and DPT data inside SPTG/DPTG group!", string.Empty, null));
             }
 
             // In-situ | Sample | Project
-            if (Project.Samples.Where(c => c.TxSample == false || c.SampleGroup.TxSampleGroup == false).Count() > 0 && Project.Bores.Where(c => c.BoreTests.Where(b => b.GetType().GetCustomAttributes(false).Length > 0 ? ((b.GetType().GetCustomAttributes(false)[0] as TestCategory).Category == TestCategories.Insitu || (b.GetType().GetCustomAttributes(false)[0] as TestCategory).Category == TestCategories.Sample) : false).Count() > 0).Count() == 0)
+            if (Project.ProjectKind == ProjectKind.AGS3 && Project.Samples.Count() > 0 && Project.Bores.Where(c => c.TestList.Where(b => b.TestCategory == TestCategory.Laboratory || b is ModelSptDp).Count() > 0).Count() == 0)
             {
                 pnlErrors.Children.Add(Response("Data Transfer: Project contains only in-situ testing data that cannot be transferred!", string.Empty, null));
             }
@@ -92,7 +89,7 @@ namespace IxvoLia.View.Shared
         {
             Button button = new Button()
             {
-                Background = FilesUI.BrushFromHex("#FFF0F0F0"),
+                Background = (System.Windows.Media.Brush)new System.Windows.Media.BrushConverter().ConvertFromString("#FFF0F0F0"),
                 Content = new StackPanel() { Orientation = Orientation.Horizontal, Margin = new Thickness() { Top = 2, Bottom = 2 }, Children = { new FontAwesome.WPF.ImageAwesome() { Icon = FontAwesomeIcon.BookmarkOutline, IsHitTestVisible = false, VerticalAlignment = VerticalAlignment.Center, Width = 12, FontWeight = FontWeights.Normal, Margin = new Thickness() { Right = 4 } }, new Label { IsHitTestVisible = false, Content = caption, FontWeight = FontWeights.Bold }, new Label() { IsHitTestVisible = false, Content = message } } },
                 Tag = bore
             };

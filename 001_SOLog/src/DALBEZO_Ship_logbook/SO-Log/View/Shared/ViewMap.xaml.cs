@@ -233,6 +233,41 @@ namespace IxvoLia.View.Shared
                 };
         }
 
+        void ActiveLayersMap_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            UpdateHud();
+        }
+
+        void ActiveLayersMap_MouseMove(object sender, MouseEventArgs e)
+        {
+            // while dragging the coordinates follow the map
+            if (e.LeftButton == MouseButtonState.Pressed)
+                ConstructGlobalPosition(ActiveLayersMap.Position.Lat, ActiveLayersMap.Position.Lng);
+        }
+
+        void ActiveLayersMap_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            ConstructGlobalPosition(ActiveLayersMap.Position.Lat, ActiveLayersMap.Position.Lng);
+
+            if (chReverseGeocoding.IsChecked == true)
+            {
+                var locations = LocationService.Instance.Find(new Location(ActiveLayersMap.Position.Lat, ActiveLayersMap.Position.Lng));
+                lbl.Content = locations != null ? IMLocal.Text("near {0}", locations.Name) : IMLocal.Text("lat/lng: {0}/{1}", Math.Round(ActiveLayersMap.Position.Lat, 4), Math.Round(ActiveLayersMap.Position.Lng, 4));
+            }
+
+            UpdateHud();
+        }
+
+        void ActiveLayersMap_MouseWheel(object sender, MouseWheelEventArgs e)
+        {
+            UpdateHud();
+        }
+
+        void ActiveLayersMap_OnMapZoomChanged()
+        {
+            UpdateHud();
+        }
+
         void watcher_StatusChanged(object sender, GeoPositionStatusChangedEventArgs e)
         {
         }
@@ -286,7 +321,7 @@ namespace IxvoLia.View.Shared
         /// Locate Near Via Waypoint
         /// </summary>
 
-        public string GetLocationFromPoint(double latitude, double longitude)
+        public static string GetLocationFromPoint(double latitude, double longitude)
         {
             // Overpass XML
             string overpassXML = null;

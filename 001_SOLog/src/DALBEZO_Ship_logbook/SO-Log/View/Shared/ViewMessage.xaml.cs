@@ -3,10 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using System.Windows.Media.Imaging;
-using SOLog.Properties;
 using IxvoLia.Shared;
-using System.Windows.Threading;
 
 namespace IxvoLia.View.Shared
 {
@@ -52,25 +49,25 @@ namespace IxvoLia.View.Shared
             {
                 // Information
                 case MessageType.Info:
-                    imgMessageType.Source = new BitmapImage(new Uri("../../Images/Icons/Messagebox_Info.png", UriKind.Relative));
+                    imgMessageType.Source = LanreZo.Images.GetBitmapImage("Messagebox_Info");
                     lblCaption.Foreground = new SolidColorBrush(Colors.White);
                     break;
 
                 // Warning
                 case MessageType.Warning:
-                    imgMessageType.Source = new BitmapImage(new Uri("../../Images/Icons/Messagebox_Warning.png", UriKind.Relative));
+                    imgMessageType.Source = LanreZo.Images.GetBitmapImage("Messagebox_Warning");
                     lblCaption.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#fcb10c"));
                     break;
 
                 // Error
                 case MessageType.Error:
-                    imgMessageType.Source = new BitmapImage(new Uri("../../Images/Icons/Messagebox_Error.png", UriKind.Relative));
+                    imgMessageType.Source = LanreZo.Images.GetBitmapImage("Messagebox_Error");
                     lblCaption.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ed1c24"));
                     break;
 
                 // Success
                 case MessageType.Success:
-                    imgMessageType.Source = new BitmapImage(new Uri("../../Images/Icons/Messagebox_Info.png", UriKind.Relative));
+                    imgMessageType.Source = LanreZo.Images.GetBitmapImage("Messagebox_Info");
                     lblCaption.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#00c602"));
                     break;
             }
@@ -164,7 +161,7 @@ namespace IxvoLia.View.Shared
                 if (loadParent != null)
                 {
                     // Abschalten
-                    isParentLoadAble = Application.Current.Windows.OfType<Window>().Walk(c =>
+                    isParentLoadAble = Application.Current.Windows.OfType<Window>().FirstOrDefault(c =>
                             {
                                 return true;
                             }) != null;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics;
 using System.Windows.Controls.Primitives;
-using IxvoLia.LoggER;
 
 namespace IxvoLia.MVVM.View.Shared
 {

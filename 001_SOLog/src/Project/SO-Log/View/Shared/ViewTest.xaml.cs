@@ -37,7 +37,8 @@ namespace IxvoLia.View.Shared
             for (int i = 0; i < 10; i++)
             {
                 // Alter collections of named class
-                var sampleMeasuredEntity = new Sample()
+                var sampleMeasuredEntity = new
+
                 {
                     Uid = rowIndex,
                     IndexNr = rowIndex,

@@ -1,5 +1,4 @@
 using IxvoLia.Shared;
-using SOLogic.Helpers;
 using System;
 using System.Globalization;
 using System.Windows.Data;
@@ -10,7 +9,7 @@ namespace IxvoLia.Shared
 		{
 		public object Convert( object value, Type targetType, object parameter, CultureInfo culture )
 			{
-			return value is CurrentPageView && ( CurrentPageView )value == ( CurrentPageView )EnumHelper.ParseEnumFromString( typeof( CurrentPageView ), ( string )parameter ) ? true : false;
+			return value is PageView && ( PageView )value == ( PageView )EnumHelper.ParseEnumFromString( typeof( PageView ), ( string )parameter ) ? true : false;
 			}
 
 		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )

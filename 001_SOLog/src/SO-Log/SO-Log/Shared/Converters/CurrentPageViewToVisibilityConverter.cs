@@ -1,5 +1,4 @@
 using IxvoLia.Shared;
-using SOLogic.Helpers;
 using System;
 using System.Globalization;
 using System.Windows;
@@ -11,7 +10,7 @@ namespace IxvoLia.Shared
 		{
 		public object Convert( object value, Type targetType, object parameter, CultureInfo culture )
 			{
-			return value is CurrentPageView && ( CurrentPageView )value == ( CurrentPageView )EnumHelper.ParseEnumFromString( typeof( CurrentPageView ), ( string )parameter ) ? Visibility.Visible : Visibility.Collapsed;
+			return value is PageView && ( PageView )value == ( PageView )EnumHelper.ParseEnumFromString( typeof( PageView ), ( string )parameter ) ? Visibility.Visible : Visibility.Collapsed;
 			}
 
 		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )

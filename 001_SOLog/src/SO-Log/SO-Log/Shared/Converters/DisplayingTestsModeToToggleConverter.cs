@@ -1,5 +1,4 @@
-using SOLogic.Helpers;
-using SOLogic.Shared;
+using IxvoLia.View.Shared;
 using System;
 using System.Globalization;
 using System.Windows.Data;

@@ -1,6 +1,4 @@
-using SOLogic.Helpers;
-using SOLogic.Helpers.Graphs;
-using SOLogic.Shared;
+using IxvoLia.View.Shared;
 using System;
 using System.Windows;
 using System.Windows.Data;

@@ -1,4 +1,3 @@
-using SOLogic.Helpers;
 using System;
 using System.Globalization;
 using System.Windows.Data;

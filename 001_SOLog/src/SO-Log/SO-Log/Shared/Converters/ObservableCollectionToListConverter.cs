@@ -14,7 +14,7 @@ namespace IxvoLia.Shared
 			if( value is ObservableCollection<IxvoLia.Model.Sample> )
 				return ( ( ObservableCollection<IxvoLia.Model.Sample> )value ).ToList();
 			if ( value is ObservableCollection<Bore> )
-				return ( ( ObservableCollection<Bore> )value ).Select( c => new { Text = c.Name + " - " + c.Samples.Count + " " + (c.Samples.Count == 1 ? "protocol" : "protocols"), Value = c.Samples.Count } );			
+				return ( ( ObservableCollection<Bore> )value ).Select( c => new { Text = c.Name + " - " + c.SampleList.Count + " " + (c.SampleList.Count == 1 ? "protocol" : "protocols"), Value = c.SampleList.Count } );			
 			
 			return null;
 			}

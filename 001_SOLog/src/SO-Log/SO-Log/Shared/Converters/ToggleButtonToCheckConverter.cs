@@ -1,11 +1,3 @@
-using SOLog.ContainerControllers.AsyncMessageBox;
-using SOLog.Helpers;
-using SOLog.UserControls.NewBoreWindow;
-using SOLog.UserControls.NewLogWizardFlow.Common;
-using SOLog.UserControls.NewTriaxialTestWizardFlow.Common;
-using SOLogic.Helpers;
-using SOLogic.Helpers.Graphs;
-using SOLogic.Shared;
 using System;
 using System.Windows.Data;
 

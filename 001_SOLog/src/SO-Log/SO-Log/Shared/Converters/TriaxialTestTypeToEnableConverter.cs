@@ -1,6 +1,3 @@
-using SOLogic.Helpers;
-using SOLogic.Helpers.Graphs;
-using SOLogic.Shared;
 using System;
 using System.Windows;
 using System.Windows.Data;

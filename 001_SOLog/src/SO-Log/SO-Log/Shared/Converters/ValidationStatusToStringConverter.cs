@@ -1,4 +1,3 @@
-using SOLogic.Shared;
 using System;
 using System.Globalization;
 using System.Windows.Data;

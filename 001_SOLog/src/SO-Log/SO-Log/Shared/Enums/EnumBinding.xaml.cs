@@ -1,4 +1,3 @@
-using SOLogic.Helpers;
 using System;
 using System.Windows.Markup;
 

@@ -233,7 +233,8 @@ namespace IxvoLia.Model
                 // re-draw the image of the last element if custom)
                 if (objSptHammer.ModelUSCS != null)
                 {
-                    objSptHammer.USCS = objSptHammer.ModelUSCS.CalculatedUSCS.ToString();
+                    objSptHammer.USCS = objSptHammer.ModelUSCS.CalculatedUSCS.ToString(USCSFormat.Abbreviated);
+
                 }
                 // change the new depth
                 if (objSptHammer.ModelUSCS != null) objSptHammer.ModelUSCS.Depth = new TextDouble(MU_down_layer_EndDepth);
