@@ -21,9 +21,6 @@ namespace IxvoLia.View.LogProject
             InitializeComponent();
         }
 
-        /// <summary>The map dialog while it is open (ViewMaster hides its map while the ribbon is dragged).</summary>
-        internal ViewMap viewMap;
-
         private IxvoLia.Model.Project CurrentProject
         {
             get { return DataContext as IxvoLia.Model.Project; }
@@ -64,7 +61,7 @@ namespace IxvoLia.View.LogProject
         /// <summary>Edits the project's position on the map; the map's picture becomes the location image when there is none.</summary>
         private void btnPosition_Click(object sender, RoutedEventArgs e)
         {
-            viewMap = new ViewMap(CurrentProject.GlobalPosition, false) { Owner = Window.GetWindow(this) };
+            ViewMap viewMap = new ViewMap(CurrentProject.GlobalPosition, false) { Owner = Window.GetWindow(this) };
             if (viewMap.ShowDialog() == true)
             {
                 CurrentProject.GlobalPosition = viewMap.GlobalPosition;
@@ -84,7 +81,6 @@ namespace IxvoLia.View.LogProject
                     pnlMapImageAction.Visibility = System.Windows.Visibility.Visible;
                 }
             }
-            viewMap = null;
         }
 
         private void btnRemove_Click(object sender, RoutedEventArgs e)

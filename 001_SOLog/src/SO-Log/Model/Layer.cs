@@ -482,7 +482,8 @@ namespace IxvoLia.Model
 
                                     CascadeDeviceNr = cascadeDeviceNr
                                 };
-                                Bore bore = LayerCollection == null ? null : LayerCollection.Bore;
+                                Bore bore = ProjectManager.ActiveProject == null ? null : ProjectManager.ActiveProject.BoreList.FirstOrDefault(c => c.Number == boreNumber);
+
                                 if (bore != null && bore.Number != boreNumber) bore = null;
                                 if (bore != null)
                                 {

@@ -25,7 +25,7 @@ namespace IxvoLia.Model
         {
             if (GetPropertyName(nameof(Cs)) == propertyName)
             {
-                if (!Cs.IsValid)
+                if (Cs == null || !Cs.IsValid)
                 {
                     SetErrorMessage(Shared.ErrorMessage.CS_CANT_NULL);
                     return;
@@ -34,7 +34,7 @@ namespace IxvoLia.Model
 
             if (GetPropertyName(nameof(Cc)) == propertyName)
             {
-                if (!Cc.IsValid)
+                if (Cc == null || !Cc.IsValid)
                 {
                     SetErrorMessage(Shared.ErrorMessage.CC_CANT_NULL);
                     return;
@@ -43,7 +43,7 @@ namespace IxvoLia.Model
 
             if (GetPropertyName(nameof(PPc)) == propertyName)
             {
-                if (!PPc.IsValid)
+                if (PPc == null || !PPc.IsValid)
                 {
                     SetErrorMessage(Shared.ErrorMessage.PP_C_CANT_NULL);
                     return;
@@ -53,19 +53,19 @@ namespace IxvoLia.Model
 
         public override bool ValidateModelTotal()
         {
-            if (!Cs.IsValid)
+            if (Cs == null || !Cs.IsValid)
             {
                 SetErrorMessage(Shared.ErrorMessage.CS_CANT_NULL);
                 return false;
             }
 
-            if (!Cc.IsValid)
+            if (Cc == null || !Cc.IsValid)
             {
                 SetErrorMessage(Shared.ErrorMessage.CC_CANT_NULL);
                 return false;
             }
 
-            if (!PPc.IsValid)
+            if (PPc == null || !PPc.IsValid)
             {
                 SetErrorMessage(Shared.ErrorMessage.PP_C_CANT_NULL);
                 return false;

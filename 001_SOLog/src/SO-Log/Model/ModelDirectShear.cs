@@ -31,13 +31,13 @@ namespace IxvoLia.Model
 
         public override bool ValidateModelTotal()
         {
-            if (!Phi.IsValid)
+            if (Phi == null || !Phi.IsValid)
             {
                 SetErrorMessage(Shared.ErrorMessage.PHI_CANT_NULL);
                 return false;
             }
 
-            if (!c.IsValid)
+            if (c == null || !c.IsValid)
             {
                 SetErrorMessage(Shared.ErrorMessage.C_CANT_NULL);
                 return false;

@@ -34,7 +34,7 @@ namespace IxvoLia.Model
         {
             if (GetPropertyName(nameof(GammaW)) == propertyName)
             {
-                if (!GammaW.IsValid)
+                if (GammaW == null || !GammaW.IsValid)
                 {
                     SetErrorMessage(Shared.ErrorMessage.GAMMA_W_CANT_NULL);
                     return;
@@ -43,7 +43,7 @@ namespace IxvoLia.Model
 
             if (GetPropertyName(nameof(W)) == propertyName)
             {
-                if (!W.IsValid)
+                if (W == null || !W.IsValid)
                 {
                     SetErrorMessage(Shared.ErrorMessage.W_CANT_NULL);
                     return;
@@ -54,13 +54,13 @@ namespace IxvoLia.Model
         public override bool ValidateModelTotal()
         {
 
-            if (!GammaW.IsValid)
+            if (GammaW == null || !GammaW.IsValid)
             {
                 SetErrorMessage(Shared.ErrorMessage.GAMMA_W_CANT_NULL);
                 return false;
             }
 
-            if (!W.IsValid)
+            if (W == null || !W.IsValid)
             {
                 SetErrorMessage(Shared.ErrorMessage.W_CANT_NULL);
                 return false;

@@ -55,7 +55,8 @@ namespace IxvoLia.Shared
         public static object FromText(string text, Type type)
         {
             Type valueType = Nullable.GetUnderlyingType(type) ?? type;
-            if (string.IsNullOrEmpty(text)) return valueType == typeof(string) ? text : null;
+            if (string.IsNullOrEmpty(text)) return valueType == typeof(string) ? text : valueType == typeof(TextDouble) ? new TextDouble() : null;
+
             if (valueType == typeof(string)) return text;
             if (valueType == typeof(TextDouble)) return new TextDouble(text);
             if (valueType.IsEnum) return Enum.Parse(valueType, text);
@@ -226,13 +227,13 @@ namespace IxvoLia.Shared
 
     public static class PropertyValidation
     {
-        // a property to validate (first argument of its [Validator]) must hold a value, a number must be correct
+        // a property to validate (first argument of its [Validator]) must hold a correct number when it holds one (null: not given)
         public static List<string> Validate(object value, Dictionary<string, ValidatorAttribute> validatorAttributes, string propertyName)
         {
             List<string> errors = new List<string>();
             ValidatorAttribute validator;
-            if (validatorAttributes.TryGetValue(propertyName, out validator) && validator.Validator && (value == null || (value is TextDouble && !((TextDouble)value).IsValid)))
-                errors.Add(string.Format("{0} is required.", propertyName));
+            if (validatorAttributes.TryGetValue(propertyName, out validator) && validator.Validator && value is TextDouble && !((TextDouble)value).IsValid)
+                errors.Add(string.Format("{0} is not a correct number.", propertyName));
             return errors;
         }
 
