@@ -153,7 +153,9 @@ namespace IxvoLia.Model
                     _mapImage = new byte[stream.Length];
                     stream.Read(_mapImage, 0, _mapImage.Length);
                 }
+                else _mapImage = null;
                 NotifyPropertyChanged(() => MapImage);
+
             }
         }
 
@@ -794,7 +796,8 @@ namespace IxvoLia.Model
             if (bore.BoringMethod == null) messages.Add("The boring method is missing.");
             if (!bore.StartDate.HasValue || !bore.FinishDate.HasValue) messages.Add("The start and finish dates are missing.");
             if (bore.LayerValidationStatus != LayerValidationStatus.Valid) messages.Add(bore.LayerValidationStatus.ToValidationString());
-            messages.AddRange(bore.SampleList.Where(c => !c.ValidateModelTotal()).Select(c => string.Format("Sample {0} is not valid.", c.Number)));
+            if (!string.IsNullOrEmpty(bore.SamplesWarningMessage)) messages.Add(bore.SamplesWarningMessage);
+
             messages.AddRange(bore.TestList.Where(c => !c.ValidateModelTotal()).Select(c => string.Format("{0} {1} is not valid.", c.GetType().Name.Replace("Model", string.Empty), c.Number)));
             return string.Join(Environment.NewLine, messages);
         }

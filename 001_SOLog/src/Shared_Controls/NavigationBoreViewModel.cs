@@ -32,6 +32,7 @@ namespace SOLog.ViewModel
         public NavigationBoreViewModel()
         {
             _selectedProject = ProjectManager.ActiveProject;
+            SelectItemsSource();
             ProjectManager.ActiveProjectChanged += (s, e) => SelectedProject = ProjectManager.ActiveProject;
         }
 

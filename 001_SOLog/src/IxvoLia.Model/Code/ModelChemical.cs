@@ -1,14 +1,16 @@
+using System.Linq;
 namespace IxvoLia.Model
 {
     public class ModelChemical : BaseTest
     {
         public override void ValidateModel(string propertyName)
         {
+            SetControlValidationStatus(propertyName, ValidateSingleProperty(propertyName));
         }
 
         public override bool ValidateModelTotal()
         {
-            return true;
+            return Depth != null && Depth.IsValid && validatorAttributesCache.Keys.All(c => ValidateSingleProperty(c) != false);
         }
     }
 }

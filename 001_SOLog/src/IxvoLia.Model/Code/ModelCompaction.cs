@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml;
 using IxvoLia.Shared;
 
@@ -36,11 +37,12 @@ namespace IxvoLia.Model
 
         public override void ValidateModel(string propertyName)
         {
+            SetControlValidationStatus(propertyName, ValidateSingleProperty(propertyName));
         }
 
         public override bool ValidateModelTotal()
         {
-            return true;
+            return Depth != null && Depth.IsValid && validatorAttributesCache.Keys.All(c => ValidateSingleProperty(c) != false);
         }
 
         public override XmlDocument ToXml()
@@ -62,7 +64,12 @@ namespace IxvoLia.Model
 
         public override bool FromXml(XmlDocument xmlDocument)
         {
+            XmlElement element = xmlDocument[nameof(ModelCompaction)];
+            if (element == null) return false;
+            GammaDMax = (TextDouble)Parser.FromText(element[nameof(GammaDMax)]?[nameof(GammaDMax.Value)]?[nameof(GammaDMax.Text)]?.InnerText, typeof(TextDouble));
+            WOpt = (TextDouble)Parser.FromText(element[nameof(WOpt)]?[nameof(WOpt.Value)]?[nameof(WOpt.Text)]?.InnerText, typeof(TextDouble));
             return true;
+
         }
     }
 }

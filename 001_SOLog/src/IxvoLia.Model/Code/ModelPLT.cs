@@ -1,3 +1,4 @@
+using System.Linq;
 namespace IxvoLia.Model
 {
     public class ModelPLT : BaseTest
@@ -6,11 +7,12 @@ namespace IxvoLia.Model
 
         public override void ValidateModel(string propertyName)
         {
+            SetControlValidationStatus(propertyName, ValidateSingleProperty(propertyName));
         }
 
         public override bool ValidateModelTotal()
         {
-            return true;
+            return Depth != null && Depth.IsValid && validatorAttributesCache.Keys.All(c => ValidateSingleProperty(c) != false);
         }
     }
 }

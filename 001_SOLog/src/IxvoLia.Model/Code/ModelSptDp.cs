@@ -193,7 +193,7 @@ namespace IxvoLia.Model
 
         public override bool ValidateModelTotal()
         {
-            return Value != null && Value.IsValid && PenetrationTestType.HasValue && Depth != null && Depth.IsValid;
+            ValidateModel(string.Empty); return Value != null && Value.IsValid && PenetrationTestType.HasValue && Depth != null && Depth.IsValid;
         }
 
         public override XmlDocument ToXml()

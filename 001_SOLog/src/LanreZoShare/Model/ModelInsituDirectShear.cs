@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml;
 using IxvoLia.Shared;
 
@@ -52,6 +53,7 @@ namespace IxvoLia.Model
 
         public override void ValidateModel(string propertyName)
         {
+            SetControlValidationStatus(propertyName, ValidateSingleProperty(propertyName));
         }
 
         /// <summary>
@@ -60,7 +62,7 @@ namespace IxvoLia.Model
         /// <returns></returns>
         public override bool ValidateModelTotal()
         {
-            return true;
+            return Depth != null && Depth.IsValid && validatorAttributesCache.Keys.All(c => ValidateSingleProperty(c) != false);
         }
 
         #region 转换至Xml格式
@@ -71,7 +73,7 @@ namespace IxvoLia.Model
         /// <returns></returns>
         public override XmlDocument ToXml()
         {
-            return null;
+            return Parser.ModelToXml(this);
         }
         #endregion
 
@@ -83,7 +85,7 @@ namespace IxvoLia.Model
         /// <returns></returns>
         public override bool FromXml(XmlDocument xmlDocument)
         {
-            return true;      
+            return Parser.ModelFromXml(this, xmlDocument);      
         }
         #endregion
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Xml;
 using IxvoLia.Shared;
 
@@ -62,6 +63,7 @@ namespace IxvoLia.Model
 
         public override void ValidateModel(string propertyName)
         {
+            SetControlValidationStatus(propertyName, ValidateSingleProperty(propertyName));
         }
 
         /// <summary>
@@ -70,7 +72,7 @@ namespace IxvoLia.Model
         /// <returns></returns>
         public override bool ValidateModelTotal()
         {
-            return true;
+            return Depth != null && Depth.IsValid && validatorAttributesCache.Keys.All(c => ValidateSingleProperty(c) != false);
         }
 
         #region 转换至Xml格式
@@ -81,7 +83,7 @@ namespace IxvoLia.Model
         /// <returns></returns>
         public override XmlDocument ToXml()
         {
-            return null;
+            return Parser.ModelToXml(this);
         }
         #endregion
 
@@ -93,7 +95,7 @@ namespace IxvoLia.Model
         /// <returns></returns>
         public override bool FromXml(XmlDocument xmlDocument)
         {
-            return true;
+            return Parser.ModelFromXml(this, xmlDocument);
          }
         #endregion
 

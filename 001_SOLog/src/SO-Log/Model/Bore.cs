@@ -90,6 +90,7 @@ namespace IxvoLia.Model {
                     item.Bore = this;
                 }
                 OnPropertyChanged("LayerCollection");
+                OnPropertyChanged("SamplesWarningMessage");
             }
         }
 
@@ -195,7 +196,7 @@ namespace IxvoLia.Model {
             var q = Depth.Value == 0 ? 10 : Depth.Value / 10;
             var t = LayerCollection.Where(l => Math.Abs(d - l.Ceil) <= q || Math.Abs(d - l.Depth.Value) <= q);
             if (t.Count() > 0) {
-                var w = t.Min(s => s.LayerGranularity);
+                var w = t.Select(s => s.LayerGranularity).Where(s => s != Granularity.None).DefaultIfEmpty(Granularity.Coarse).Min();
                 if (w == Granularity.Fine) {
                     return Granularity.Fine;
                 }
@@ -221,6 +222,8 @@ namespace IxvoLia.Model {
             if (e.Action.ToString() == "Add") {
                 foreach (BaseTest item in e.NewItems) {
                     item.Bore = this;
+                    item.TestType = TestTypeOf(item);
+                    item.TestCategory = item.TestType >= TestType.FieldSptDp ? TestCategory.Field : TestCategory.Laboratory;
 
                     TestTypeHasAnyFineGrained.TryGetValue(item.TestCategory.ToString(), out bool hasFineGrained);
                     TestTypeHasAnyFineGrained[item.TestCategory.ToString()] = hasFineGrained | item.Granularity == Granularity.Fine;
@@ -268,6 +271,8 @@ namespace IxvoLia.Model {
         public override void ValidateModel(string propertyName) {
 
             if (string.IsNullOrEmpty(propertyName)) {
+
+                OnPropertyChanged("SamplesWarningMessage");
 
                 OnPropertyChanged("ValidationStatus");
 
@@ -411,6 +416,13 @@ namespace IxvoLia.Model {
 
         public string Code => Name;
 
+        public string SamplesWarningMessage => string.Join(Environment.NewLine, SampleList.Where(c => !c.ValidateModelTotal()).Select(c => string.Format("Sample {0} is not valid.", c.Number)));
+
+
+        // the kind of a row: the TestType named after its model class (ModelSoilDensity -> IndexSoilDensity)
+        static TestType TestTypeOf(BaseTest test) => Enum.GetValues(typeof(TestType)).Cast<TestType>().FirstOrDefault(c => new string[] { "Index", "Strength", "Compression", "Permeability", "Chemical", "Field" }.Any(p => c.ToString() == p + test.GetType().Name.Substring("Model".Length)));
+
+
         int _PriorityOrder;
         [Validator(false, true)]
         public int PriorityOrder { get => _PriorityOrder; set => SetPropertyValue(ref _PriorityOrder, value); }
@@ -451,6 +463,8 @@ namespace IxvoLia.Model {
                 _LayerCollection.LayerList.Add(layer);
                 ceil = sample.Depth.Value;
             }
+            foreach (BaseTest test in TestList) test.Granularity = test.Depth == null || Depth == null ? Granularity.None : GetDepthGranularity(test.Depth.Value);
+
             OnPropertyChanged("LayerCollection");
         }
 

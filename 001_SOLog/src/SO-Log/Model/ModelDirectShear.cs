@@ -27,6 +27,7 @@ namespace IxvoLia.Model
         public override void ValidateModel(string propertyName)
         {
 
+            SetControlValidationStatus(propertyName, ValidateSingleProperty(propertyName));
         }
 
         public override bool ValidateModelTotal()

@@ -55,7 +55,7 @@ namespace IxvoLia.Shared
         public static object FromText(string text, Type type)
         {
             Type valueType = Nullable.GetUnderlyingType(type) ?? type;
-            if (string.IsNullOrEmpty(text)) return valueType == typeof(string) ? text : valueType == typeof(TextDouble) ? new TextDouble() : null;
+            if (string.IsNullOrEmpty(text)) return valueType == typeof(string) ? text : valueType == typeof(TextDouble) ? (object)new TextDouble() : null;
 
             if (valueType == typeof(string)) return text;
             if (valueType == typeof(TextDouble)) return new TextDouble(text);

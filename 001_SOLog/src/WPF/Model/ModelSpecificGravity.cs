@@ -39,12 +39,12 @@ namespace IxvoLia.Model
 
         public override XmlDocument ToXml()
         {
-            return null;
+            return Parser.ModelToXml(this);
         }
 
         public override bool FromXml(XmlDocument xmlDocument)
         {
-            return true;
+            return Parser.ModelFromXml(this, xmlDocument);
         }
     }
 }

@@ -242,12 +242,12 @@ namespace IxvoLia.View.Shared
         {
             // while dragging the coordinates follow the map
             if (e.LeftButton == MouseButtonState.Pressed)
-                ConstructGlobalPosition(ActiveLayersMap.Position.Lat, ActiveLayersMap.Position.Lng);
+                UpdateMask();
         }
 
         void ActiveLayersMap_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            ConstructGlobalPosition(ActiveLayersMap.Position.Lat, ActiveLayersMap.Position.Lng);
+            UpdateMask();
 
             if (chReverseGeocoding.IsChecked == true)
             {
@@ -282,6 +282,8 @@ namespace IxvoLia.View.Shared
 
         private void UpdateMask()
         {
+            // the form shows the map's position
+            ConstructGlobalPosition(ActiveLayersMap.Position.Lat, ActiveLayersMap.Position.Lng);
         }
 
         #endregion
