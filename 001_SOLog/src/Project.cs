@@ -691,7 +691,7 @@ namespace IxvoLia.Model
         public override void DeleteItem(BaseModel itemToBeDeleted, bool confirmation = true)
         {
             Bore itemBoreToBeDeleted = (itemToBeDeleted as Bore);
-            MessageResult result = confirmation ? ViewMessage.ShowMessage("Information", string.Format("Are you sure to delete the Bore {0}?", (itemBoreToBeDeleted).Name), "Yes", "No", null, MessageType.Question) : MessageResult.Button1;
+            MessageResult result = confirmation ? ConfirmDelete(itemBoreToBeDeleted) : MessageResult.Button1;
             if (result == MessageResult.Button1)
             {
                 BoreList.Remove(itemBoreToBeDeleted);
@@ -699,7 +699,13 @@ namespace IxvoLia.Model
             }
         }
 
+        private static MessageResult ConfirmDelete(Bore bore)
+        {
+            return ViewMessage.ShowMessage("Information", string.Format("Are you sure to delete the Bore {0}?", bore.Name), "Yes", "No", null, MessageType.Question);
+        }
+
         public void ChangePriorityOrder(Bore currentBoreItem, bool upDirection)
+
         {
 
             Func<Bore, bool> predicate2 = upDirection

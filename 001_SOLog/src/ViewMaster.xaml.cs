@@ -1134,6 +1134,13 @@ namespace IxvoLia.View
         {
             if (ProjectManager.ActiveProject != null)
             {
+                // A project without settings of its own starts from the window's settings
+                if (ProjectManager.ActiveProject.Setting == null)
+                {
+                    ProjectManager.ActiveProject.Setting = new Setting();
+                    ProjectManager.ActiveProject.Setting.CopyToThis(this.Settings);
+                }
+
                 new ViewSetting(ProjectManager.ActiveProject) { Owner = this }.ShowDialog();
             }
         }

@@ -17,6 +17,7 @@ namespace SOLog.Tests
         public static Project Create()
         {
             Project project = new Project { Name = "Dam", Client = "City", Location = "North", PenetrationTestType = PenetrationTestType.SPT };
+            project.GlobalPosition = new GlobalPosition { Latitude = 35.6892, Longitude = -51.389 };
             project.Setting = new Setting { UnitSystem = UnitSystem.SI, Language = "en-US.lng", SptResultsLimitation = SptResultsLimitation._30 };
             project.BoreList.Add(NewBore("BH1", BoringMethod.RotaryDrilling, "10"));
             Bore bore = project.BoreList[0];

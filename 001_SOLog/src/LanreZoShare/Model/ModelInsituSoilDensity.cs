@@ -40,11 +40,11 @@ namespace IxvoLia.Model
             get {
                 try
                 {
-                    double? value = this.GammaW.ConvertToDouble / this.W.ConvertToDouble;
+                    double? value = this.GammaW.ConvertToDouble / (1 + this.W.ConvertToDouble / 100);
                     if (value.HasValue && (double.IsNaN(value.Value) || value == double.NegativeInfinity || value == double.PositiveInfinity))
                         return null;
                     else
-                        return this.GammaW.ConvertToDouble / this.W.ConvertToDouble;
+                        return this.GammaW.ConvertToDouble / (1 + this.W.ConvertToDouble / 100);
                 }
                 catch
                 {

@@ -89,6 +89,7 @@ namespace IxvoLia.Model {
                 foreach (Sample item in e.NewItems) {
                     item.Bore = this;
                 }
+                UpdateBoreSampleList();
                 OnPropertyChanged("LayerCollection");
                 OnPropertyChanged("SamplesWarningMessage");
             }
@@ -231,7 +232,9 @@ namespace IxvoLia.Model {
 
                 }
 
+                UpdateBoreSampleList();
                 OnPropertyChanged("ListLTI_USCS");
+
                 OnPropertyChanged("ListLTI_SoilDensity");
                 OnPropertyChanged("ListLTI_SpecificGravity");
                 OnPropertyChanged("ListLTI_Compaction");

@@ -180,8 +180,8 @@ namespace IxvoLia.Shared
 
         public static readonly Dictionary<BoreTechniques, List<TextValueItem>> SampleTypes = new Dictionary<BoreTechniques, List<TextValueItem>>
         {
-            { BoreTechniques.HandExcavated, new SampleType[] { SampleType.None, SampleType.Block, SampleType.CoreCutter, SampleType.Bulk }.Select(c => new TextValueItem(c.ToString()).SetValue(((int)c).ToString())).ToList() },
-            { BoreTechniques.MachineExcavated, Enum.GetValues(typeof(SampleType)).Cast<SampleType>().Where(c => c != SampleType.Block && c != SampleType.CoreCutter).Select(c => new TextValueItem(c.ToString()).SetValue(((int)c).ToString())).ToList() }
+            { BoreTechniques.HandExcavated, new SampleType[] { SampleType.None, SampleType.Block, SampleType.CoreCutter, SampleType.Bulk }.Select(c => new TextValueItem(c.GetDescription()).SetValue(((int)c).ToString())).ToList() },
+            { BoreTechniques.MachineExcavated, Enum.GetValues(typeof(SampleType)).Cast<SampleType>().Where(c => c != SampleType.Block && c != SampleType.CoreCutter).Select(c => new TextValueItem(c.GetDescription()).SetValue(((int)c).ToString())).ToList() }
         };
 
         public static IEnumerable<Sample> SampleList => ProjectManager.ActiveProject == null ? Enumerable.Empty<Sample>() : ProjectManager.ActiveProject.Samples;
@@ -292,13 +292,24 @@ namespace IxvoLia.Shared
 
         public static void MoveItemUp(this List<Bore> bores, Bore bore)
         {
-            if (bore != null && bore.Project != null) bore.Project.ChangePriorityOrder(bore, true);
+            MoveItem(bore, true);
         }
 
         public static void MoveItemDown(this List<Bore> bores, Bore bore)
         {
-            if (bore != null && bore.Project != null) bore.Project.ChangePriorityOrder(bore, false);
+            MoveItem(bore, false);
         }
+
+        // the bore trades its priority order with its neighbour of the same technique, and its place in the project's bore list
+        static void MoveItem(Bore bore, bool up)
+        {
+            if (bore == null || bore.Project == null) return;
+            int priorityOrder = bore.PriorityOrder;
+            bore.Project.ChangePriorityOrder(bore, up);
+            Bore neighbour = bore.Project.BoreList.FirstOrDefault(c => c != bore && c.BoreTechniques == bore.BoreTechniques && c.PriorityOrder == priorityOrder);
+            if (neighbour != null) bore.Project.BoreList.Move(bore.Project.BoreList.IndexOf(bore), bore.Project.BoreList.IndexOf(neighbour));
+        }
+
 
         // "BH9" -> "BH10"
         public static string SuggestNextName(this string name)

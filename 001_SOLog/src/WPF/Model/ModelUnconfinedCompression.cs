@@ -27,7 +27,8 @@ namespace IxvoLia.Model
 
         #region CU
 
-        public TextDouble cu { get; }
+        public TextDouble cu => qu == null || !qu.IsValid ? null : new TextDouble(qu.DoubleValue / 2);
+
 
         #endregion CU
 

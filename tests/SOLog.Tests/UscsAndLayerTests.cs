@@ -1,0 +1,174 @@
+using System.Linq;
+using IxvoLia.Model;
+using IxvoLia.Shared;
+using Xunit;
+
+namespace SOLog.Tests
+{
+    public class UscsAndLayerTests
+    {
+        // ASTM D2487, coarse soils with less than 5 % fines: the grading (Cu, Cc) given as GradedLevel decides W or P
+        [Theory]
+        [InlineData("70", "27", "3", GradedLevel.WellGraded, USCS.GW, "Gravel; well graded ")]
+        [InlineData("70", "27", "3", GradedLevel.PoorlyGraded, USCS.GP, "Gravel; poorly graded ")]
+        [InlineData("10", "87", "3", GradedLevel.WellGraded, USCS.SW, "Sand; well graded ")]
+        [InlineData("10", "87", "3", GradedLevel.PoorlyGraded, USCS.SP, "Sand; poorly graded ")]
+        public void CalculateUSCS_CleanGravelAndSand(string gravel, string sand, string fines, GradedLevel graded, USCS expected, string description)
+        {
+            ModelUSCS row = SampleProject.Uscs(1, null, gravel, sand, fines, graded);
+
+            Assert.True(row.ValidateModelTotal());
+            Assert.Equal(expected, row.CalculatedUSCS);
+            Assert.Equal(description, row.Description);
+        }
+
+        // ASTM D2487: 50 % or more fines is a fine-grained soil, named by its fine-grained category
+        [Theory]
+        [InlineData(FineGrainedCategory.CL, USCS.CL)]
+        [InlineData(FineGrainedCategory.CH, USCS.CH)]
+        [InlineData(FineGrainedCategory.ML, USCS.ML)]
+        [InlineData(FineGrainedCategory.MH, USCS.MH)]
+        public void CalculateUSCS_FineGrainedSoil(FineGrainedCategory category, USCS expected)
+        {
+            ModelUSCS row = SampleProject.Uscs(1, null, "5", "15", "80", null);
+            row.SelectedFineGrainedCategory = (int)category;
+
+            row.ValidateModelTotal();
+
+            Assert.Equal(expected, row.CalculatedUSCS);
+        }
+
+        // ASTM D2487: gravel with 5 to 12 % fines takes a dual symbol, with more than 12 % fines GM / GC
+        [Theory]
+        [InlineData("60", "32", "8", FineGrainedCategory.ML, "GW-GM")]
+        [InlineData("60", "15", "25", FineGrainedCategory.ML, "GM")]
+        [InlineData("60", "15", "25", FineGrainedCategory.CL, "GC")]
+        public void CalculateUSCS_GravelWithFines(string gravel, string sand, string fines, FineGrainedCategory category, string expected)
+        {
+            ModelUSCS row = SampleProject.Uscs(1, null, gravel, sand, fines, GradedLevel.WellGraded);
+            row.SelectedFineGrainedCategory = (int)category;
+
+            row.ValidateModelTotal();
+
+            Assert.Equal(expected, row.CalculatedUSCS.ToString(USCSFormat.Abbreviated));
+        }
+
+        [Fact]
+        public void CalculateUSCS_VisualSymbolIsTaken()
+        {
+            ModelUSCS row = new ModelUSCS { SieveVisual = true, SelectedUSCS = USCS.SM };
+
+            row.ValidateModelTotal();
+
+            Assert.Equal(USCS.SM, row.CalculatedUSCS);
+        }
+
+        [Theory]
+        [InlineData(USCS.GW, USCSFormat.Abbreviated, USCSType.Normal, "GW")]
+        [InlineData(USCS.CLML, USCSFormat.Abbreviated, USCSType.Normal, "CL-ML")]
+        [InlineData(USCS.CH, USCSFormat.Title, USCSType.Normal, "Fat clay")]
+        [InlineData(USCS.MH, USCSFormat.TitleAbbreviated, USCSType.Normal, "Elastic silt (MH)")]
+        [InlineData(USCS.SM, USCSFormat.AbbreviatedDescription, USCSType.Normal, "SM - Silty sand")]
+        [InlineData(USCS.GW, USCSFormat.Description, USCSType.Cobble, "Well-graded gravel with cobbles")]
+        [InlineData(USCS.CL, USCSFormat.Description, USCSType.CobbleBoulder, "Lean clay with cobbles and boulders")]
+        [InlineData(USCS.SP, USCSFormat.Code, USCSType.Normal, "6")]
+        [InlineData(USCS.OH, USCSFormat.LayeringCategory, USCSType.Normal, "Fine-grained")]
+        [InlineData(USCS.PT, USCSFormat.Full, USCSType.Normal, "Peat (PT) - Peat")]
+        public void ExtensionMethodsUSCS_Formats(USCS uscs, USCSFormat format, USCSType type, string expected)
+        {
+            Assert.Equal(expected, uscs.ToString(format, type));
+        }
+
+        private static Bore LayeredBore(string boreDepth, params string[] sampleDepths)
+        {
+            Project project = new Project();
+            Bore bore = SampleProject.NewBore("BH1", BoringMethod.RotaryDrilling, boreDepth);
+            project.BoreList.Add(bore);
+            for (int i = 0; i < sampleDepths.Length; i++) bore.SampleList.Add(new Sample { Number = i + 1, Code = "S" + (i + 1), Depth = new TextDouble(sampleDepths[i]) });
+            return bore;
+        }
+
+        [Fact]
+        public void AutomaticLayering_OneLayerPerSampleWithItsRowsAndUSCS()
+        {
+            Bore bore = LayeredBore("10", "6", "2.5");
+            ModelUSCS sand = SampleProject.Uscs(1, bore.SampleList[1], "10", "87", "3", GradedLevel.PoorlyGraded);
+            ModelSptDp spt = new ModelSptDp { Number = 1, Depth = new TextDouble("4"), PenetrationTestType = PenetrationTestType.SPT, Value = new TextDouble("12") };
+            bore.TestList.Add(sand);
+            bore.TestList.Add(spt);
+            sand.ValidateModelTotal();
+
+            bore.LayerCollection.AutomaticLayeringCommand.Execute(null);
+
+            Layer[] layers = bore.LayerCollection.ToArray();
+            Assert.Equal(new[] { 1, 2 }, layers.Select(c => c.Number));
+            Assert.Equal(new[] { 0, 2.5 }, layers.Select(c => c.Ceil));
+            Assert.Equal(new[] { 2.5, 6 }, layers.Select(c => c.Depth.Value));
+            Assert.Equal("SP", layers[0].USCS);
+            Assert.Same(sand, Assert.Single(layers[0].Elements));
+            Assert.Same(spt, Assert.Single(layers[1].Elements));
+            Assert.Equal(Granularity.Coarse, layers[0].LayerGranularity);
+            Assert.Equal("SP", sand.USCS);
+            Assert.Null(spt.USCS);
+        }
+
+        [Theory]
+        [InlineData("10", "4", "10", true, LayerValidationStatus.Valid)]
+        [InlineData("10", "4", "12", false, LayerValidationStatus.FinalDepth)]
+        public void LayeringDepthOK_LayersMustStayWithinTheBore(string boreDepth, string first, string last, bool ok, LayerValidationStatus status)
+        {
+            Bore bore = LayeredBore(boreDepth, first, last);
+
+            Assert.Equal(ok, bore.LayeringDepthOK);
+            Assert.Equal(status, bore.LayerValidationStatus);
+            Assert.Equal(ok, bore.ValidateModelTotal());
+            Assert.Equal(ok, bore.Project.AllBoreLayeringDepthOk);
+        }
+
+        [Fact]
+        public void LayeringDepthOK_PitWithSptRowsIsNotCompatible()
+        {
+            Bore bore = LayeredBore("3", "1");
+            bore.BoringMethod = BoringMethod.TestPit;
+            bore.TestList.Add(new ModelSptDp { Number = 1, Depth = new TextDouble("1"), PenetrationTestType = PenetrationTestType.SPT, Value = new TextDouble("12") });
+
+            Assert.Equal(LayerValidationStatus.Compatibility, bore.LayerValidationStatus);
+            Assert.Contains(LayerValidationStatus.Compatibility.ToValidationString(), bore.Project.GetAllObjectInvalidMessages(bore));
+        }
+
+        [Fact]
+        public void Layer_ValidateFlagsEachFault()
+        {
+            Bore bore = LayeredBore("10", "4", "8");
+            Layer layer = bore.LayerCollection.LayerList[1];
+            layer.Number = 1;
+            layer.USCS = " ";
+            layer.Depth = new TextDouble("0");
+
+            LayerStatus status = layer.Validate();
+
+            Assert.True(status.error_numb);
+            Assert.Equal("Layer number 1 already exists.\n", status.ErrorMsg_Numb);
+            Assert.True(status.error_type);
+            Assert.Equal("USCS value is empty.\n", status.ErrorMsg_Type);
+            Assert.True(status.error_detd);
+            Assert.False(status.error_ceil);
+        }
+
+        [Fact]
+        public void Layer_ValidateModelTotal_SptRowsNeedTheLayersUSCS()
+        {
+            Bore bore = LayeredBore("10", "4");
+            bore.TestList.Add(new ModelSptDp { Number = 1, Depth = new TextDouble("3"), PenetrationTestType = PenetrationTestType.SPT, Value = new TextDouble("12") });
+            bore.LayerCollection.AutomaticLayeringCommand.Execute(null);
+            Layer layer = bore.LayerCollection.LayerList[0];
+
+            Assert.False(layer.ValidateModelTotal());
+            Assert.True(layer.LayerValidationStatus.error_springs);
+            Assert.Equal("# 1: USCS cannot be empty.", layer.LayerValidationStatus.ErrorMsg_Type);
+
+            layer.USCS = "CL";
+            Assert.True(layer.ValidateModelTotal());
+        }
+    }
+}
