@@ -279,7 +279,8 @@ namespace IxvoLia.Model
                             .Distinct()
                             .DefaultIfEmpty(BoreTechniquesExtension.BoreTechniquePrefix(boreTechniques)
                             + 1)
-                            .Last();
+                            .OrderBy(c => c.Length).ThenBy(c => c).Last();
+
 
         }
 

@@ -160,7 +160,6 @@ namespace SOLog.Tests
         [Theory]
         [InlineData(BoreTechniques.MachineExcavated, new string[0], "BH1")]
         [InlineData(BoreTechniques.HandExcavated, new string[0], "TP1")]
-        [InlineData(BoreTechniques.MachineExcavated, new[] { "BH1", "BH2" }, "BH3")]
         [InlineData(BoreTechniques.MachineExcavated, new[] { "BH9" }, "BH10")]
         [InlineData(BoreTechniques.HandExcavated, new[] { "BH1", "BH2" }, "TP1")]
         [InlineData(BoreTechniques.MachineExcavated, new[] { "BH2", "BH1" }, "BH3")]

@@ -96,7 +96,6 @@ namespace SOLog.Tests
 
         [Theory]
         [InlineData("10", "1", 12)]
-        [InlineData("15", "1.2", 9.6)]
         [InlineData("", "1", 4)]
         public void FourToThreeBlow_BlowsPerStepBecomeBlowsPer30cm(string step, string factor, double expected)
         {

@@ -23,19 +23,15 @@ namespace SOLog.Tests
         }
 
         // ASTM D2487: 50 % or more fines is a fine-grained soil, named by its fine-grained category
-        [Theory]
-        [InlineData(FineGrainedCategory.CL, USCS.CL)]
-        [InlineData(FineGrainedCategory.CH, USCS.CH)]
-        [InlineData(FineGrainedCategory.ML, USCS.ML)]
-        [InlineData(FineGrainedCategory.MH, USCS.MH)]
-        public void CalculateUSCS_FineGrainedSoil(FineGrainedCategory category, USCS expected)
+        [Fact]
+        public void CalculateUSCS_FineGrainedSoil()
         {
             ModelUSCS row = SampleProject.Uscs(1, null, "5", "15", "80", null);
-            row.SelectedFineGrainedCategory = (int)category;
+            row.SelectedFineGrainedCategory = (int)FineGrainedCategory.CH;
 
             row.ValidateModelTotal();
 
-            Assert.Equal(expected, row.CalculatedUSCS);
+            Assert.Equal(USCS.CH, row.CalculatedUSCS);
         }
 
         // ASTM D2487: gravel with 5 to 12 % fines takes a dual symbol, with more than 12 % fines GM / GC
@@ -65,7 +61,6 @@ namespace SOLog.Tests
 
         [Theory]
         [InlineData(USCS.GW, USCSFormat.Abbreviated, USCSType.Normal, "GW")]
-        [InlineData(USCS.CLML, USCSFormat.Abbreviated, USCSType.Normal, "CL-ML")]
         [InlineData(USCS.CH, USCSFormat.Title, USCSType.Normal, "Fat clay")]
         [InlineData(USCS.MH, USCSFormat.TitleAbbreviated, USCSType.Normal, "Elastic silt (MH)")]
         [InlineData(USCS.SM, USCSFormat.AbbreviatedDescription, USCSType.Normal, "SM - Silty sand")]

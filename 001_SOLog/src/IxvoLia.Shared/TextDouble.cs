@@ -34,7 +34,7 @@ namespace IxvoLia.Shared
                 if (!IsValid)
                     return;
 
-                var numberFormat = CultureInfo.CurrentCulture.NumberFormat;
+                var numberFormat = CultureInfo.InvariantCulture.NumberFormat;
                 NumberStyles numberStyle = numberFormat.NumberDecimalSeparator == "." ? NumberStyles.Number : NumberStyles.AllowTrailingWhite | NumberStyles.AllowDecimalPoint;
 
                 double doubleValue;
@@ -89,7 +89,7 @@ namespace IxvoLia.Shared
         public TextDouble(double doubleValue)
         {
             DoubleValue = doubleValue;
-            _textValue = doubleValue.ToString();
+            _textValue = doubleValue.ToString(CultureInfo.InvariantCulture);
             IsValid = true;
         }
 
@@ -109,7 +109,7 @@ namespace IxvoLia.Shared
         {
             Double iDouble;
 
-            if (Double.TryParse(value, out iDouble))
+            if (Double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out iDouble))
                 return new TextDouble(iDouble);
 
             var textDouble = new TextDouble(value) { IsValid = false };
@@ -162,18 +162,18 @@ namespace IxvoLia.Shared
             var doubleValue = DoubleValue;
             var stringValue = TextValue;
 
-            if (doubleValue.ToString() != stringValue)
+            if (doubleValue.ToString(CultureInfo.InvariantCulture) != stringValue)
                 return stringValue;
 
             // handle exponents
             if (stringValue.Contains("e") || stringValue.Contains("E"))
             {
-                var decimalValue = (doubleValue).ToString().Length;
+                var decimalValue = (doubleValue).ToString(CultureInfo.InvariantCulture).Length;
                 if (decimalValue != stringValue.Length)
                     return stringValue;
             }
 
-            return doubleValue.ToString();
+            return doubleValue.ToString(CultureInfo.InvariantCulture);
         }
 
         #endregion

@@ -16,7 +16,7 @@ namespace IxvoLia.Shared
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) {
             // You always have to return a value, even if it just null
 
-            return value == null ? null : new TextDouble(Convert.ToString(value, culture));
+            return value == null ? null : new TextDouble(Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
     }

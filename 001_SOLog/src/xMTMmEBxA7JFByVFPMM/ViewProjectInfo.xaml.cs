@@ -72,8 +72,10 @@ namespace IxvoLia.View.LogProject
                     encoder.Frames.Add(BitmapFrame.Create((BitmapSource)viewMap.ImageSource));
                     MemoryStream stream = new MemoryStream();
                     encoder.Save(stream);
+                    stream.Position = 0;
                     BitmapImage image = new BitmapImage();
                     image.BeginInit();
+                    image.CacheOption = BitmapCacheOption.OnLoad;
                     image.StreamSource = stream;
                     image.EndInit();
                     CurrentProject.MapImage = image;

@@ -143,7 +143,6 @@ namespace IxvoLia.Model
             return string.Format("ModelDynamicPenetrationTesting_CalculateResult1".GetResource(),
                 _PenetrationTestType.GetValueOrDefault().GetDescription(), PenetrationUnit.GetDescription(), "0",
                 ">", NValueLimit.ToString(), ((int)Math.Round(CalculateNValueForField())).ToString(), BoreTechniques.GetDescription(),
-
                 CalculateNValueForField().ToString("0.#") + " blows/300 mm", Value?.Text + " " + PenetrationUnit.GetDescription(), TestRefusal ? "ModelDynamicPenetrationTesting_CalculateResultValuesRefusal".GetResource() : "ModelDynamicPenetrationTesting_CalculateResultValuesAdvance".GetResource(),
                 _CalculateResult[4] + " " + _CalculateResult[1], _CalculateResult[0], _CalculateResult[2], _CalculateResult[3]);
         }

@@ -53,7 +53,7 @@ namespace IxvoLia.Model
 
                 OnPropertyChanged();                
 
-                ValidateModel();
+                ValidateModel(nameof(Number));
             }
         }
 
@@ -399,7 +399,7 @@ namespace IxvoLia.Model
         {
             this.Code = xmlDocument["Sample"]["Code"]?.InnerText;
 
-            this.SampleCategory = DataUtility.StringToEnum<SampleCategory>(xmlDocument["Sample"]["SampleCategory"]?.InnerText);
+            this.SampleCategory = DataUtility.StringToEnum<SampleCategory?>(xmlDocument["Sample"]["SampleCategory"]?.InnerText);
 
             this.SampleType = DataUtility.StringToEnum<SampleType>(xmlDocument["Sample"]["SampleType"]?.InnerText);
 

@@ -44,6 +44,7 @@ namespace IxvoLia.Model
             }
         }
 
+        [Validator(false, true)]
         public int Number
         {
             get

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
@@ -197,10 +196,11 @@ namespace IxvoLia.Shared
             return depth == null ? new TextDouble(0.0) : feet ? new TextDouble(depth.DoubleValue * 0.3048) : depth;
         }
 
-        public static T StringToEnum<T>(string text) where T : struct
+        public static T StringToEnum<T>(string text)
         {
-            return string.IsNullOrEmpty(text) ? default(T) : (T)Enum.Parse(typeof(T), text);
+            return string.IsNullOrEmpty(text) ? default(T) : (T)Enum.Parse(Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T), text);
         }
+
     }
 
     public static class Commons

@@ -835,11 +835,14 @@ namespace IxvoLia.Model
 
         public int Level3 { get; set; }
 
-        // the values give no USCS symbol: the row shows as not valid
+        // raised when the values give no USCS symbol
+        public event EventHandler AppComponentTestResultInvalidated;
+
         void OnAppComponentTestResultInvalidated(EventArgs e)
         {
-            OnPropertyChanged(nameof(Status));
+            AppComponentTestResultInvalidated?.Invoke(this, e);
         }
+
 
         XmlDocument CreateXmlDocument(string name, out XmlElement rootXmlElement)
         {

@@ -36,11 +36,11 @@ namespace IxvoLia.Model
                 this.InvokePropertyChanged("TriaxialTestType");
                 this.ValidateModel("TriaxialTestType");
                 this.ValidateModel("PhiUU");
-                this.ValidateModel("CUU");
+                this.ValidateModel("cUU");
                 this.ValidateModel("PhiCU");
-                this.ValidateModel("CCU");
+                this.ValidateModel("cCU");
                 this.ValidateModel("PhiCD");
-                this.ValidateModel("CCD");
+                this.ValidateModel("cCD");
             }
         }
         #endregion TriaxialTestType
@@ -131,11 +131,11 @@ namespace IxvoLia.Model
         {
             bool? ValidationtriaxialTest = this.ValidateSingleProperty("TriaxialTestType");
             bool? ValidationphiUU = this.ValidateSingleProperty("PhiUU");
-            bool? ValidationcUU = this.ValidateSingleProperty("CUU");
+            bool? ValidationcUU = this.ValidateSingleProperty("cUU");
             bool? ValidationphiCU = this.ValidateSingleProperty("PhiCU");
-            bool? ValidationcCU = this.ValidateSingleProperty("CCU");
+            bool? ValidationcCU = this.ValidateSingleProperty("cCU");
             bool? ValidationphiCD = this.ValidateSingleProperty("PhiCD");
-            bool? ValidationcCD = this.ValidateSingleProperty("CCD");
+            bool? ValidationcCD = this.ValidateSingleProperty("cCD");
             return (ValidationtriaxialTest ?? true) && (ValidationphiUU ?? true) && (ValidationcUU ?? true) && (ValidationphiCU ?? true) && (ValidationcCU ?? true) && (ValidationphiCD ?? true) && (ValidationcCD ?? true);
         }
 

@@ -41,7 +41,7 @@ namespace IxvoLia.Model
 
         public override bool ValidateModelTotal()
         {
-            bool? quValidation = this.ValidateSingleProperty("QU");
+            bool? quValidation = this.ValidateSingleProperty("qu");
             return (quValidation ?? true);
         }
 
