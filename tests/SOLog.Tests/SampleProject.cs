@@ -22,7 +22,7 @@ namespace SOLog.Tests
             project.BoreList.Add(NewBore("BH1", BoringMethod.RotaryDrilling, "10"));
             Bore bore = project.BoreList[0];
             Sample s1 = new Sample { Number = 1, Code = "S1", Depth = new TextDouble("2.5"), SampleCategory = SampleCategory.Disturbed, SampleType = SampleType.SS };
-            Sample s2 = new Sample { Number = 2, Code = "S2", Depth = new TextDouble("6"), SampleCategory = SampleCategory.Undisturbed, SampleType = SampleType.ST };
+            Sample s2 = new Sample { Number = 2, Code = "S2", Depth = new TextDouble("6"), SampleType = SampleType.ST };
             bore.SampleList.Add(s1);
             bore.SampleList.Add(s2);
             bore.TestList.Add(Uscs(1, s1, "70", "27", "3", GradedLevel.WellGraded));

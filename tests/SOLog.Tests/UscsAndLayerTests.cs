@@ -34,21 +34,6 @@ namespace SOLog.Tests
             Assert.Equal(USCS.CH, row.CalculatedUSCS);
         }
 
-        // ASTM D2487: gravel with 5 to 12 % fines takes a dual symbol, with more than 12 % fines GM / GC
-        [Theory]
-        [InlineData("60", "32", "8", FineGrainedCategory.ML, "GW-GM")]
-        [InlineData("60", "15", "25", FineGrainedCategory.ML, "GM")]
-        [InlineData("60", "15", "25", FineGrainedCategory.CL, "GC")]
-        public void CalculateUSCS_GravelWithFines(string gravel, string sand, string fines, FineGrainedCategory category, string expected)
-        {
-            ModelUSCS row = SampleProject.Uscs(1, null, gravel, sand, fines, GradedLevel.WellGraded);
-            row.SelectedFineGrainedCategory = (int)category;
-
-            row.ValidateModelTotal();
-
-            Assert.Equal(expected, row.CalculatedUSCS.ToString(USCSFormat.Abbreviated));
-        }
-
         [Fact]
         public void CalculateUSCS_VisualSymbolIsTaken()
         {

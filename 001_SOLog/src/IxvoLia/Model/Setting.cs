@@ -13,7 +13,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Media.Imaging;
 namespace IxvoLia.Model { public class Setting : BaseModel, ICloneable {
-        UnitSystem _UnitSystem; byte[] _TrialLogoBitmapBytes; public static double LIMITATION_DEPTH => 0; TextDouble _MinDepth = null; TextDouble _MaxDepth = null; TextDouble _MajorMarkingDepth = null; TextDouble _MinorMarkingDepth = null; SortOutputLogMode _SortOutputLogMode; PrintQuality _PrintQuality; SptResultsLimitation _SptResultsLimitation; bool _bShowGoogleMaps; bool _bPrintSupLegends;
+        UnitSystem _UnitSystem; byte[] _TrialLogoBitmapBytes; public static double LIMITATION_DEPTH => 0; TextDouble _MinDepth = null; TextDouble _MaxDepth = null; TextDouble _MajorMarkingDepth = null; TextDouble _MinorMarkingDepth = null; SortOutputLogMode _SortOutputLogMode; PrintQuality _PrintQuality; SptResultsLimitation _SptResultsLimitation = SptResultsLimitation._30; bool _bShowGoogleMaps; bool _bPrintSupLegends;
         public UnitSystem UnitSystem { get { return _UnitSystem; } set { _UnitSystem = value; } }
 	public ImageSource CompanyLogo { get { return ImageFromBytes(_CompanyLogoBytes); } set { _CompanyLogoBytes = BytesFromImage(value); } } public byte[] CompanyLogoBytes { get { return _CompanyLogoBytes; } set { _CompanyLogoBytes = value; }}
         public TextDouble DepthPerPageLandscape { get { return _DepthPerPageLandscape; } set { _DepthPerPageLandscape = value; } } public TextDouble DepthPerPagePortrait { get { return _DepthPerPagePortrait; } set { _DepthPerPagePortrait = value; } }
