@@ -754,8 +754,6 @@ namespace IxvoLia.Model
             set { UpdateValueAndNotification(value); }
         }
 
-        public Setting CustomSetting => Setting;
-
         public List<Bore> Bores => BoreList.ToList();
 
         public IEnumerable<Sample> Samples => BoreList.SelectMany(c => c.SampleList);

@@ -633,7 +633,7 @@ namespace IxvoLia.View
                         {
                         }
 
-                        LanreZo.Message.ShowException(ex);
+                        LanreZo.Message.ShowAndLogError(ex);
                     }
 
                     if (machineSettings != null)
@@ -780,7 +780,7 @@ namespace IxvoLia.View
             }
             catch
             {
-                LanreZo.Message.ShowAndLogHata(Message.UNKNOWN_ERROR + "ProjectSettings" + Environment.NewLine + Message.ERROR_CANT_READ_SETTING_XML);
+                LanreZo.Message.ShowAndLogError(Message.UNKNOWN_ERROR + "ProjectSettings" + Environment.NewLine + Message.ERROR_CANT_READ_SETTING_XML);
                 return;
             }
         }

@@ -140,11 +140,6 @@ namespace IxvoLia.Shared
             return new TextDouble(td1.DoubleValue + td2.DoubleValue);
         }
 
-        public static TextDouble operator -(TextDouble td1, TextDouble td2)
-        {
-            return new TextDouble(td1.DoubleValue - td2.DoubleValue);
-        }
-
         public int Compare(TextDouble other)
         {
             return CompareTo(other);

@@ -23,16 +23,5 @@ namespace LanreZo
         {
             ShowAndLogError(ex.Message);
         }
-
-        public static void ShowAndLogHata(string message)
-        {
-            ShowAndLogError(message);
-        }
-
-        public static void ShowException(Exception ex)
-        {
-            Trace.TraceError(ex.ToString());
-            ViewMessage.ShowMessage(APPLICATION_ERROR, ex.Message, type: MessageType.Error);
-        }
     }
 }

@@ -70,7 +70,6 @@ namespace IxvoLia
                 return false;
             }
 
-            project.FileName = path;
             ActiveProject = project;
             return true;
         }

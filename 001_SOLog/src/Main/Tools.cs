@@ -42,7 +42,7 @@ namespace IxvoLia.Shared
         }
 
         /// <summary>
-        /// The culture of the language file in the settings (e.g. "en-US.xml"), else the current culture.
+        /// The culture of the language file in the settings (e.g. "en-US.lng"), else the current culture.
         /// </summary>
         public static CultureInfo DetermineCulture()
         {

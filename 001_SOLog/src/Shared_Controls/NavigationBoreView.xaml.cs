@@ -26,7 +26,7 @@ namespace IxvoLia.View.Shared
             if (this.DataContext == null)
                 this.DataContext = new NavigationBoreViewModel();
 
-            ((ViewModelBase)this.DataContext).PropertyChanged += OnModelPropertyChanged;
+            ((BaseModel)this.DataContext).PropertyChanged += OnModelPropertyChanged;
         }
         public NavigationBoreViewModel ViewModel
         {

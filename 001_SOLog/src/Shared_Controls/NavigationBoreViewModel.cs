@@ -1,31 +1,13 @@
-using System;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using IxvoLia;
 using IxvoLia.Model;
 
 namespace SOLog.ViewModel
 {
     /// <summary>
-    /// Base of the view models: raises PropertyChanged.
-    /// </summary>
-    public abstract class ViewModelBase : INotifyPropertyChanged
-    {
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected void OnPropertyChanged(string propertyName)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-            }
-        }
-    }
-
-    /// <summary>
     /// The bores of the active project that the bore navigation offers, and the selected one.
     /// </summary>
-    public class NavigationBoreViewModel : ViewModelBase
+    public class NavigationBoreViewModel : BaseModel
     {
         private Project _selectedProject;
 

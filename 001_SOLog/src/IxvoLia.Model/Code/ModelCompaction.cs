@@ -18,7 +18,7 @@ namespace IxvoLia.Model
             }
             set
             {
-                AddModel(ref _GammaDMax, value);
+                SetPropertyValue(ref _GammaDMax, value);
             }
         }
         [Validator(true, true)]
@@ -31,7 +31,7 @@ namespace IxvoLia.Model
 
             set
             {
-                AddModel(ref _WOpt, value);
+                SetPropertyValue(ref _WOpt, value);
             }
         }
 

@@ -22,7 +22,7 @@ namespace IxvoLia.Model
             }
             set
             {
-                AddModel(ref _TestRefusal, value);
+                SetPropertyValue(ref _TestRefusal, value);
             }
         }
 
@@ -35,10 +35,10 @@ namespace IxvoLia.Model
             }
             set
             {
-                AddModel(ref _Value, value);
+                SetPropertyValue(ref _Value, value);
             }
         }
-        [Validator(true, true)] public SptPenetrationUnit PenetrationUnit { get { return _PenetrationUnit; } set { AddModel(ref _PenetrationUnit, value); } }
+        [Validator(true, true)] public SptPenetrationUnit PenetrationUnit { get { return _PenetrationUnit; } set { SetPropertyValue(ref _PenetrationUnit, value); } }
 
         public int NumberOfBlows => _NumberOfBlows;
 
@@ -50,7 +50,7 @@ namespace IxvoLia.Model
             }
             set
             {
-                AddModel(ref _Results, value);
+                SetPropertyValue(ref _Results, value);
             }
         }
 
@@ -65,7 +65,7 @@ namespace IxvoLia.Model
             }
             set
             {
-                AddModel(ref _PenetrationTestType, value);
+                SetPropertyValue(ref _PenetrationTestType, value);
             }
         }
 
@@ -77,7 +77,7 @@ namespace IxvoLia.Model
             }
             set
             {
-                AddModel(ref _BoreTechniques, value);
+                SetPropertyValue(ref _BoreTechniques, value);
             }
         }
 

@@ -77,13 +77,6 @@ namespace IxvoLia.Model { [Serializable]
             NotifyPropertyChanged(propertyName);
         }
 
-        public bool FromXml(string xml)
-        {
-            XmlDocument xmlDocument = new XmlDocument();
-            xmlDocument.LoadXml(xml);
-            return FromXml(xmlDocument);
-        }
-
         public void AddNotification(string message, NotificationType notificationType, string key)
         {
             MasterNotificationCollection.AddNotify(this, key, null, notificationType, message, true);

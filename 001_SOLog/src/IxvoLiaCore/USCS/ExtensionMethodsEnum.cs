@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Reflection;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace IxvoLia.Shared
 {
@@ -17,8 +15,7 @@ namespace IxvoLia.Shared
                 return enumItem.ToString();
             DescriptionAttribute description = (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
             EnumExtension extension = (EnumExtension)Attribute.GetCustomAttribute(field, typeof(EnumExtension));
-            AttributeUSCS uscs = (AttributeUSCS)Attribute.GetCustomAttribute(field, typeof(AttributeUSCS));
-            return description != null ? description.Description : extension != null ? extension.Description : uscs != null ? uscs.DescriptionN : enumItem.ToString();
+            return description != null ? description.Description : extension != null ? extension.Description : enumItem.ToString();
         }
 
 #endregion
@@ -29,8 +26,7 @@ namespace IxvoLia.Shared
         {
             FieldInfo field = enumItem.GetType().GetField(enumItem.ToString());
             EnumExtension extension = field == null ? null : (EnumExtension)Attribute.GetCustomAttribute(field, typeof(EnumExtension));
-            AttributeUSCS uscs = field == null ? null : (AttributeUSCS)Attribute.GetCustomAttribute(field, typeof(AttributeUSCS));
-            return extension != null ? extension.Abbreviated : uscs != null ? uscs.AbbreviatedN : enumItem.GetDescription();
+            return extension != null ? extension.Abbreviated : enumItem.GetDescription();
         }
 
 #endregion
@@ -86,12 +82,6 @@ namespace IxvoLia.Shared
         public static object ParseEnumFromString(Type enumType, string text)
         {
             return Enum.Parse(enumType, text);
-        }
-
-        /// <summary>All values of the enum the given value belongs to, as items (description, value).</summary>
-        public static List<TextValueItem> GetAllCaptionValues(Enum enumItem)
-        {
-            return Enum.GetValues(enumItem.GetType()).Cast<Enum>().Select(c => c.ToTextValue()).ToList();
         }
     }
 }

@@ -2,7 +2,6 @@ using IxvoLia.Shared;
 using System;
 using System.Linq;
 using System.Xml;
-using System.Runtime.CompilerServices;
 
 namespace IxvoLia.Model
 {
@@ -149,7 +148,7 @@ namespace IxvoLia.Model
             {
                 return (Bore?.TestList ?? Enumerable.Empty<BaseTest>()).Where(t => Depth != null && t.Depth != null && sample != null && Depth.NumericValue == t.Depth.NumericValue &&
                 t.Sample != null && bore != null && sample.Code == t.Sample.Code && !ReferenceEquals(this, t) &&
-                t.Granularity == granularity && t.bore.Code == bore.Code).Any();
+                t.Granularity == granularity && t.bore.Name == bore.Name).Any();
             }
         }
 
@@ -206,16 +205,6 @@ namespace IxvoLia.Model
             return !IsValid || !ValidateModelTotal() ? 255 : IsDuplicate ? 1 : 0;
         }
 
-        protected void AddModel<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
-        {
-            SetPropertyValue(ref field, value, propertyName);
-        }
-
-        public void InvokePropertyChanged(string propertyName)
-        {
-            OnPropertyChanged(propertyName);
-        }
-
         public string GetPropertyName(string name)
         {
             return name;
@@ -248,9 +237,9 @@ namespace IxvoLia.Model
 
             if ((Bore?.TestList ?? Enumerable.Empty<BaseTest>()).Where(t => Depth != null && t.Depth != null && sample != null && Depth.NumericValue == t.Depth.NumericValue &&
                 t.Sample != null && bore != null && sample.Code == t.Sample.Code && !ReferenceEquals(this, t) &&
-                t.Granularity == granularity && t.bore.Code == bore.Code).Any())
+                t.Granularity == granularity && t.bore.Name == bore.Name).Any())
             {
-                AddNotification("notification".GetResource().Replace("@depth", Decimal.Round(depth.NumericValue, 2).ToString()), NotificationType.Warning, "Repeated Test;" + Bore.Code);
+                AddNotification("notification".GetResource().Replace("@depth", Decimal.Round(depth.NumericValue, 2).ToString()), NotificationType.Warning, "Repeated Test;" + Bore.Name);
             }
             return xmlDocument;
         }

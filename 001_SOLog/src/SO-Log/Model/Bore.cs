@@ -349,7 +349,7 @@ namespace IxvoLia.Model {
             try {
                 XmlDocument doc = new XmlDocument();
                 var element = doc.CreateElement("Bore");
-                foreach (PropertyInfo item in typeof(Bore).GetProperties()) if (Parser.IsSaved(item)) element.SetAttribute(item.Name, Parser.ToText(item.GetValue(this)));
+                Parser.WriteProperties(element, this);
 
 
                 foreach (Sample sample in SampleList) element.AppendChild(doc.ImportNode(sample.ToXml().DocumentElement, true));
@@ -416,8 +416,6 @@ namespace IxvoLia.Model {
             _SampleList.CollectionChanged += SampleList_CollectionChanged;
             _TestList.CollectionChanged += TestList_CollectionChanged;
         }
-
-        public string Code => Name;
 
         public string SamplesWarningMessage => string.Join(Environment.NewLine, SampleList.Where(c => !c.ValidateModelTotal()).Select(c => string.Format("Sample {0} is not valid.", c.Number)));
 

@@ -483,8 +483,6 @@ namespace IxvoLia.Model
                                     CascadeDeviceNr = cascadeDeviceNr
                                 };
                                 Bore bore = ProjectManager.ActiveProject == null ? null : ProjectManager.ActiveProject.BoreList.FirstOrDefault(c => c.Number == boreNumber);
-
-                                if (bore != null && bore.Number != boreNumber) bore = null;
                                 if (bore != null)
                                 {
                                     bore.TestList.Add(item);

@@ -46,8 +46,6 @@ namespace IxvoLia.Shared
             if (value == null) return string.Empty;
             if (value is DateTime) return ((DateTime)value).ToString("o", CultureInfo.InvariantCulture);
             if (value is TextDouble) return ((TextDouble)value).TextValue ?? string.Empty;
-
-            if (value is GlobalPosition) return ((GlobalPosition?)value).XmlSerialize();
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 

@@ -91,7 +91,7 @@ namespace IxvoLia.Model
             _totalPages = totalPages;
             CurrentPageIndex = pageIndex;
             DepthPerPage = depthPerPage;
-            LimitationDepth = (pageIndex + 1) * depthPerPage;
+            LimitationDepth = pageIndex * depthPerPage;
             _logHeight = logHeight;
             _widthScale = widthScale;
             _depthScale = logHeight / depthPerPage;

@@ -23,7 +23,7 @@ namespace IxvoLia.Shared
     /// Blow conversions of the SPT/DP rows: a DP row's blows per step become the SPT blows (per 300 mm) of equal
     /// dynamic point resistance r = M g H / (A e) (EN ISO 22476-2), the SPT being 63.5 kg falling 0.76 m on a 51 mm sampler.
     /// </summary>
-    public static partial class Functions
+    public static class Functions
     {
         private const double SptWork = 63.5 * 0.76 / (Math.PI * 0.051 * 0.051 / 4);
 

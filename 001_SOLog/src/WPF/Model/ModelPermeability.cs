@@ -18,7 +18,7 @@ namespace IxvoLia.Model
             set
             {
                 this.k = value;
-                this.InvokePropertyChanged("K");
+                this.OnPropertyChanged("K");
                 this.ValidateModel("K");
             }
         }

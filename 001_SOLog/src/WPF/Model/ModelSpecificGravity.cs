@@ -18,7 +18,7 @@ namespace IxvoLia.Model
             set
             {
                 this.gammaS = value;
-                this.InvokePropertyChanged("GammaS");
+                this.OnPropertyChanged("GammaS");
                 this.ValidateModel("GammaS");
             }
         }

@@ -33,7 +33,7 @@ namespace IxvoLia.Model
             set
             {
                 this.triaxialTest = value;
-                this.InvokePropertyChanged("TriaxialTestType");
+                this.OnPropertyChanged("TriaxialTestType");
                 this.ValidateModel("TriaxialTestType");
                 this.ValidateModel("PhiUU");
                 this.ValidateModel("cUU");
@@ -54,7 +54,7 @@ namespace IxvoLia.Model
             set
             {
                 this.phiUU = value;
-                this.InvokePropertyChanged("PhiUU");
+                this.OnPropertyChanged("PhiUU");
                 this.ValidateModel("PhiUU");
             }
         }
@@ -66,7 +66,7 @@ namespace IxvoLia.Model
             set
             {
                 this.cohesionUU = value;
-                this.InvokePropertyChanged("cUU");
+                this.OnPropertyChanged("cUU");
                 this.ValidateModel("cUU");
             }
         }
@@ -78,7 +78,7 @@ namespace IxvoLia.Model
             set
             {
                 this.phiCU = value;
-                this.InvokePropertyChanged("PhiCU");
+                this.OnPropertyChanged("PhiCU");
                 this.ValidateModel("PhiCU");
             }
         }
@@ -90,7 +90,7 @@ namespace IxvoLia.Model
             set
             {
                 this.cohesionCU = value;
-                this.InvokePropertyChanged("cCU");
+                this.OnPropertyChanged("cCU");
                 this.ValidateModel("cCU");
             }
         }
@@ -102,7 +102,7 @@ namespace IxvoLia.Model
             set
             {
                 this.phiCD = value;
-                this.InvokePropertyChanged("PhiCD");
+                this.OnPropertyChanged("PhiCD");
                 this.ValidateModel("PhiCD");
             }
         }
@@ -114,7 +114,7 @@ namespace IxvoLia.Model
             set
             {
                 this.cohesionCD = value;
-                this.InvokePropertyChanged("cCD");
+                this.OnPropertyChanged("cCD");
                 this.ValidateModel("cCD");
             }
         }

@@ -18,8 +18,8 @@ namespace IxvoLia.Model
             set
             {
                 this.quValue = value;
-                this.InvokePropertyChanged("qu");
-                this.InvokePropertyChanged("cu");
+                this.OnPropertyChanged("qu");
+                this.OnPropertyChanged("cu");
                 this.ValidateModel("qu");
             }
         }

@@ -10,7 +10,7 @@ namespace IxvoLia.Shared
             UnitSystem unitSystem = ProjectManager.ActiveProject == null || ProjectManager.ActiveProject.Setting == null ? UnitSystem.Metric : ProjectManager.ActiveProject.Setting.UnitSystem;
 
             return string.Format("{0:0.0000} {1}", this.RoundDouble(
-            unitSystem == UnitSystem.psi || unitSystem == UnitSystem.ksf ? System.Convert.ToDouble(value) / 0.3048 : System.Convert.ToDouble(value), 4), unitSystem == UnitSystem.psi || unitSystem == UnitSystem.ksf ? "ft" : Unit.m.GetDescription());
+            System.Convert.ToDouble(value) * SoilStratigraphyDrawer.GetDepthFactor(unitSystem), 4), unitSystem == UnitSystem.psi || unitSystem == UnitSystem.ksf ? "ft" : Unit.m.GetDescription());
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -54,7 +54,7 @@ namespace IxvoLia.View.Shared
             TextValueItem gon = new TextValueItem() { Text = "Gon" };
             TextValueItem degree = new TextValueItem() { Text = "Degree" };
 
-            foreach (MarkingDivision division in project.CustomSetting.MarkingDivisions)
+            foreach (MarkingDivision division in project.Setting.MarkingDivisions)
             {
                 switch (division)
                 {
@@ -71,7 +71,7 @@ namespace IxvoLia.View.Shared
                 }
             }
 
-            CurrentSetting = new Model.Setting(project.CustomSetting, divisionList);
+            CurrentSetting = new Model.Setting(project.Setting, divisionList);
 
             #endregion
 

@@ -38,7 +38,6 @@ namespace IxvoLia.View.Shared
             {
                 // Alter collections of named class
                 var sampleMeasuredEntity = new
-
                 {
                     Uid = rowIndex,
                     IndexNr = rowIndex,

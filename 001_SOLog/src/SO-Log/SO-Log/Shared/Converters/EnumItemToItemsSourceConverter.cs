@@ -11,7 +11,7 @@ namespace IxvoLia.Shared
 			if ( value == null || value is Enum == false )
 				return null;			
 
-			return EnumHelper.GetAllCaptionValues( ( Enum )value );
+			return Parser.EnumAsTextValueItems( value.GetType() );
 			}
 
 		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )
