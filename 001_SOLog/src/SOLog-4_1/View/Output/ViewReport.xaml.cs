@@ -77,13 +77,13 @@ namespace IxvoLia.View.Output
         public object BoreDocument
         {
             get { return _boreDocument; }
-            set { _boreDocument = value; ShowDocuments(); }
+            set { _boreDocument = value; }
         }
 
         public object BoreAttachmentsDocument
         {
             get { return _boreAttachmentsDocument; }
-            set { _boreAttachmentsDocument = value; ShowDocuments(); }
+            set { _boreAttachmentsDocument = value; }
         }
 
         public object ProjectAttachmentsDocument
@@ -93,7 +93,7 @@ namespace IxvoLia.View.Output
         }
 
         /// <summary>
-        /// Shows the bore's log followed by the bore's and the project's attachments; the log's model becomes the header's.
+        /// Shows the bore's log followed by the bore's and the project's attachments (once, when the callers set the last of the three); the log's model becomes the header's.
         /// </summary>
         private void ShowDocuments()
         {
