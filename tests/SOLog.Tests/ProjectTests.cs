@@ -254,6 +254,22 @@ namespace SOLog.Tests
             Assert.Equal(expected, mode == SortOutputLogMode.Alphabetic ? SOMethods.SortBoreIndicesByHole(bores) : SOMethods.SortBoreIndicesBySeries(bores));
         }
 
+        [Theory]
+        [InlineData(new[] { true, false, true }, new[] { "TP1", "BH3" })]
+        [InlineData(new[] { false, false, false }, new string[0])]
+        public void Output_ReportsTheBoresWhoseReportIsTicked(bool[] ticked, string[] expected)
+        {
+            Project project = new Project();
+            string[] names = { "TP1", "BH2", "BH3" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                project.BoreList.Add(SampleProject.NewBore(names[i], BoringMethod.RotaryDrilling, "9"));
+                project.BoreList[i].Export = ticked[i];
+            }
+
+            Assert.Equal(expected, project.ReportActiveBores.Select(c => c.Name));
+        }
+
         [Fact]
         public void TestRows_RepeatedRowAndTheValidationStatusOfTheModel()
         {

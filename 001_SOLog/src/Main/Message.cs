@@ -27,5 +27,6 @@ namespace IxvoLia
         public const string LICENSE_OWNER_X_S_X_S_X_D = " Licensed to {0} ({1}), valid for {2} more days.";
         public const string DISCARD_CHANGES_X_S = "The project {0} has unsaved changes. Discard them?";
         public const string PROJECT_IS_NOT_VALID = "The project is not valid:";
+        public const string NO_BORE_TO_REPORT = "No bore is ticked in the Report column of the bores page.";
     }
 }

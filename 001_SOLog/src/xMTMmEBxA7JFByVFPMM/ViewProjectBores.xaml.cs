@@ -144,7 +144,7 @@ namespace IxvoLia.View.LogProject
 
         private void dgBoreList_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
-            e.NewItem = new Bore { Name = CurrentProject.BoreNameSuggestion(BoreTechniques.MachineExcavated) };
+            e.NewItem = new Bore { Name = CurrentProject.BoreNameSuggestion(BoreTechniques.MachineExcavated), Export = true };
         }
     }
 }

@@ -1,5 +1,6 @@
 using IxvoLia.Model;
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using IxvoLia.View.Shared;
@@ -55,6 +56,11 @@ namespace IxvoLia.View.Field
             if (!VerificationPassed())
             {
                 ViewMessage.ShowMessage(ViewMaster.SYSTEM_NAME, Message.PROJECT_IS_NOT_VALID + Environment.NewLine + ProjectManager.GetInvalidMessages(ProjectManager.Instance.Project), type: MessageType.Warning);
+                return;
+            }
+            if (!ProjectManager.Instance.Project.ReportActiveBores.Any())
+            {
+                ViewMessage.ShowMessage(ViewMaster.SYSTEM_NAME, Message.NO_BORE_TO_REPORT, type: MessageType.Warning);
                 return;
             }
 

@@ -57,7 +57,7 @@ namespace IxvoLia.View.Output
         public ViewOutput(ViewMaster masterView, ExportMode exportMode = ExportMode.Preview)
         {
             ViewMaster = masterView;
-            _Bores = CurrentProject.BoreList.ToArray();
+            _Bores = CurrentProject.ReportActiveBores.ToArray();
 
             //Create List of Selected Bores
             _SelectedBoreIndices = ViewMaster.Settings.SortOutputLogMode == SortOutputLogMode.Alphabetic
