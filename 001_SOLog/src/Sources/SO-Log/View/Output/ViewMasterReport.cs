@@ -38,13 +38,13 @@ namespace IxvoLia.View
         }
 
         /// <summary>
-        /// Builds the log pages of the current bore in the output mode (test licences end the log at the limitation depth) and the project's map page.
+        /// Builds the log pages of the current bore in the output mode (every licence type but NORMAL and UNRESTRICTED ends the log at the limitation depth) and the project's map page.
         /// </summary>
         public void ChangeProjectView(Project project, OutputMode mode)
         {
             Bore bore = _reportModel.Bore;
             double depthPerPage = Settings.DepthPerPageLandscape;
-            double limitation = License.Validation.Type == LanreZo.ValidationType.TEST_WITH_USAGE_LIMITATIONS ? Setting.LIMITATION_DEPTH : -1;
+            double limitation = License.Validation.Type != LanreZo.ValidationType.NORMAL && License.Validation.Type != LanreZo.ValidationType.UNRESTRICTED ? Setting.LIMITATION_DEPTH : -1;
             int pageCount = Math.Max(1, (int)Math.Ceiling(BoringLog.EndDepth(bore) / depthPerPage));
             DepthScale.DepthScaleSpt = (int)Settings.MajorMarkingDivision;
             DepthScale.MinorDivision = (int)Settings.MinorMarkingDivision;
