@@ -97,7 +97,7 @@ namespace IxvoLia.Model
             _depthScale = logHeight / depthPerPage;
         }
         public List<ElementItem> GetItemsGWT() => BoringLog.GetItemsGWT(Bore, _widthScale, _depthScale);
-        public List<ElementItem> LabelItemsLocation(bool continuous, bool checkForBoringEnd, bool preventChangingHorzontalAlignment, params ElementItem[] labelItems) => LabelItems.Location(_depthPerPage, LimitationDepth, continuous, _depthScale, checkForBoringEnd, _logHeight, preventChangingHorzontalAlignment, labelItems);
+        public List<ElementItem> LabelItemsLocation(bool continuous, bool checkForBoringEnd, bool preventChangingHorzontalAlignment, params ElementItem[] labelItems) => LabelItems.Location(_depthPerPage, LimitationDepth, _currentPageIndex == _totalPages, continuous, _depthScale, checkForBoringEnd, _logHeight, preventChangingHorzontalAlignment, labelItems);
         public List<ElementItem> GetItemsRuler() => ExportMode == ExportMode.Preview ? Ruler.GetItems(Bore, DepthScale.DepthScaleSpt, _widthScale, _depthScale) : Ruler.GetItemsPrint(Bore, DepthScale.DepthScaleSpt, _widthScale, _depthScale);
         public List<ElementItem> GetItemsELV() => Ruler.GetItemsELV(Bore, _widthScale, _depthScale);
         public List<ElementItem> GetItemsSampleType() => BoringLog.GetItemsSampleType(Bore, _widthScale, _depthScale);

@@ -9,9 +9,10 @@ namespace IxvoLia.Shared
     {
         /// <summary>
         /// Places the items that fall on the page ending at limitationDepth at their depth (px from the page top):
-        /// continuous items (bands) where they overlap the page, labels below each other inside the log height.
+        /// continuous items (bands) where they overlap the page, labels below each other inside the log height
+        /// (a label at limitationDepth goes to the next page, on the last page it stays at the bottom).
         /// </summary>
-        public static List<ElementItem> Location(double depthPerPage, double limitationDepth, bool continuous, double depthScale, bool checkForBoringEnd, double logHeight, bool preventChangingHorzontalAlignment, params ElementItem[] labelItems)
+        public static List<ElementItem> Location(double depthPerPage, double limitationDepth, bool lastPage, bool continuous, double depthScale, bool checkForBoringEnd, double logHeight, bool preventChangingHorzontalAlignment, params ElementItem[] labelItems)
         {
             double pageTop = limitationDepth - depthPerPage;
             List<ElementItem> located = new List<ElementItem>();
@@ -31,7 +32,7 @@ namespace IxvoLia.Shared
                 }
                 else
                 {
-                    if (item.Depth < pageTop || item.Depth >= limitationDepth)
+                    if (item.Depth < pageTop || (lastPage ? item.Depth > limitationDepth : item.Depth >= limitationDepth))
                         continue;
                     if (top < lastBottom)
                         top = lastBottom;
