@@ -30,7 +30,7 @@ namespace IxvoLia.Shared
         }
 
         /// <summary>
-        /// Elevation scale: the bore's elevation at each major mark.
+        /// Elevation scale: the bore's elevation at each major mark; none for a bore without an elevation.
         /// </summary>
         public static List<ElementItem> GetItemsELV(Bore bore, double widthScale, double depthScale)
         {
@@ -43,7 +43,7 @@ namespace IxvoLia.Shared
             double endDepth = BoringLog.EndDepth(bore);
             double step = majorDepth / Math.Max(1, minorDivision);
             double top = elevation && bore.Elevation != null ? bore.Elevation.DoubleValue : 0;
-            if (step <= 0)
+            if (step <= 0 || elevation && (bore.Elevation == null || !bore.Elevation.IsValid))
                 return items;
 
             for (int i = 0; i * step <= endDepth + 1e-9; i++)
