@@ -799,6 +799,7 @@ namespace IxvoLia.Model
         {
             List<string> messages = new List<string>();
             if (bore.BoringMethod == null) messages.Add("The boring method is missing.");
+            if (BoreNameAlreadyExists(bore)) messages.Add(string.Format("Another bore is already named {0}.", bore.Name));
             if (!bore.StartDate.HasValue || !bore.FinishDate.HasValue) messages.Add("The start and finish dates are missing.");
             if (bore.LayerValidationStatus != LayerValidationStatus.Valid) messages.Add(bore.LayerValidationStatus.ToValidationString());
             if (!string.IsNullOrEmpty(bore.SamplesWarningMessage)) messages.Add(bore.SamplesWarningMessage);

@@ -140,7 +140,7 @@ namespace SOLog.Tests
         }
 
         [Fact]
-        public void BoreNameAlreadyExists_OnlyForTheSameTechnique()
+        public void BoreNameAlreadyExists_OnlyForTheSameTechnique_MakesTheBoreInvalid()
         {
             Project project = new Project();
             project.BoreList.Add(SampleProject.NewBore("BH1", BoringMethod.RotaryDrilling, "10"));
@@ -155,6 +155,9 @@ namespace SOLog.Tests
             Assert.True(project.BoreNameAlreadyExists(project.BoreList[0]));
             Assert.False(project.BoreNameAlreadyExists(pit));
             Assert.False(project.BoreNameAlreadyExists(other));
+            Assert.False(sameName.ValidateModelTotal());
+            Assert.True(pit.ValidateModelTotal());
+            Assert.Equal("Another bore is already named BH1.", project.GetAllObjectInvalidMessages(sameName));
         }
 
         [Theory]

@@ -307,7 +307,7 @@ namespace IxvoLia.Model {
 
             }
 
-            if (Project == null) {
+            if (Project == null || Project.BoreNameAlreadyExists(this)) {
 
                 return false;
 
