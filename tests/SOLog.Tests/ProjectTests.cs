@@ -221,6 +221,7 @@ namespace SOLog.Tests
             Assert.False(bore.SampleList[1].IsDuplicate);
             Assert.False(bore.SampleList[3].IsDuplicate);
             Assert.Equal(0, bore.SampleList[3].ValidationStatus);
+            Assert.Equal("Sample 1 is a duplicate." + Environment.NewLine + "Sample 3 is a duplicate.", bore.SamplesWarningMessage);
         }
 
         [Fact]

@@ -417,7 +417,7 @@ namespace IxvoLia.Model {
             _TestList.CollectionChanged += TestList_CollectionChanged;
         }
 
-        public string SamplesWarningMessage => string.Join(Environment.NewLine, SampleList.Where(c => !c.ValidateModelTotal()).Select(c => string.Format("Sample {0} is not valid.", c.Number)));
+        public string SamplesWarningMessage => string.Join(Environment.NewLine, SampleList.Where(c => c.ValidationStatus != 0).Select(c => string.Format(c.ValidationStatus == 1 ? "Sample {0} is a duplicate." : "Sample {0} is not valid.", c.Number)));
 
 
         // the kind of a row: the TestType named after its model class (ModelSoilDensity -> IndexSoilDensity)
