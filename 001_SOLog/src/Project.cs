@@ -692,6 +692,7 @@ namespace IxvoLia.Model
         public override void DeleteItem(BaseModel itemToBeDeleted, bool confirmation = true)
         {
             Bore itemBoreToBeDeleted = (itemToBeDeleted as Bore);
+            if (itemBoreToBeDeleted == null) return;
             MessageResult result = confirmation ? ConfirmDelete(itemBoreToBeDeleted) : MessageResult.Button1;
             if (result == MessageResult.Button1)
             {

@@ -225,6 +225,20 @@ namespace SOLog.Tests
         }
 
         [Fact]
+        public void DeleteItem_WithNothingSelectedDeletesNothing()
+        {
+            Project project = SampleProject.Create();
+            Bore bore = project.BoreList[0];
+
+            bore.DeleteItem(null, false);
+            project.DeleteItem(null, false);
+
+            Assert.Equal(3, bore.TestList.Count);
+            Assert.Equal(2, bore.SampleList.Count);
+            Assert.Single(project.BoreList);
+        }
+
+        [Fact]
         public void TestRows_ARowAddedToABoresListBelongsToTheBore()
         {
             Project project = SampleProject.Create();

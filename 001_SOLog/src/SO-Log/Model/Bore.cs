@@ -475,6 +475,7 @@ namespace IxvoLia.Model {
         public static Bore NullBore => new Bore { IsNullBore = true, SelectedNodeColor = "BorderOfficeBrush" };
 
         public override void DeleteItem(BaseModel objectItem, bool confirmation = true) {
+            if (objectItem == null) return;
             if (confirmation) {
                 if (!ConfirmationMessage()) return;
             }
