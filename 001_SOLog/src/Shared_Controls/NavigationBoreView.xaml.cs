@@ -86,7 +86,7 @@ namespace IxvoLia.View.Shared
         {
             int index = ViewModel.VisitedBores == null ? -1 : ViewModel.VisitedBores.IndexOf(ViewModel.SelectedBore) + 1;
 
-            if (index > 0 && index < ViewModel.VisitedBores.Count)
+            if (index >= 0 && index < ViewModel.VisitedBores.Count)
             {
                 NavigateToBore(ViewModel.VisitedBores[index]);
             }
