@@ -16,6 +16,7 @@ namespace IxvoLia
 
         private void Application_Startup(object sender, StartupEventArgs e)
         {
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             ViewMaster viewMaster = new ViewMaster();
             MainWindow = viewMaster;
             viewMaster.Show();
