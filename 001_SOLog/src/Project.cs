@@ -692,6 +692,7 @@ namespace IxvoLia.Model
         public override void DeleteItem(BaseModel itemToBeDeleted, bool confirmation = true)
         {
             Bore itemBoreToBeDeleted = (itemToBeDeleted as Bore);
+            if (itemBoreToBeDeleted == null) return;
             MessageResult result = confirmation ? ConfirmDelete(itemBoreToBeDeleted) : MessageResult.Button1;
             if (result == MessageResult.Button1)
             {
@@ -799,6 +800,7 @@ namespace IxvoLia.Model
         {
             List<string> messages = new List<string>();
             if (bore.BoringMethod == null) messages.Add("The boring method is missing.");
+            if (BoreNameAlreadyExists(bore)) messages.Add(string.Format("Another bore is already named {0}.", bore.Name));
             if (!bore.StartDate.HasValue || !bore.FinishDate.HasValue) messages.Add("The start and finish dates are missing.");
             if (bore.LayerValidationStatus != LayerValidationStatus.Valid) messages.Add(bore.LayerValidationStatus.ToValidationString());
             if (!string.IsNullOrEmpty(bore.SamplesWarningMessage)) messages.Add(bore.SamplesWarningMessage);

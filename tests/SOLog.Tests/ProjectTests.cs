@@ -140,7 +140,7 @@ namespace SOLog.Tests
         }
 
         [Fact]
-        public void BoreNameAlreadyExists_OnlyForTheSameTechnique()
+        public void BoreNameAlreadyExists_OnlyForTheSameTechnique_MakesTheBoreInvalid()
         {
             Project project = new Project();
             project.BoreList.Add(SampleProject.NewBore("BH1", BoringMethod.RotaryDrilling, "10"));
@@ -155,6 +155,9 @@ namespace SOLog.Tests
             Assert.True(project.BoreNameAlreadyExists(project.BoreList[0]));
             Assert.False(project.BoreNameAlreadyExists(pit));
             Assert.False(project.BoreNameAlreadyExists(other));
+            Assert.False(sameName.ValidateModelTotal());
+            Assert.True(pit.ValidateModelTotal());
+            Assert.Equal("Another bore is already named BH1.", project.GetAllObjectInvalidMessages(sameName));
         }
 
         [Theory]
@@ -218,6 +221,21 @@ namespace SOLog.Tests
             Assert.False(bore.SampleList[1].IsDuplicate);
             Assert.False(bore.SampleList[3].IsDuplicate);
             Assert.Equal(0, bore.SampleList[3].ValidationStatus);
+            Assert.Equal("Sample 1 is a duplicate." + Environment.NewLine + "Sample 3 is a duplicate.", bore.SamplesWarningMessage);
+        }
+
+        [Fact]
+        public void DeleteItem_WithNothingSelectedDeletesNothing()
+        {
+            Project project = SampleProject.Create();
+            Bore bore = project.BoreList[0];
+
+            bore.DeleteItem(null, false);
+            project.DeleteItem(null, false);
+
+            Assert.Equal(3, bore.TestList.Count);
+            Assert.Equal(2, bore.SampleList.Count);
+            Assert.Single(project.BoreList);
         }
 
         [Fact]
