@@ -34,6 +34,25 @@ namespace SOLog.Tests
             Assert.Equal(USCS.CH, row.CalculatedUSCS);
         }
 
+        // a new row on "(Leave Auto)": the plasticity chart (A-line PI = 0.73 (LL - 20), L/H at LL 50) names the row and its layer when the page's edit is saved
+        [Theory]
+        [InlineData("45", "20", USCS.CL, "CL")]
+        [InlineData("70", "30", USCS.CH, "CH")]
+        [InlineData("40", "30", USCS.ML, "ML")]
+        public void CalculateUSCS_FineSoilWithAtterbergLimits(string ll, string pl, USCS expected, string layerUscs)
+        {
+            Bore bore = LayeredBore("10", "6");
+            ModelUSCS row = SampleProject.Uscs(1, bore.SampleList[0], "10", "30", "60", null);
+            row.AtterbergLL = new TextDouble(ll);
+            row.AtterbergPL = new TextDouble(pl);
+            bore.TestList.Add(row);
+
+            bore.Project.ForceSave();
+
+            Assert.Equal(expected, row.CalculatedUSCS);
+            Assert.Equal(layerUscs, bore.LayerCollection.LayerList[0].USCS);
+        }
+
         [Fact]
         public void CalculateUSCS_VisualSymbolIsTaken()
         {

@@ -307,6 +307,12 @@ namespace IxvoLia.Model
         {
             get
             {
+                // plasticity chart (ASTM D2487): on or above the A-line PI = 0.73 (LL - 20) a clay, below it a silt; CL-ML for PI 4 to 7; L/H at LL 50
+                if (AtterbergLL.GetValueDefault(Decimal.Zero) > 0 && AtterbergPL.GetValueDefault(Decimal.Zero) > 0)
+                {
+                    double ll = AtterbergLL, pi = AtterbergPI, aLine = 0.73 * (ll - 20);
+                    return pi < aLine ? (ll < 50 ? FineGrainedCategory.ML : FineGrainedCategory.MH) : ll >= 50 ? FineGrainedCategory.CH : pi < 4 ? FineGrainedCategory.ML : pi <= 7 ? FineGrainedCategory.CLML : FineGrainedCategory.CL;
+                }
                 return _FineGrainedCategory;
             }
             set
@@ -606,7 +612,7 @@ namespace IxvoLia.Model
             AtterbergLL = null;
             AtterbergPL = null;
             FineGrainedCategory = 0;
-            SelectedFineGrainedCategory = 0;
+            SelectedFineGrainedCategory = -1;
 
             CalculatedUSCS = 0;
             Description = null;
