@@ -111,6 +111,20 @@ namespace SOLog.Tests
             Assert.Null(spt.USCS);
         }
 
+        // the bore's check stops at the invalid SPT row before the USCS row; the layer still gets the row's symbol
+        [Fact]
+        public void UpdateBoreSampleList_LayerUSCSAfterAnInvalidRow()
+        {
+            Bore bore = LayeredBore("10", "6");
+            bore.TestList.Add(new ModelSptDp { Number = 1, Depth = new TextDouble("3"), PenetrationTestType = PenetrationTestType.SPT });
+            bore.TestList.Add(SampleProject.Uscs(1, bore.SampleList[0], "10", "87", "3", GradedLevel.PoorlyGraded));
+
+            bore.Project.ForceSave();
+
+            Assert.False(bore.VerificationPassed(""));
+            Assert.Equal("SP", bore.LayerCollection.LayerList[0].USCS);
+        }
+
         [Theory]
         [InlineData("10", "4", "10", true, LayerValidationStatus.Valid)]
         [InlineData("10", "4", "12", false, LayerValidationStatus.FinalDepth)]

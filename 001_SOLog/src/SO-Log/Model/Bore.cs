@@ -459,6 +459,7 @@ namespace IxvoLia.Model {
             foreach (Sample sample in SampleList.Where(s => s.Depth != null && s.Depth.IsValid).OrderBy(s => s.Depth.Value)) {
                 Layer layer = new Layer { LayerCollection = _LayerCollection, Number = _LayerCollection.LayerList.Count + 1, Depth = sample.Depth, Ceil = ceil };
                 foreach (BaseTest test in TestList.Where(t => t.Sample == sample || (t.Sample == null && t.Depth != null && t.Depth.Value > ceil && t.Depth.Value <= sample.Depth.Value))) layer.Elements.Add(test);
+                layer.ModelUSCS?.ValidateModel(string.Empty); // its symbol, even when the bore's check stopped at an earlier invalid row
                 layer.USCS = layer.ModelUSCS == null || layer.ModelUSCS.CalculatedUSCS == Shared.USCS.None ? null : layer.ModelUSCS.CalculatedUSCS.ToString(USCSFormat.Abbreviated);
 
                 _LayerCollection.LayerList.Add(layer);
