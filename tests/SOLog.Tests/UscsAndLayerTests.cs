@@ -34,6 +34,25 @@ namespace SOLog.Tests
             Assert.Equal(USCS.CH, row.CalculatedUSCS);
         }
 
+        // a new row on "(Leave Auto)": the plasticity chart (A-line PI = 0.73 (LL - 20), L/H at LL 50) names the row and its layer when the page's edit is saved
+        [Theory]
+        [InlineData("45", "20", USCS.CL, "CL")]
+        [InlineData("70", "30", USCS.CH, "CH")]
+        [InlineData("40", "30", USCS.ML, "ML")]
+        public void CalculateUSCS_FineSoilWithAtterbergLimits(string ll, string pl, USCS expected, string layerUscs)
+        {
+            Bore bore = LayeredBore("10", "6");
+            ModelUSCS row = SampleProject.Uscs(1, bore.SampleList[0], "10", "30", "60", null);
+            row.AtterbergLL = new TextDouble(ll);
+            row.AtterbergPL = new TextDouble(pl);
+            bore.TestList.Add(row);
+
+            bore.Project.ForceSave();
+
+            Assert.Equal(expected, row.CalculatedUSCS);
+            Assert.Equal(layerUscs, bore.LayerCollection.LayerList[0].USCS);
+        }
+
         [Fact]
         public void CalculateUSCS_VisualSymbolIsTaken()
         {
@@ -90,6 +109,20 @@ namespace SOLog.Tests
             Assert.Equal(Granularity.Coarse, layers[0].LayerGranularity);
             Assert.Equal("SP", sand.USCS);
             Assert.Null(spt.USCS);
+        }
+
+        // the bore's check stops at the invalid SPT row before the USCS row; the layer still gets the row's symbol
+        [Fact]
+        public void UpdateBoreSampleList_LayerUSCSAfterAnInvalidRow()
+        {
+            Bore bore = LayeredBore("10", "6");
+            bore.TestList.Add(new ModelSptDp { Number = 1, Depth = new TextDouble("3"), PenetrationTestType = PenetrationTestType.SPT });
+            bore.TestList.Add(SampleProject.Uscs(1, bore.SampleList[0], "10", "87", "3", GradedLevel.PoorlyGraded));
+
+            bore.Project.ForceSave();
+
+            Assert.False(bore.VerificationPassed(""));
+            Assert.Equal("SP", bore.LayerCollection.LayerList[0].USCS);
         }
 
         [Theory]
