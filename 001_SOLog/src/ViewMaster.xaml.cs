@@ -459,7 +459,7 @@ namespace IxvoLia.View
             };
             this.mnuItemVerifiedExamples.IsEnabled = mnuItemVerifiedExamples_CanExecute(null, false);
             this.imgExpandToggle.Source = LanreZo.Images.GetBitmapImage("CaretDown");
-            this.rgcLanguages.ItemsSource = Directory.GetFiles(Path.Combine(Directory.GetCurrentDirectory(), "Language")).Select(Path.GetFileName).ToList();
+            this.rgcLanguages.ItemsSource = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language")).Select(Path.GetFileName).ToList();
             rgsLanguageSelection_SelectionChanged(null, null);
         }
 
@@ -512,7 +512,7 @@ namespace IxvoLia.View
 
         private bool mnuItemVerifiedExamples_CanExecute(string c, bool e)
         {
-            string current_dir = System.IO.Directory.GetCurrentDirectory();
+            string current_dir = AppDomain.CurrentDomain.BaseDirectory;
             current_dir = current_dir.Replace("\\", "/");
             string path_project = Path.Combine(current_dir, "Verified Examples", "Verified Examples.solog");
 
@@ -531,7 +531,7 @@ namespace IxvoLia.View
             Mouse.OverrideCursor = Cursors.Wait;
             _dtHourGlass.Start();
 
-            string current_dir = System.IO.Directory.GetCurrentDirectory();
+            string current_dir = AppDomain.CurrentDomain.BaseDirectory;
             current_dir = current_dir.Replace("\\", "/");
 
             string path_project = System.IO.Path.Combine(current_dir, "Verified Examples", "Verified Examples.solog");
@@ -787,7 +787,7 @@ namespace IxvoLia.View
 
         internal void ApplyLanguageSetting()
         {
-            var languageFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(Directory.GetCurrentDirectory(), "Language"));
+            var languageFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language"));
 
             var languageFile = string.Empty;
             foreach (var lf in languageFiles)
@@ -810,7 +810,7 @@ namespace IxvoLia.View
                 this.Settings.WriteXml(SettingFileType.ForMachine, false);
             }
 
-            TinyTrans.LangFilePath = System.IO.Path.Combine("Language", languageFile);
+            TinyTrans.LangFilePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language", languageFile);
 
             if (MainModel.SelectedTest != null)
             {
