@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -112,15 +113,28 @@ namespace SOLog.Tests
             Assert.Null(ProjectManager.ActiveProject.FileName);
         }
 
-        [Fact]
-        public void VerifiedExamples_ShippedFileOpensAndValidates()
+        // also on a computer whose decimal mark is a comma
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]
+        public void VerifiedExamples_ShippedFileOpensAndValidates(string culture)
         {
             string path = Path.Combine(AppContext.BaseDirectory, "Verified Examples", "Verified Examples.solog");
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                Project project = Project.Load(path);
 
-            Project project = Project.Load(path);
-
-            Assert.NotEmpty(project.BoreList);
-            Assert.True(project.ValidateModelTotal(), ProjectManager.GetInvalidMessages(project));
+                Assert.NotEmpty(project.BoreList);
+                Assert.True(project.ValidateModelTotal(), ProjectManager.GetInvalidMessages(project));
+                Assert.Equal(19.6, project.BoreList.SelectMany(c => c.ListLTI_SoilDensity).Single().GammaW.Value);
+                Assert.Equal(0.05, project.BoreList.SelectMany(c => c.ListLTC_Consolidation).Single().Cs.Value);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
 
         [Fact]

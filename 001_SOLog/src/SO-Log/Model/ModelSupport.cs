@@ -78,8 +78,8 @@ namespace IxvoLia.Shared
             XmlElement element = document.CreateElement("Test");
             element.SetAttribute("Type", test.GetType().Name);
             element.SetAttribute("Sample", sampleIndex.ToString(CultureInfo.InvariantCulture));
-            WriteProperties(element, test);
             XmlDocument own = test.ToXml();
+            WriteProperties(element, test);
             if (own != null && own.DocumentElement != null) element.AppendChild(document.ImportNode(own.DocumentElement, true));
             return element;
         }
@@ -87,7 +87,6 @@ namespace IxvoLia.Shared
         public static BaseTest TestFromXml(XmlElement element, IList<Sample> samples)
         {
             BaseTest test = (BaseTest)Activator.CreateInstance(typeof(BaseTest).Assembly.GetType(typeof(BaseTest).Namespace + "." + element.GetAttribute("Type"), true));
-            ReadProperties(element, test);
             XmlElement own = element.ChildNodes.OfType<XmlElement>().FirstOrDefault();
             if (own != null)
             {
@@ -95,6 +94,7 @@ namespace IxvoLia.Shared
                 ownDocument.AppendChild(ownDocument.ImportNode(own, true));
                 test.FromXml(ownDocument);
             }
+            ReadProperties(element, test);
             int sampleIndex = int.Parse(element.GetAttribute("Sample"), CultureInfo.InvariantCulture);
             test.Sample = sampleIndex >= 0 && sampleIndex < samples.Count ? samples[sampleIndex] : null;
             return test;
