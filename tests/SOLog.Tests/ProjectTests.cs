@@ -79,6 +79,32 @@ namespace SOLog.Tests
             Assert.True(loaded.IsModified);
         }
 
+        // a row with values left empty is as valid after save and open as before
+        [Theory]
+        [InlineData(typeof(ModelTriaxialCompression), "PhiUU")]
+        [InlineData(typeof(ModelInsituSoilDensity), "GammaW")]
+        [InlineData(typeof(ModelPermeability), "Diameter")]
+        [InlineData(typeof(ModelCompaction), "GammaDMax")]
+        public void SaveThenLoad_EmptyValuesStayEmpty(Type rowType, string given)
+        {
+            Project project = SampleProject.Create();
+            BaseTest row = (BaseTest)Activator.CreateInstance(rowType);
+            row.Number = 1;
+            row.Depth = new TextDouble("1");
+            rowType.GetProperty(given).SetValue(row, new TextDouble("18"));
+            project.BoreList[0].TestList.Add(row);
+            Assert.True(project.ValidateModelTotal());
+            string path = SampleProject.TempFile("rows.solog");
+            Assert.True(project.Save(path));
+
+            Project loaded = Project.Load(path);
+
+            BaseTest again = loaded.BoreList[0].TestList.Single(c => c.GetType() == rowType);
+            Assert.Equal(18, ((TextDouble)rowType.GetProperty(given).GetValue(again)).Value);
+            Assert.True(again.ValidateModelTotal());
+            Assert.True(loaded.ValidateModelTotal(), ProjectManager.GetInvalidMessages(loaded));
+        }
+
         [Theory]
         [InlineData("not xml at all")]
         [InlineData("<Bore Name=\"BH1\" />")]

@@ -66,8 +66,8 @@ namespace IxvoLia.Model
         {
             XmlElement element = xmlDocument[nameof(ModelCompaction)];
             if (element == null) return false;
-            GammaDMax = (TextDouble)Parser.FromText(element[nameof(GammaDMax)]?[nameof(GammaDMax.Value)]?[nameof(GammaDMax.Text)]?.InnerText, typeof(TextDouble));
-            WOpt = (TextDouble)Parser.FromText(element[nameof(WOpt)]?[nameof(WOpt.Value)]?[nameof(WOpt.Text)]?.InnerText, typeof(TextDouble));
+            GammaDMax = element[nameof(GammaDMax)]?[nameof(GammaDMax.Value)] == null ? null : (TextDouble)Parser.FromText(element[nameof(GammaDMax)][nameof(GammaDMax.Value)][nameof(GammaDMax.Text)]?.InnerText, typeof(TextDouble));
+            WOpt = element[nameof(WOpt)]?[nameof(WOpt.Value)] == null ? null : (TextDouble)Parser.FromText(element[nameof(WOpt)][nameof(WOpt.Value)][nameof(WOpt.Text)]?.InnerText, typeof(TextDouble));
             return true;
 
         }

@@ -69,7 +69,7 @@ namespace IxvoLia.Shared
 
         public static void ReadProperties(XmlElement element, object model)
         {
-            foreach (PropertyInfo property in model.GetType().GetProperties()) if (IsSaved(property) && element.HasAttribute(property.Name)) property.SetValue(model, FromText(element.GetAttribute(property.Name), property.PropertyType));
+            foreach (PropertyInfo property in model.GetType().GetProperties()) if (IsSaved(property) && element.GetAttribute(property.Name) != "") property.SetValue(model, FromText(element.GetAttribute(property.Name), property.PropertyType));
         }
 
         // a test row: its saved properties, the index of its sample in the bore and the row's own XML
