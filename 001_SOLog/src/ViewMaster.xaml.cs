@@ -710,6 +710,11 @@ namespace IxvoLia.View
             if (ProjectManager.ActiveProject != null)
             {
                 ProjectManager.WhenSaveCloseProject();
+
+                if (ProjectManager.ActiveProject != null)
+                {
+                    return;
+                }
             }
 
             this.Settings = ReadSettingXml();

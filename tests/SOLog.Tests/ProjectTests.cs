@@ -139,6 +139,22 @@ namespace SOLog.Tests
             Assert.Null(ProjectManager.ActiveProject.FileName);
         }
 
+        // a saved project is closed (a changed one asks first, in a WPF message)
+        [Fact]
+        public void ProjectManager_WhenSaveCloseProjectClosesASavedProject()
+        {
+            string path = SampleProject.TempFile("dam.solog");
+            Project project = SampleProject.Create();
+            project.ValidateModelTotal();
+            project.Save(path);
+            Assert.True(ProjectManager.AddProject(path));
+            Assert.False(ProjectManager.ActiveProject.IsModified);
+
+            ProjectManager.WhenSaveCloseProject();
+
+            Assert.Null(ProjectManager.ActiveProject);
+        }
+
         // also on a computer whose decimal mark is a comma
         [Theory]
         [InlineData("en-US")]

@@ -153,6 +153,11 @@ namespace IxvoLia
             if (ActiveProject.IsModified && !DiscardChanges())
             {
                 SaveProject();
+
+                if (ActiveProject.IsModified)
+                {
+                    return;
+                }
             }
 
             ActiveProject = null;
