@@ -1018,7 +1018,7 @@ namespace IxvoLia.View
 
         private void rbtnSettingsClean_Click(object sender, RoutedEventArgs e)
         {
-            this.Settings = new Setting();
+            this.Settings = Setting.ReadXml(SettingFileType.Default);
             this.Settings.WriteXml(SettingFileType.ForMachine, false);
             rbtnSettings.IsEnabled = true;
             rdBtnMetric.IsEnabled = true;

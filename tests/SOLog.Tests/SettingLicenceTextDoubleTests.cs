@@ -28,6 +28,7 @@ namespace SOLog.Tests
             UseOwnDataFolder();
             Setting setting = Setting.ReadXml(SettingFileType.Default);
             Assert.Equal(UnitSystem.Metric, setting.UnitSystem);
+            Assert.Equal(10, setting.DepthPerPageLandscape.Value);
             setting.UnitSystem = UnitSystem.ksf;
             setting.Language = "fa-IR.lng";
             setting.SptResultsLimitation = SptResultsLimitation._32;
