@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -78,6 +79,32 @@ namespace SOLog.Tests
             Assert.True(loaded.IsModified);
         }
 
+        // a row with values left empty is as valid after save and open as before
+        [Theory]
+        [InlineData(typeof(ModelTriaxialCompression), "PhiUU")]
+        [InlineData(typeof(ModelInsituSoilDensity), "GammaW")]
+        [InlineData(typeof(ModelPermeability), "Diameter")]
+        [InlineData(typeof(ModelCompaction), "GammaDMax")]
+        public void SaveThenLoad_EmptyValuesStayEmpty(Type rowType, string given)
+        {
+            Project project = SampleProject.Create();
+            BaseTest row = (BaseTest)Activator.CreateInstance(rowType);
+            row.Number = 1;
+            row.Depth = new TextDouble("1");
+            rowType.GetProperty(given).SetValue(row, new TextDouble("18"));
+            project.BoreList[0].TestList.Add(row);
+            Assert.True(project.ValidateModelTotal());
+            string path = SampleProject.TempFile("rows.solog");
+            Assert.True(project.Save(path));
+
+            Project loaded = Project.Load(path);
+
+            BaseTest again = loaded.BoreList[0].TestList.Single(c => c.GetType() == rowType);
+            Assert.Equal(18, ((TextDouble)rowType.GetProperty(given).GetValue(again)).Value);
+            Assert.True(again.ValidateModelTotal());
+            Assert.True(loaded.ValidateModelTotal(), ProjectManager.GetInvalidMessages(loaded));
+        }
+
         [Theory]
         [InlineData("not xml at all")]
         [InlineData("<Bore Name=\"BH1\" />")]
@@ -112,15 +139,44 @@ namespace SOLog.Tests
             Assert.Null(ProjectManager.ActiveProject.FileName);
         }
 
+        // a saved project is closed (a changed one asks first, in a WPF message)
         [Fact]
-        public void VerifiedExamples_ShippedFileOpensAndValidates()
+        public void ProjectManager_WhenSaveCloseProjectClosesASavedProject()
+        {
+            string path = SampleProject.TempFile("dam.solog");
+            Project project = SampleProject.Create();
+            project.ValidateModelTotal();
+            project.Save(path);
+            Assert.True(ProjectManager.AddProject(path));
+            Assert.False(ProjectManager.ActiveProject.IsModified);
+
+            ProjectManager.WhenSaveCloseProject();
+
+            Assert.Null(ProjectManager.ActiveProject);
+        }
+
+        // also on a computer whose decimal mark is a comma
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("de-DE")]
+        public void VerifiedExamples_ShippedFileOpensAndValidates(string culture)
         {
             string path = Path.Combine(AppContext.BaseDirectory, "Verified Examples", "Verified Examples.solog");
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                Project project = Project.Load(path);
 
-            Project project = Project.Load(path);
-
-            Assert.NotEmpty(project.BoreList);
-            Assert.True(project.ValidateModelTotal(), ProjectManager.GetInvalidMessages(project));
+                Assert.NotEmpty(project.BoreList);
+                Assert.True(project.ValidateModelTotal(), ProjectManager.GetInvalidMessages(project));
+                Assert.Equal(19.6, project.BoreList.SelectMany(c => c.ListLTI_SoilDensity).Single().GammaW.Value);
+                Assert.Equal(0.05, project.BoreList.SelectMany(c => c.ListLTC_Consolidation).Single().Cs.Value);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
 
         [Fact]
