@@ -133,26 +133,12 @@ namespace SOLog.Tests
             Assert.Contains("The boring method is missing.", ProjectManager.GetInvalidMessages(ProjectManager.ActiveProject));
 
             Assert.True(ProjectManager.AddProject(path));
+            ProjectManager.WhenSaveCloseProject(); // a saved project is closed (a changed one asks first, in a WPF message)
+            Assert.Null(ProjectManager.ActiveProject);
             ProjectManager.NewProject();
 
             Assert.Empty(ProjectManager.ActiveProject.BoreList);
             Assert.Null(ProjectManager.ActiveProject.FileName);
-        }
-
-        // a saved project is closed (a changed one asks first, in a WPF message)
-        [Fact]
-        public void ProjectManager_WhenSaveCloseProjectClosesASavedProject()
-        {
-            string path = SampleProject.TempFile("dam.solog");
-            Project project = SampleProject.Create();
-            project.ValidateModelTotal();
-            project.Save(path);
-            Assert.True(ProjectManager.AddProject(path));
-            Assert.False(ProjectManager.ActiveProject.IsModified);
-
-            ProjectManager.WhenSaveCloseProject();
-
-            Assert.Null(ProjectManager.ActiveProject);
         }
 
         // also on a computer whose decimal mark is a comma
