@@ -42,9 +42,9 @@ namespace IxvoLia.Shared
             List<ElementItem> items = new List<ElementItem>();
             double endDepth = BoringLog.EndDepth(bore);
             double step = majorDepth / Math.Max(1, minorDivision);
-            double top = elevation && bore.Elevation != null ? bore.Elevation.DoubleValue : 0;
             if (step <= 0 || elevation && (bore.Elevation == null || !bore.Elevation.IsValid))
                 return items;
+            double top = elevation ? bore.Elevation.DoubleValue : 0;
 
             for (int i = 0; i * step <= endDepth + 1e-9; i++)
             {
