@@ -456,6 +456,7 @@ namespace IxvoLia.View
             {
                 CurrentProject = ProjectManager.ActiveProject;
                 this.viewProject.DataContext = CurrentProject == null ? null : new ViewModelProjectNavigation() { DisplayedProject = CurrentProject };
+                this.viewProject.IsEnabled = CurrentProject != null;
             };
             this.mnuItemVerifiedExamples.IsEnabled = mnuItemVerifiedExamples_CanExecute(null, false);
             this.imgExpandToggle.Source = LanreZo.Images.GetBitmapImage("CaretDown");

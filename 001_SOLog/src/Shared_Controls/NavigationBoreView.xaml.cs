@@ -75,7 +75,7 @@ namespace IxvoLia.View.Shared
         void NavPrev_Click(Object sender, RoutedEventArgs e)
         {
             int index;
-            index = ViewModel.VisitedBores.IndexOf(ViewModel.SelectedBore) - 1;
+            index = ViewModel.VisitedBores == null ? -1 : ViewModel.VisitedBores.IndexOf(ViewModel.SelectedBore) - 1;
 
             if (ViewModel.VisitedBores != null && ViewModel.VisitedBores.Count > 0 && index < ViewModel.VisitedBores.Count && index >= 0)
             {
