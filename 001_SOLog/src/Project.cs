@@ -778,7 +778,7 @@ namespace IxvoLia.Model
         {
             ValidateModelTotal();
             foreach (Bore bore in BoreList) bore.UpdateBoreSampleList();
-            if (!string.IsNullOrEmpty(FileName)) Save(FileName);
+            if (!string.IsNullOrEmpty(FileName) && !IsSampleProject) Save(FileName);
         }
 
 

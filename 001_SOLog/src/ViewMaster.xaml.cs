@@ -743,6 +743,10 @@ namespace IxvoLia.View
                     ProjectManager.ActiveProject.Save();
                 }
             }
+            else
+            {
+                ProjectManager.ActiveProject.IsSampleProject = true;
+            }
         }
 
         private void rgsLanguageSelection_SelectionChanged(object sender, RoutedPropertyChangedEventArgs<object> e)

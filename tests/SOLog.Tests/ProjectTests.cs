@@ -79,6 +79,27 @@ namespace SOLog.Tests
             Assert.True(loaded.IsModified);
         }
 
+        // the Verified Example: an edited row is not written into the shipped file, nor counted as a change; the user's own project is
+        [Fact]
+        public void ForceSave_LeavesTheFileOfTheSampleProjectUnchanged()
+        {
+            string path;
+            Project loaded = SavedAndLoaded(out path);
+            string shipped = File.ReadAllText(path);
+            loaded.IsSampleProject = true;
+
+            loaded.BoreList[0].Name = "BH9";
+            loaded.ForceSave();
+
+            Assert.Equal(shipped, File.ReadAllText(path));
+            Assert.False(loaded.IsModified);
+
+            loaded.IsSampleProject = false;
+            loaded.ForceSave();
+
+            Assert.Equal("BH9", Project.Load(path).BoreList[0].Name);
+        }
+
         // a row with values left empty is as valid after save and open as before
         [Theory]
         [InlineData(typeof(ModelTriaxialCompression), "PhiUU")]

@@ -103,6 +103,7 @@ namespace IxvoLia
             if (saveFileDialog.ShowDialog() == true)
             {
                 ActiveProject.FileName = saveFileDialog.FileName;
+                ActiveProject.IsSampleProject = false;
                 ActiveProject.Save();
             }
         }
