@@ -13,6 +13,9 @@ namespace IxvoLia.View.Laboratory
 
         private Project _p => ProjectManager.Instance.Project;
 
+        // the grid's handlers are attached at the first bore only, else every bore change adds them once more
+        private bool _handlersAttached;
+
         #endregion Properties
 
         #region Methods
@@ -26,6 +29,8 @@ namespace IxvoLia.View.Laboratory
         {
             var _dg = this.dgIndexSpecificGravity;
             _dg.ItemsSource = e.Bore == null ? null : e.Bore.ListLTI_SpecificGravity;
+            if (_handlersAttached) return;
+            _handlersAttached = true;
             _dg.RowEditEnding += (c, a)=> { _p.ForceSave(); };
             _dg.RowEditEnding += (c, a) => { _dg.InvalidateVisual(); };
             _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;    
