@@ -76,12 +76,13 @@ namespace SOLog.Tests
 
         // equal dynamic point resistance r = M g H / (A e): SPT 63.5 kg, 0.76 m, 51 mm, per 300 mm.
         // DPL 10 kg 0.5 m 35.7 mm per 10 cm; DPSH-A 63.5 kg 0.5 m 45 mm per 10 cm; DPH 50 kg 0.5 m 43.7 mm per 10 cm;
-        // DPSH-B 63.5 kg 0.75 m 50.5 mm per 20 cm. 10 DP blows give the SPT blows below.
+        // DPSH-B 63.5 kg 0.75 m 50.5 mm per 20 cm, the same on a 30|32 (31) mm cone. 10 DP blows give the SPT blows below.
         [Theory]
         [InlineData("DPLPenetration", 6.3)]
         [InlineData("DPSHBlow", 25.4)]
         [InlineData("DPHBlow", 21.2)]
         [InlineData("DPD50Blow", 15.1)]
+        [InlineData("DPD30_32Blow", 40.1)]
         public void DpToSpt_ConvertsTheDpRowsOnly(string conversion, double expected)
         {
             ModelSptDp dp = new ModelSptDp { PenetrationTestType = PenetrationTestType.DP, Value = new TextDouble("10") };

@@ -55,6 +55,9 @@ namespace IxvoLia.Shared
 
         public static void DPD50Blow(IList<ModelSptDp> tests) => DpToSpt(tests, 63.5, 0.75, 0.0505, 0.2);
 
+        // the 50 mm probe's hammer, drop and step on a cone of 30|32 mm (taken as 31 mm)
+        public static void DPD30_32Blow(IList<ModelSptDp> tests) => DpToSpt(tests, 63.5, 0.75, 0.031, 0.2);
+
         /// <summary>
         /// SPT bore: rows still counted per the project's penetration step (cm) become blows per 300 mm times its conversion factor.
         /// </summary>

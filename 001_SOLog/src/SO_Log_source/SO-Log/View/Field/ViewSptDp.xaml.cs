@@ -200,7 +200,7 @@ namespace IxvoLia.View.Field
                             break;
                        //Diameter 30|32mm
                         case DPType.DPD30_32:
-                            Functions.DPD50Blow(iBore.ListFT_SptDP);
+                            Functions.DPD30_32Blow(iBore.ListFT_SptDP);
                         break;
                     }
                }
