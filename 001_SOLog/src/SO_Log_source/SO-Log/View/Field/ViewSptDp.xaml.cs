@@ -108,7 +108,7 @@ namespace IxvoLia.View.Field
            
                 if (rbtnSPT.IsChecked == true)
                 {
-                    rbtnDP.IsChecked = true;
+                    rbtnSPT.IsChecked = true;
                     pnlPenetrationTestTypeConvertion.Visibility = Visibility.Visible;
                     pnlInfo.Visibility = Visibility.Visible;
                     chkConvertDpToSpt.IsChecked = true;
