@@ -71,7 +71,7 @@ namespace IxvoLia.View.Layer
                     }
 
             }
-            catch { }
+            catch (Exception ex) { IxvoLia.Shared.ErrorManager.ManageError(ex); }
 
 
         }
