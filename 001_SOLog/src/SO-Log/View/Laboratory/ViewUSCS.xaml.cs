@@ -83,6 +83,7 @@ namespace IxvoLia.View.Laboratory
             }
             catch (Exception ex)
             {
+                IxvoLia.Shared.ErrorManager.ManageError(ex);
             }
         }
 
@@ -96,6 +97,7 @@ namespace IxvoLia.View.Laboratory
             }
             catch (Exception ex)
             {
+                IxvoLia.Shared.ErrorManager.ManageError(ex);
             }
         }
 
