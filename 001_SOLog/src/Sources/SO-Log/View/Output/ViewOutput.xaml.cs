@@ -190,10 +190,11 @@ namespace IxvoLia.View.Output
                 }
             }
 
-            if (OrderNumber.Increment() != project.OrderNumber)
+            int orderNumber = DialogResult == false ? project.OrderNumber : OrderNumber.Increment();
+            if (orderNumber != project.OrderNumber)
             {
                 project.SetDefaultValues();
-                project.OrderNumber = OrderNumber.Increment();
+                project.OrderNumber = orderNumber;
             }
         }
 
