@@ -108,7 +108,14 @@ namespace IxvoLia.View.Output
         public bool CreatePdf(string fileName)
         {
             DocumentPaginator paginator = ((IDocumentPaginatorSource)ViewReport.FlowDocumentViewer.Document).DocumentPaginator;
-            PdfSharp.Xps.XpsModel.XpsConverter.Convert(paginator).Save(fileName);
+            try
+            {
+                PdfSharp.Xps.XpsModel.XpsConverter.Convert(paginator).Save(fileName);
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                return false;
+            }
             return File.Exists(fileName);
         }
 
