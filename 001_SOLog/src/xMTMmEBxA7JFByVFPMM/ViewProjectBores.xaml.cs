@@ -101,6 +101,8 @@ namespace IxvoLia.View.LogProject
                 dgBoreList.SelectedCells.Clear();
             }
 
+            ScrollBoreToViewPort(readFocusBore, false);
+            dgBoreList.UpdateLayout();
             DataGridRow selectedRow = (DataGridRow)dgBoreList.ItemContainerGenerator.ContainerFromItem(readFocusBore);
             selectedCell = new DataGridCellInfo(selectedRow.GetCell(BoreColumns.Index));
             dgBoreList.SelectedItem = readFocusBore;
