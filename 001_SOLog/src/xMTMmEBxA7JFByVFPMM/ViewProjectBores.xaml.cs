@@ -116,7 +116,7 @@ namespace IxvoLia.View.LogProject
             IxvoLia.Model.Bore selectedBore = null;
 
             
-            if(dgBoreList.CurrentItem != null)
+            if(dgBoreList.CurrentItem is IxvoLia.Model.Bore)
             {
                 selectedBore = CurrentProject.Bores.Find((b) => b.Name.Equals((dgBoreList.CurrentItem as IxvoLia.Model.Bore).Name));
             }
@@ -128,7 +128,7 @@ namespace IxvoLia.View.LogProject
         private void btnNavigationDown_Click(object sender, RoutedEventArgs e)
         {
             IxvoLia.Model.Bore selectedBore = null;
-            if(dgBoreList.CurrentItem != null)
+            if(dgBoreList.CurrentItem is IxvoLia.Model.Bore)
             {
                 selectedBore = CurrentProject.Bores.Find((b) => b.Name.Equals((dgBoreList.CurrentItem as IxvoLia.Model.Bore).Name));
             }
