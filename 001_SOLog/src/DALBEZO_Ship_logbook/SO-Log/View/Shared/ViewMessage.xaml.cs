@@ -37,7 +37,9 @@ namespace IxvoLia.View.Shared
             // Default Parameter
             var type = messageType == null ? MessageType.Info : messageType.Value;
             MessageResult? defButton = defaultButton == null ? MessageResult.Button1 : defaultButton.Value;
-            var cButton = cancelButton == null ? MessageResult.Button1 : cancelButton.Value;
+            var cButton = cancelButton == null ? null : FindName("btn" + ((int)cancelButton.Value + 1)) as Button;
+            if (cButton != null)
+                cButton.IsCancel = true;
 
             // Titel anzeigen
             lblCaption.Content = caption;
