@@ -46,7 +46,7 @@ namespace IxvoLia.View.Shared
             // Sample
             foreach (Sample sample in Project.Samples.Where(c => Project.ValidateObject(c) == false))
             {
-                foreach (Bore bore in new[] { sample.Bore }.Where(c => Project.ValidateObject(c) == false))
+                foreach (Bore bore in new[] { sample.Bore }.Where(c => c != null))
                 {
                     pnlErrors.Children.Add(Response("Sample: " + sample.Number + " - Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
                 }
