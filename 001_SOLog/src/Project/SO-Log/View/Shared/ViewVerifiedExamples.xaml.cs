@@ -25,7 +25,7 @@ namespace IxvoLia.View.Shared
                 Filter = "Strings Table (*.csv)|*.csv|All files (*.*)|*.*",
                 InitialDirectory = Directory.GetCurrentDirectory() +
                  ((bool.Parse(System.Configuration.ConfigurationSettings.AppSettings["DebugMode"])) ? @"\..\..\..\..\Release" : "")
-                + @"\Sample\TES001\Intellisense\Strings_de-DE.csv"
+                + @"\Sample\TES001\Intellisense"
             };
             if (open.ShowDialog() == true)
             {
