@@ -43,7 +43,8 @@ namespace IxvoLia.View.LogProject
                 }
                 catch(Exception ex)
                 {
-
+                    IxvoLia.Shared.ErrorManager.ManageError(ex);
+                    UserControl_DataContextChanged(this, new DependencyPropertyChangedEventArgs());
                 }
             }
         }
