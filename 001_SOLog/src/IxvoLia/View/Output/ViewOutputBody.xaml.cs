@@ -123,7 +123,7 @@ namespace IxvoLia.View.Output
 			SetCell(pnlBSTN, 2, 3, 1); SetCell(pnlBSTI, 2, 4, 1); SetCell(pnlBSPTD, 2, 7, 1); SetCell(pnlBSPT, 2, 8, 1);
 			SetCell(bPhysicalCharacteristicWB, 2, 19, 1); SetCell(bTriaxialBodyC, 2, 30, 1); SetCell(bConsolidationBodyC, 2, 34, 1);
 			SetCell(pnlTSTN, 1, 3, 1); SetCell(pnlTSTI, 1, 4, 1); SetCell(pnlTSPTD, 1, 7, 1); SetCell(pnlTSPT, 1, 8, 1);
-			SetCell(bPhysicalCharacteristicWH, 1, 19, 1); SetCell(bTriaxialCHeader, 1, 30, 1); SetCell(bConsolidationHeaderC, 1, 33, 1);
+			SetCell(bPhysicalCharacteristicWH, 1, 19, 1); SetCell(bTriaxialCHeader, 1, 30, 1); SetCell(bConsolidationHeaderC, 1, 34, 1);
 			SetCell(lblDepthStart, 1, 0, 2); SetCell(pnlSptHeadersFull, 1, 7, 1); SetCell(lblSptHeaderFull, 1, 8, 1); SetCell(pnlSptHeaders, 1, 9, 1); SetCell(lblElevStart, 1, 37, 2);
 			SetCell(lblSptHeader, 0, 7, 3); SetCell(lblAtterbergHeader, 0, 15, 3); SetCell(lblPhysicalCharacteristicHeader, 0, 18, 3); SetCell(lblDirectShearHeader, 0, 21, 3);
 			lblSptHeaderFull.Text = "Density / consistency";
