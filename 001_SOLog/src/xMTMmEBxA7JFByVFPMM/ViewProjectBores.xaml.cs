@@ -101,6 +101,8 @@ namespace IxvoLia.View.LogProject
                 dgBoreList.SelectedCells.Clear();
             }
 
+            ScrollBoreToViewPort(readFocusBore, false);
+            dgBoreList.UpdateLayout();
             DataGridRow selectedRow = (DataGridRow)dgBoreList.ItemContainerGenerator.ContainerFromItem(readFocusBore);
             selectedCell = new DataGridCellInfo(selectedRow.GetCell(BoreColumns.Index));
             dgBoreList.SelectedItem = readFocusBore;
@@ -114,7 +116,7 @@ namespace IxvoLia.View.LogProject
             IxvoLia.Model.Bore selectedBore = null;
 
             
-            if(dgBoreList.CurrentItem != null)
+            if(dgBoreList.CurrentItem is IxvoLia.Model.Bore)
             {
                 selectedBore = CurrentProject.Bores.Find((b) => b.Name.Equals((dgBoreList.CurrentItem as IxvoLia.Model.Bore).Name));
             }
@@ -126,7 +128,7 @@ namespace IxvoLia.View.LogProject
         private void btnNavigationDown_Click(object sender, RoutedEventArgs e)
         {
             IxvoLia.Model.Bore selectedBore = null;
-            if(dgBoreList.CurrentItem != null)
+            if(dgBoreList.CurrentItem is IxvoLia.Model.Bore)
             {
                 selectedBore = CurrentProject.Bores.Find((b) => b.Name.Equals((dgBoreList.CurrentItem as IxvoLia.Model.Bore).Name));
             }
