@@ -160,7 +160,7 @@ namespace IxvoLia.View.Shared
 
             // Position holen
             var findLocation =
-                new Location(ActiveLayersMap.Position.Lat, ActiveLayersMap.Position.Lng);
+                new Location(positionGeoCoordinate.Latitude, positionGeoCoordinate.Longitude);
 
             // Orte anzeigen
             var locations = LocationService.Instance.Find(findLocation);
@@ -176,9 +176,9 @@ namespace IxvoLia.View.Shared
             // Ansonsten die Koordinaten anzeigen
             else
             {
-                ReverseGeoCodingLocation = IMLocal.Text("lat/lng: {0}/{1}", Math.Round(ActiveLayersMap.Position.Lat, 4),
+                ReverseGeoCodingLocation = IMLocal.Text("lat/lng: {0}/{1}", Math.Round(positionGeoCoordinate.Latitude, 4),
                     Math.Round(
-                        ActiveLayersMap.Position.Lng, 4));
+                        positionGeoCoordinate.Longitude, 4));
                 lbl.Content = ReverseGeoCodingLocation;
             }
 
