@@ -148,7 +148,8 @@ namespace IxvoLia.View.Shared
             // LatLng
             //----------
 
-            lblCoordinate.Margin = new Thickness(
+            // after layout, when the widths are known
+            Loaded += (c, e) => lblCoordinate.Margin = new Thickness(
                 ActualWidth - lblCoordinate.ActualWidth - 20,
                 8,
                 20,
