@@ -358,8 +358,8 @@ namespace IxvoLia.View.Shared
                                 // get Stream
                                 using (var responseStream = httpResponse.GetResponseStream())
                                 {
-                                    // Get Encoding
-                                    var streamEncoding = Encoding.GetEncoding(1252);
+                                    // Get Encoding (the answer is XML in UTF-8)
+                                    var streamEncoding = Encoding.UTF8;
 
                                     // Load OSM
                                     overpassXML = new StreamReader(responseStream, streamEncoding).ReadToEnd();
