@@ -389,8 +389,14 @@ namespace IxvoLia.View.Shared
                     }
                 });
 
-            // Run Request
-            makeRequest01.Wait();
+            // Run Request (a failure inside is looked at below)
+            try
+            {
+                makeRequest01.Wait();
+            }
+            catch (AggregateException)
+            {
+            }
 
             // No results, no business here
             if (overpassXML == null || makeRequest01.Exception != null)
