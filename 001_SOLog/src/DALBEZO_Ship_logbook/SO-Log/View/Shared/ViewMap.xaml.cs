@@ -484,7 +484,7 @@ namespace IxvoLia.View.Shared
                                         name = xmlNode03.Attributes[1].Value;
                                         break;
 
-                                    case "admin_level":
+                                    case "name":
 
                                         // Make a final draft for name
                                         name = xmlNode03.Attributes[1].Value;
