@@ -507,8 +507,8 @@ namespace IxvoLia.View.Shared
             // Sort By
             finalList = finalList.OrderByDescending(x => x.Key).ToList();
 
-            // Iterate thru Keys and get the first
-            var firstKey = finalList.Select(x => x.Value).FirstOrDefault();
+            // Iterate thru Keys and get the first that has a name
+            var firstKey = finalList.Select(x => x.Value).FirstOrDefault(x => x != null);
 
             // Has new ID
             return firstKey ?? "";
