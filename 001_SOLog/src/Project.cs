@@ -135,7 +135,7 @@ namespace IxvoLia.Model
                         string uri = img.UriSource.ToString();
                         if (uri.StartsWith("pack:"))
                         {
-                            stream = (MemoryStream)img.StreamSource;
+                            Application.GetResourceStream(img.UriSource).Stream.CopyTo(stream);
                         }
                         else
                         {
