@@ -59,9 +59,9 @@ namespace IxvoLia.View
             thrTimer.SetApartmentState(ApartmentState.STA);
             thrTimer.Start();
 
-            Thread thrSheard = new Thread(InitSheard);
-            thrSheard.SetApartmentState(ApartmentState.STA);
-            thrSheard.Start();
+            _thrSheard = new Thread(InitSheard);
+            _thrSheard.SetApartmentState(ApartmentState.STA);
+            _thrSheard.Start();
 
             _actionDisposableInSave = new List<Action>();
             _actionDisposableInClose = new List<Action>();
@@ -272,6 +272,7 @@ namespace IxvoLia.View
         private int _commandCount;
 
         private TINYLib.TinyPlusCtrl TinyTrans;
+        private Thread _thrSheard;
 
         private byte _scaleLevel;
 
@@ -442,6 +443,8 @@ namespace IxvoLia.View
 
         private void ViewMaster_Loaded(object sender, RoutedEventArgs e)
         {
+            _thrSheard.Join(); // the settings and the translator are set
+
             this.lblMessage.Content = Message.GENERAL_STATUS_MESSAGE_IS_READY;
 
             {
@@ -1103,7 +1106,7 @@ namespace IxvoLia.View
             Rand = new Random();
             TinyTrans = new TINYLib.TinyPlusCtrl();
             this.Settings = ReadSettingXml() ?? new Setting();
-            ApplyLanguageSetting();
+            this.Dispatcher.BeginInvoke(new Action(ApplyLanguageSetting));
         }
 
         private void PopUpMenuItemExit_Click(object sender, RoutedEventArgs e)
