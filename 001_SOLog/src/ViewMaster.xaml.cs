@@ -815,7 +815,18 @@ namespace IxvoLia.View
 
             if (string.IsNullOrEmpty(languageFile))
             {
-                var defaultSettings = Setting.ReadXml(SettingFileType.Default);
+                Setting defaultSettings;
+
+                try
+                {
+                    defaultSettings = Setting.ReadXml(SettingFileType.Default);
+                }
+                catch
+                {
+                    LanreZo.Message.ShowAndLogError(Message.ERROR_XML_FOR_DEFAULT_NOT_FOUND_X_S);
+                    return;
+                }
+
                 languageFile = defaultSettings.Language;
 
                 this.Settings.Language = languageFile;
