@@ -627,7 +627,7 @@ namespace IxvoLia.View
                             Tools.GetPreferenceFileSyntaxErrorMessage(),
                             LanreZo.Message.APPLICATION_WARNING,
                             MessageBoxButton.OK,
-                            MessageBoxImage.Question);
+                            MessageBoxImage.Warning);
 
                         try
                         {
