@@ -148,7 +148,8 @@ namespace IxvoLia.View.Shared
             // LatLng
             //----------
 
-            lblCoordinate.Margin = new Thickness(
+            // after layout, when the widths are known
+            Loaded += (c, e) => lblCoordinate.Margin = new Thickness(
                 ActualWidth - lblCoordinate.ActualWidth - 20,
                 8,
                 20,
@@ -160,7 +161,7 @@ namespace IxvoLia.View.Shared
 
             // Position holen
             var findLocation =
-                new Location(ActiveLayersMap.Position.Lat, ActiveLayersMap.Position.Lng);
+                new Location(positionGeoCoordinate.Latitude, positionGeoCoordinate.Longitude);
 
             // Orte anzeigen
             var locations = LocationService.Instance.Find(findLocation);
@@ -176,9 +177,9 @@ namespace IxvoLia.View.Shared
             // Ansonsten die Koordinaten anzeigen
             else
             {
-                ReverseGeoCodingLocation = IMLocal.Text("lat/lng: {0}/{1}", Math.Round(ActiveLayersMap.Position.Lat, 4),
+                ReverseGeoCodingLocation = IMLocal.Text("lat/lng: {0}/{1}", Math.Round(positionGeoCoordinate.Latitude, 4),
                     Math.Round(
-                        ActiveLayersMap.Position.Lng, 4));
+                        positionGeoCoordinate.Longitude, 4));
                 lbl.Content = ReverseGeoCodingLocation;
             }
 
@@ -357,8 +358,8 @@ namespace IxvoLia.View.Shared
                                 // get Stream
                                 using (var responseStream = httpResponse.GetResponseStream())
                                 {
-                                    // Get Encoding
-                                    var streamEncoding = Encoding.GetEncoding(1252);
+                                    // Get Encoding (the answer is XML in UTF-8)
+                                    var streamEncoding = Encoding.UTF8;
 
                                     // Load OSM
                                     overpassXML = new StreamReader(responseStream, streamEncoding).ReadToEnd();
@@ -388,8 +389,14 @@ namespace IxvoLia.View.Shared
                     }
                 });
 
-            // Run Request
-            makeRequest01.Wait();
+            // Run Request (a failure inside is looked at below)
+            try
+            {
+                makeRequest01.Wait();
+            }
+            catch (AggregateException)
+            {
+            }
 
             // No results, no business here
             if (overpassXML == null || makeRequest01.Exception != null)
@@ -477,7 +484,7 @@ namespace IxvoLia.View.Shared
                                         name = xmlNode03.Attributes[1].Value;
                                         break;
 
-                                    case "admin_level":
+                                    case "name":
 
                                         // Make a final draft for name
                                         name = xmlNode03.Attributes[1].Value;
@@ -500,8 +507,8 @@ namespace IxvoLia.View.Shared
             // Sort By
             finalList = finalList.OrderByDescending(x => x.Key).ToList();
 
-            // Iterate thru Keys and get the first
-            var firstKey = finalList.Select(x => x.Value).FirstOrDefault();
+            // Iterate thru Keys and get the first that has a name
+            var firstKey = finalList.Select(x => x.Value).FirstOrDefault(x => x != null);
 
             // Has new ID
             return firstKey ?? "";
