@@ -285,6 +285,19 @@ namespace SOLog.Tests
             Assert.False(bore.SampleList[3].IsDuplicate);
             Assert.Equal(0, bore.SampleList[3].ValidationStatus);
             Assert.Equal("Sample 1 is a duplicate." + Environment.NewLine + "Sample 3 is a duplicate.", bore.SamplesWarningMessage);
+
+            // a code edit tells the samples at that depth and the bore, whether the sample stops or starts matching
+            var told = new System.Collections.Generic.List<string>();
+            bore.SampleList[0].PropertyChanged += (sender, e) => told.Add(e.PropertyName);
+            bore.PropertyChanged += (sender, e) => told.Add("Bore." + e.PropertyName);
+            foreach (string code in new[] { "S9", "S1" })
+            {
+                told.Clear();
+                bore.SampleList[2].Code = code;
+                Assert.Contains("IsDuplicate", told);
+                Assert.Contains("Bore.SamplesWarningMessage", told);
+                Assert.Equal(code == "S1", bore.SampleList[0].IsDuplicate);
+            }
         }
 
         [Fact]

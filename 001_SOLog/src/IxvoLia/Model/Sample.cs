@@ -77,6 +77,8 @@ namespace IxvoLia.Model
                 __code__ = value ?? string.Empty; ;
 
                 OnPropertyChanged();                
+
+                ValidateModel(nameof(Code));
             }
         }
 
@@ -343,7 +345,9 @@ namespace IxvoLia.Model
             }
             else if (propertyName == "Code")
             {
-                if (!string.IsNullOrEmpty(Code))
+                NotifyParent();
+
+                if (Depth != null) // the samples at this depth: those that now match the code and those that no longer do
                 {
                     TextDouble depth = Depth;
 
@@ -352,7 +356,7 @@ namespace IxvoLia.Model
                         depth += DataUtility.BoreConvertToMeter(GlobalStandardData.Trench.Depth) + DataUtility.BoreConvertToMeter(GlobalStandardData.Pit.Depth);
                     }
 
-                    var duplicateSamples = GlobalStandardData.SampleList.Where(s => (s.Code == Code && s.Depth != null && depth != null && s.Depth.Value == depth.Value)).ToList();
+                    var duplicateSamples = GlobalStandardData.SampleList.Where(s => (s.Depth != null && depth != null && s.Depth.Value == depth.Value)).ToList();
 
                     foreach (var tmpSample in duplicateSamples)
                     {
