@@ -383,6 +383,10 @@ namespace SOLog.Tests
             Assert.Equal(255, again.Status);
             Assert.Equal(255, bore.ModelValidationStatus["ModelSptDp"]);
             Assert.Equal(0, bore.ModelValidationStatus["Samples"]);
+
+            ModelUSCS uscs = bore.ListLTI_USCS.Single();
+            uscs.ValidateModel(nameof(BaseTest.TestCategory)); // a category change runs the sample rule, which its SS sample fails
+            Assert.Equal(255, uscs.Status);
         }
 
         [Theory]

@@ -169,9 +169,7 @@ namespace IxvoLia.Model
 
                     BaseTest test = this;
 
-                    test.Sample = test.Sample;
-
-                    IsValid = true;
+                    test.ValidateModel(nameof(Sample)); // the sample rule also reads the category
 
                     break;
                 case "Number":
