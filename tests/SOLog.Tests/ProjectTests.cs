@@ -301,7 +301,7 @@ namespace SOLog.Tests
         }
 
         [Fact]
-        public void DeleteItem_WithNothingSelectedDeletesNothing()
+        public void DeleteItem_DeletesOnlyTheSelectedItem()
         {
             Project project = SampleProject.Create();
             Bore bore = project.BoreList[0];
@@ -312,6 +312,11 @@ namespace SOLog.Tests
             Assert.Equal(3, bore.TestList.Count);
             Assert.Equal(2, bore.SampleList.Count);
             Assert.Single(project.BoreList);
+
+            Assert.Equal("GW", bore.LayerCollection.LayerList[0].USCS);
+            bore.DeleteItem(bore.ListLTI_USCS.Single(), false); // the row leaves its layer, and the layer its symbol
+            Assert.Empty(bore.LayerCollection.LayerList[0].Elements);
+            Assert.Null(bore.LayerCollection.LayerList[0].USCS);
         }
 
         [Fact]

@@ -128,9 +128,11 @@ namespace SOLog.Tests
         [Theory]
         [InlineData("10", "4", "10", true, LayerValidationStatus.Valid)]
         [InlineData("10", "4", "12", false, LayerValidationStatus.FinalDepth)]
+        [InlineData(null, "4", "12", true, LayerValidationStatus.Valid)]
         public void LayeringDepthOK_LayersMustStayWithinTheBore(string boreDepth, string first, string last, bool ok, LayerValidationStatus status)
         {
-            Bore bore = LayeredBore(boreDepth, first, last);
+            Bore bore = LayeredBore(boreDepth ?? "10", first, last);
+            bore.Depth = boreDepth == null ? null : bore.Depth; // the bore's depth not entered yet
 
             Assert.Equal(ok, bore.LayeringDepthOK);
             Assert.Equal(status, bore.LayerValidationStatus);

@@ -177,7 +177,7 @@ namespace IxvoLia.Model {
                     return true;
                 }
                 double MaxLayerDepth = LayerCollection.Max(s => s.Depth.Value);
-                if (MaxLayerDepth > Depth.Value)
+                if (Depth != null && MaxLayerDepth > Depth.Value)
                 {
                     return false;
                 }
@@ -249,6 +249,7 @@ namespace IxvoLia.Model {
                 OnPropertyChanged("ListFT_InsituDirectShear");
                 OnPropertyChanged("ListFT_PLT");
             }
+            else if (e.Action.ToString() == "Remove") UpdateBoreSampleList(); // a removed row leaves its layer
             if (OnCollectionChanged != null)
                 OnCollectionChanged(sender, e);
         }
