@@ -340,6 +340,16 @@ namespace SOLog.Tests
 
             Assert.DoesNotContain(row, bore.TestList);
             Assert.Equal(0, project.CountPLT);
+
+            grid.Add(row);
+            grid.Clear();
+            Assert.DoesNotContain(row, bore.TestList);
+
+            ModelUSCS clay = SampleProject.Uscs(2, bore.SampleList[1], "5", "15", "80", null);
+            clay.SelectedFineGrainedCategory = (int)FineGrainedCategory.CH;
+            Assert.NotEmpty(bore.LayerCollection);
+            bore.ListLTI_USCS.Add(clay); // it makes its layer fine-grained
+            Assert.True(bore.TestTypeHasAnyFineGrained["Laboratory"]);
         }
 
         [Theory]

@@ -225,14 +225,13 @@ namespace IxvoLia.Model {
                     item.Bore = this;
                     item.TestType = TestTypeOf(item);
                     item.TestCategory = item.TestType >= TestType.FieldSptDp ? TestCategory.Field : TestCategory.Laboratory;
-
-                    TestTypeHasAnyFineGrained.TryGetValue(item.TestCategory.ToString(), out bool hasFineGrained);
-                    TestTypeHasAnyFineGrained[item.TestCategory.ToString()] = hasFineGrained | item.Granularity == Granularity.Fine;
-
-
                 }
 
                 UpdateBoreSampleList();
+                foreach (BaseTest item in e.NewItems) { // the granularity the rebuilt layers give the new rows
+                    TestTypeHasAnyFineGrained.TryGetValue(item.TestCategory.ToString(), out bool hasFineGrained);
+                    TestTypeHasAnyFineGrained[item.TestCategory.ToString()] = hasFineGrained | item.Granularity == Granularity.Fine;
+                }
                 OnPropertyChanged("ListLTI_USCS");
 
                 OnPropertyChanged("ListLTI_SoilDensity");

@@ -278,6 +278,7 @@ namespace IxvoLia.Shared
             collection.CollectionChanged += (sender, e) =>
             {
                 if (e.OldItems != null) foreach (T item in e.OldItems) bore.TestList.Remove(item);
+                if (e.Action.ToString() == "Reset") foreach (T item in bore.TestList.OfType<T>().Where(c => !collection.Contains(c)).ToList()) bore.TestList.Remove(item); // a clear tells no old rows
                 if (e.NewItems != null) foreach (T item in e.NewItems) if (!bore.TestList.Contains(item)) bore.TestList.Add(item);
             };
             return collection;
