@@ -168,6 +168,11 @@ namespace SOLog.Tests
             Assert.Equal("USCS value is empty.\n", status.ErrorMsg_Type);
             Assert.True(status.error_detd);
             Assert.False(status.error_ceil);
+
+            layer.Description = "Clay & sand <soft>";
+            Layer again = new Layer();
+            again.FromXml(layer.ToXml());
+            Assert.Equal("Clay & sand <soft>", again.Description);
         }
 
         [Fact]
@@ -181,6 +186,7 @@ namespace SOLog.Tests
             Assert.False(layer.ValidateModelTotal());
             Assert.True(layer.LayerValidationStatus.error_springs);
             Assert.Equal("# 1: USCS cannot be empty.", layer.LayerValidationStatus.ErrorMsg_Type);
+            Assert.Equal(1, layer.ToXml().GetElementsByTagName("SPT").Count); // the SPT row within the layer is saved
 
             layer.USCS = "CL";
             Assert.True(layer.ValidateModelTotal());

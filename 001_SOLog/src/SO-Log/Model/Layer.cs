@@ -195,6 +195,7 @@ namespace IxvoLia.Model
             result.error_SPT = false;
             result.error_humi = false;
             result.error_springs = false;
+            ValidateModelTotal(); // the other properties keep their errors; the edited one is checked below
 
             switch (propertyName)
             {
@@ -345,8 +346,8 @@ namespace IxvoLia.Model
                                   select c)
             {
                 foreach (ModelSptDp modelSptDp in from c in bore.ListFT_SptDP
-                                                  where c.Depth.Double == Depth.Double
-                                                  where Ceil == Depth.Double
+                                                  where c.Depth.Double <= Depth.Double
+                                                  where Ceil < c.Depth.Double
                                                   select c)
                 {
                     XmlElement xmlElement13 = xmlDocument.CreateElement("Bore");
@@ -386,28 +387,28 @@ namespace IxvoLia.Model
                     {
                         if (childNode.InnerXml != null)
                         {
-                            _Uscs = childNode.InnerXml;
+                            _Uscs = childNode.InnerText;
                         }
                     }
                     if (childNode.Name == "UscsMinus")
                     {
                         if (childNode.InnerXml != null)
                         {
-                            _UscsMinus = childNode.InnerXml;
+                            _UscsMinus = childNode.InnerText;
                         }
                     }
                     if (childNode.Name == "UscsPlus")
                     {
                         if (childNode.InnerXml != null)
                         {
-                            _UscsPlus = childNode.InnerXml;
+                            _UscsPlus = childNode.InnerText;
                         }
                     }
                     if (childNode.Name == "TYPEUSCS")
                     {
                         if (childNode.InnerXml != null)
                         {
-                            _UscsNames.Add(new TextValueItem(childNode.InnerText));
+                            _UscsNames[0] = new TextValueItem(childNode.InnerText); // saved from the first entry
                         }
                     }
                     if (childNode.Name == "_layervalue")
@@ -452,7 +453,7 @@ namespace IxvoLia.Model
                     {
                         if (childNode.InnerXml != null)
                         {
-                            _description = childNode.InnerXml;
+                            _description = childNode.InnerText;
                         }
                     }
                     if (childNode.Name == "Test")
