@@ -57,6 +57,8 @@ namespace IxvoLia.Model
             m_automaticLayeringCommand = new AutomaticLayeringCommand(this);
         }
 
+        NotifyCollectionChangedEventHandler elementsChanged;
+
         private void LayerList_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             var index = 0;
@@ -80,7 +82,9 @@ namespace IxvoLia.Model
                     modelUSCS.Level1 = index;
                 }
 
-                (LayerList.FirstOrDefault(l => l.Elements.Contains(item)) ?? new Layer()).Elements.CollectionChanged += (o, e2) =>
+                ObservableCollection<BaseTest> elements = (LayerList.FirstOrDefault(l => l.Elements.Contains(item)) ?? new Layer()).Elements;
+                elements.CollectionChanged -= elementsChanged; // once per layer, however often the list changes
+                elements.CollectionChanged += elementsChanged ??= (o, e2) =>
                 {
                     if (e2.Action == NotifyCollectionChangedAction.Move)
                         return;
