@@ -285,10 +285,23 @@ namespace SOLog.Tests
             Assert.False(bore.SampleList[3].IsDuplicate);
             Assert.Equal(0, bore.SampleList[3].ValidationStatus);
             Assert.Equal("Sample 1 is a duplicate." + Environment.NewLine + "Sample 3 is a duplicate.", bore.SamplesWarningMessage);
+
+            // a code edit tells the samples at that depth and the bore, whether the sample stops or starts matching
+            var told = new System.Collections.Generic.List<string>();
+            bore.SampleList[0].PropertyChanged += (sender, e) => told.Add(e.PropertyName);
+            bore.PropertyChanged += (sender, e) => told.Add("Bore." + e.PropertyName);
+            foreach (string code in new[] { "S9", "S1" })
+            {
+                told.Clear();
+                bore.SampleList[2].Code = code;
+                Assert.Contains("IsDuplicate", told);
+                Assert.Contains("Bore.SamplesWarningMessage", told);
+                Assert.Equal(code == "S1", bore.SampleList[0].IsDuplicate);
+            }
         }
 
         [Fact]
-        public void DeleteItem_WithNothingSelectedDeletesNothing()
+        public void DeleteItem_DeletesOnlyTheSelectedItem()
         {
             Project project = SampleProject.Create();
             Bore bore = project.BoreList[0];
@@ -299,6 +312,11 @@ namespace SOLog.Tests
             Assert.Equal(3, bore.TestList.Count);
             Assert.Equal(2, bore.SampleList.Count);
             Assert.Single(project.BoreList);
+
+            Assert.Equal("GW", bore.LayerCollection.LayerList[0].USCS);
+            bore.DeleteItem(bore.ListLTI_USCS.Single(), false); // the row leaves its layer, and the layer its symbol
+            Assert.Empty(bore.LayerCollection.LayerList[0].Elements);
+            Assert.Null(bore.LayerCollection.LayerList[0].USCS);
         }
 
         [Fact]
@@ -322,6 +340,16 @@ namespace SOLog.Tests
 
             Assert.DoesNotContain(row, bore.TestList);
             Assert.Equal(0, project.CountPLT);
+
+            grid.Add(row);
+            grid.Clear();
+            Assert.DoesNotContain(row, bore.TestList);
+
+            ModelUSCS clay = SampleProject.Uscs(2, bore.SampleList[1], "5", "15", "80", null);
+            clay.SelectedFineGrainedCategory = (int)FineGrainedCategory.CH;
+            Assert.NotEmpty(bore.LayerCollection);
+            bore.ListLTI_USCS.Add(clay); // it makes its layer fine-grained
+            Assert.True(bore.TestTypeHasAnyFineGrained["Laboratory"]);
         }
 
         [Theory]
@@ -370,6 +398,10 @@ namespace SOLog.Tests
             Assert.Equal(255, again.Status);
             Assert.Equal(255, bore.ModelValidationStatus["ModelSptDp"]);
             Assert.Equal(0, bore.ModelValidationStatus["Samples"]);
+
+            ModelUSCS uscs = bore.ListLTI_USCS.Single();
+            uscs.ValidateModel(nameof(BaseTest.TestCategory)); // a category change runs the sample rule, which its SS sample fails
+            Assert.Equal(255, uscs.Status);
         }
 
         [Theory]

@@ -128,9 +128,11 @@ namespace SOLog.Tests
         [Theory]
         [InlineData("10", "4", "10", true, LayerValidationStatus.Valid)]
         [InlineData("10", "4", "12", false, LayerValidationStatus.FinalDepth)]
+        [InlineData(null, "4", "12", true, LayerValidationStatus.Valid)]
         public void LayeringDepthOK_LayersMustStayWithinTheBore(string boreDepth, string first, string last, bool ok, LayerValidationStatus status)
         {
-            Bore bore = LayeredBore(boreDepth, first, last);
+            Bore bore = LayeredBore(boreDepth ?? "10", first, last);
+            bore.Depth = boreDepth == null ? null : bore.Depth; // the bore's depth not entered yet
 
             Assert.Equal(ok, bore.LayeringDepthOK);
             Assert.Equal(status, bore.LayerValidationStatus);
@@ -166,6 +168,11 @@ namespace SOLog.Tests
             Assert.Equal("USCS value is empty.\n", status.ErrorMsg_Type);
             Assert.True(status.error_detd);
             Assert.False(status.error_ceil);
+
+            layer.Description = "Clay & sand <soft>";
+            Layer again = new Layer();
+            again.FromXml(layer.ToXml());
+            Assert.Equal("Clay & sand <soft>", again.Description);
         }
 
         [Fact]
@@ -179,6 +186,7 @@ namespace SOLog.Tests
             Assert.False(layer.ValidateModelTotal());
             Assert.True(layer.LayerValidationStatus.error_springs);
             Assert.Equal("# 1: USCS cannot be empty.", layer.LayerValidationStatus.ErrorMsg_Type);
+            Assert.Equal(1, layer.ToXml().GetElementsByTagName("SPT").Count); // the SPT row within the layer is saved
 
             layer.USCS = "CL";
             Assert.True(layer.ValidateModelTotal());

@@ -177,7 +177,7 @@ namespace IxvoLia.Model {
                     return true;
                 }
                 double MaxLayerDepth = LayerCollection.Max(s => s.Depth.Value);
-                if (MaxLayerDepth > Depth.Value)
+                if (Depth != null && MaxLayerDepth > Depth.Value)
                 {
                     return false;
                 }
@@ -225,14 +225,13 @@ namespace IxvoLia.Model {
                     item.Bore = this;
                     item.TestType = TestTypeOf(item);
                     item.TestCategory = item.TestType >= TestType.FieldSptDp ? TestCategory.Field : TestCategory.Laboratory;
-
-                    TestTypeHasAnyFineGrained.TryGetValue(item.TestCategory.ToString(), out bool hasFineGrained);
-                    TestTypeHasAnyFineGrained[item.TestCategory.ToString()] = hasFineGrained | item.Granularity == Granularity.Fine;
-
-
                 }
 
                 UpdateBoreSampleList();
+                foreach (BaseTest item in e.NewItems) { // the granularity the rebuilt layers give the new rows
+                    TestTypeHasAnyFineGrained.TryGetValue(item.TestCategory.ToString(), out bool hasFineGrained);
+                    TestTypeHasAnyFineGrained[item.TestCategory.ToString()] = hasFineGrained | item.Granularity == Granularity.Fine;
+                }
                 OnPropertyChanged("ListLTI_USCS");
 
                 OnPropertyChanged("ListLTI_SoilDensity");
@@ -249,6 +248,7 @@ namespace IxvoLia.Model {
                 OnPropertyChanged("ListFT_InsituDirectShear");
                 OnPropertyChanged("ListFT_PLT");
             }
+            else if (e.Action.ToString() == "Remove") UpdateBoreSampleList(); // a removed row leaves its layer
             if (OnCollectionChanged != null)
                 OnCollectionChanged(sender, e);
         }
