@@ -90,6 +90,7 @@ namespace SOLog.Tests
         [Theory]
         [InlineData("-2.5", true, -2.5)]
         [InlineData("2,5", false, 0)]
+        [InlineData(null, false, 0)]
         public void TextDouble_ParsesNumbersOnly(string text, bool valid, double value)
         {
             TextDouble number = new TextDouble(text);
@@ -97,6 +98,7 @@ namespace SOLog.Tests
             Assert.Equal(valid, number.IsValid);
             Assert.Equal(value, number.DoubleValue);
             Assert.Equal(valid ? (double?)value : null, number.ConvertToDouble);
+            Assert.Equal(valid, ((TextDouble)text).IsValid);
         }
 
         // a project saved on one computer opens on another whose decimal separator is a comma

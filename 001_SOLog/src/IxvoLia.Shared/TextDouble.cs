@@ -29,7 +29,7 @@ namespace IxvoLia.Shared
 
                 // Add the OR (|) sign instead of comma or semicolon or any other character (TextBox = (Regex)^[0-9]+(.[0-9]{0,2})?$)
                 var numberRegex = new Regex("^[+-]?(?:\\d*\\.|)\\d+$");
-                IsValid = numberRegex.IsMatch(_textValue);
+                IsValid = _textValue != null && numberRegex.IsMatch(_textValue);
 
                 if (!IsValid)
                     return;
