@@ -74,6 +74,17 @@ namespace SOLog.Tests
             Assert.Equal(255, spt.Status);
         }
 
+        // a repeated test warned twice: the row's notifications hold the latest one per key
+        [Fact]
+        public void Notifications_OneEntryPerKeyOfARow()
+        {
+            ModelSptDp row = new ModelSptDp();
+            row.AddNotification("first", NotificationType.Warning, "Repeated Test;BH1");
+            row.AddNotification("second", NotificationType.Warning, "Repeated Test;BH1");
+
+            Assert.Equal("second", row.MasterNotificationCollection.SpecifiedObjectNotificationDictionary(row, true)["Repeated Test;BH1"].NotificationMessage);
+        }
+
         // equal dynamic point resistance r = M g H / (A e): SPT 63.5 kg, 0.76 m, 51 mm, per 300 mm.
         // DPL 10 kg 0.5 m 35.7 mm per 10 cm; DPSH-A 63.5 kg 0.5 m 45 mm per 10 cm; DPH 50 kg 0.5 m 43.7 mm per 10 cm;
         // DPSH-B 63.5 kg 0.75 m 50.5 mm per 20 cm. 10 DP blows give the SPT blows below.

@@ -116,7 +116,7 @@ namespace IxvoLia.Shared
             if (allNotification)
             {
                 // すべての通知情報を含んでいるもの
-                return notificationCollection.Where(ni => ni.Object == obj).ToDictionary(ni => ni.PropertyName);
+                return notificationCollection.Where(ni => ni.Object == obj).GroupBy(ni => ni.PropertyName).ToDictionary(g => g.Key, g => g.Last());
             }
             else
             {
