@@ -52,6 +52,7 @@ namespace SOLog.Tests
         [Theory]
         [InlineData("20", "Medium")]
         [InlineData("60", "N > 50")]
+        [InlineData("0", "too easy to count (N = 0)")]
         public void Spt_ResultsShowTheRefusalAboveTheLimit(string blows, string expected)
         {
             ModelSptDp spt = Spt(blows, SptPenetrationUnit.Blows, true, SptResultsLimitation._30);
@@ -60,6 +61,7 @@ namespace SOLog.Tests
             spt.ValidateModel("Value");
 
             Assert.Equal(expected, spt.Results);
+            Assert.Equal(int.Parse(blows), spt.NumberOfBlows);
         }
 
         [Fact]

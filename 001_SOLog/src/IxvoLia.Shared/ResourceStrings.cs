@@ -20,7 +20,7 @@ namespace IxvoLia.Shared
             { "TextDouble_OutOfRange", "{0} {1}" },
             { "ModelDynamicPenetrationTesting_MinimumValue", "The N-value must be greater than" },
             { "ModelDynamicPenetrationTesting_ExceptionPenetrationTestTypeNotSelected", "Select SPT or DP." },
-            { "ModelDynamicPenetrationTesting_ExceptionBoreTechniquesNotSelected", "The row belongs to no bore." }
+            { "ModelDynamicPenetrationTesting_ExceptionBoreTechniquesNotSelected", "The row belongs to no bore, or its bore has no boring method." }
         };
 
         public static string GetResource(this string key)

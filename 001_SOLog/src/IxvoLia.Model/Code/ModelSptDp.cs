@@ -170,13 +170,13 @@ namespace IxvoLia.Model
                             if (BoreTechniques == BoreTechniques.MachineExcavated) calculateNValue = new TextDouble(nValue);
                             if (BoreTechniques == BoreTechniques.HandExcavated) calculateNValue = new TextDouble(nValue);
                             if (Value.Compare(calculateNValue) == 0) Value = calculateNValue;
-                            _NumberOfBlows = -1;
+                            _NumberOfBlows = 0;
                             out_of_range_exception("TextDouble_OutOfRange", "ModelDynamicPenetrationTesting_MinimumValue".GetResource(), calculateNValue?.Text);
                         }
                         else
                         {
                             if (!PenetrationTestType.HasValue || PenetrationTestType.Value == default(PenetrationTestType)) out_of_range_exception("ModelDynamicPenetrationTesting_ExceptionPenetrationTestTypeNotSelected");
-                            if (Bore == null) out_of_range_exception("ModelDynamicPenetrationTesting_ExceptionBoreTechniquesNotSelected");
+                            if (Bore == null || Bore.BoringMethod == null) out_of_range_exception("ModelDynamicPenetrationTesting_ExceptionBoreTechniquesNotSelected");
                             double value = CalculateNValueForField();
                             _NumberOfBlows = ((int)(value + 0.5));
                             if (_NumberOfBlows < 0) _NumberOfBlows = ((int)(-value + 0.5));
