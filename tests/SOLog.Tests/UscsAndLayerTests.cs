@@ -20,6 +20,7 @@ namespace SOLog.Tests
             Assert.True(row.ValidateModelTotal());
             Assert.Equal(expected, row.CalculatedUSCS);
             Assert.Equal(description, row.Description);
+            Assert.Equal(gravel == "70" ? USCSType.Gravel : USCSType.Sand, row.USCSType);
         }
 
         // ASTM D2487: 50 % or more fines is a fine-grained soil, named by its fine-grained category

@@ -379,7 +379,7 @@ namespace IxvoLia.Model
         {
             get
             {
-                return SieveC > 50 ? USCSType.Gravel :
+                return SieveG > 50 ? USCSType.Gravel :
                     SieveS > 50 ? USCSType.Sand : USCSType.Silt;
             }
         }
