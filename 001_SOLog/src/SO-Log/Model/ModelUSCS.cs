@@ -558,19 +558,21 @@ namespace IxvoLia.Model
                     }
                 }
 
-                if ((g_USCS ^ IxvoLia.Shared.USCS.GW) == (IxvoLia.Shared.USCS)0x0)
+                // the grading words look at the symbol without the organic, cobble and boulder flags added above
+                IxvoLia.Shared.USCS? grading = g_USCS & ~(IxvoLia.Shared.USCS.O | IxvoLia.Shared.USCS.Cobbles | IxvoLia.Shared.USCS.Boulders);
+                if ((grading ^ IxvoLia.Shared.USCS.GW) == (IxvoLia.Shared.USCS)0x0)
                 {
                     Description += "well graded ";
                 }
-                if ((g_USCS ^ IxvoLia.Shared.USCS.GP) == (IxvoLia.Shared.USCS)0x0)
+                if ((grading ^ IxvoLia.Shared.USCS.GP) == (IxvoLia.Shared.USCS)0x0)
                 {
                     Description += "poorly graded ";
                 }
-                if ((g_USCS ^ IxvoLia.Shared.USCS.SW) == (IxvoLia.Shared.USCS)0x0)
+                if ((grading ^ IxvoLia.Shared.USCS.SW) == (IxvoLia.Shared.USCS)0x0)
                 {
                     Description += "well graded ";
                 }
-                if ((g_USCS ^ IxvoLia.Shared.USCS.SP) == (IxvoLia.Shared.USCS)0x0)
+                if ((grading ^ IxvoLia.Shared.USCS.SP) == (IxvoLia.Shared.USCS)0x0)
                 {
                     Description += "poorly graded ";
                 }
