@@ -64,6 +64,26 @@ namespace SOLog.Tests
             Assert.Equal(USCS.SM, row.CalculatedUSCS);
         }
 
+        // the row's own XML gives back its inputs and the calculated symbol
+        [Fact]
+        public void ModelUSCS_OwnXmlKeepsInputsAndSymbol()
+        {
+            ModelUSCS row = SampleProject.Uscs(1, null, "70", "27", "3", GradedLevel.PoorlyGraded);
+            row.SelectedUSCS = USCS.SM;
+            row.SelectedFineGrainedCategory = (int)FineGrainedCategory.Clay;
+            row.FineGrainedCategory = FineGrainedCategory.CH;
+            ModelUSCS loaded = new ModelUSCS { DisableCalculationOfUSCS = true };
+
+            Assert.True(loaded.FromXml(row.ToXml()));
+
+            Assert.Equal(USCS.GP, loaded.CalculatedUSCS);
+            Assert.Equal(new[] { 70.0, 27, 3 }, new[] { loaded.SieveG.Value, loaded.SieveS.Value, loaded.SieveM.Value });
+            Assert.Equal(GradedLevel.PoorlyGraded, loaded.GradedLevel);
+            Assert.Equal(USCS.SM, loaded.SelectedUSCS);
+            Assert.Equal((int)FineGrainedCategory.Clay, loaded.SelectedFineGrainedCategory);
+            Assert.Equal(FineGrainedCategory.CH, loaded.FineGrainedCategory);
+        }
+
         [Theory]
         [InlineData(USCS.GW, USCSFormat.Abbreviated, USCSType.Normal, "GW")]
         [InlineData(USCS.CH, USCSFormat.Title, USCSType.Normal, "Fat clay")]

@@ -812,7 +812,14 @@ namespace IxvoLia.Model
             rootXmlElement.SetAttribute("AtterbergNPI", AtterbergNPI.ToXmlString(doc));
             rootXmlElement.SetAttribute("LL", AtterbergLL.ToXmlString(doc));
             rootXmlElement.SetAttribute("PL", AtterbergPL.ToXmlString(doc));
-            rootXmlElement.SetAttribute("USCS", USCS.ToXmlString(doc));
+            rootXmlElement.SetAttribute("SieveG", SieveG.ToXmlString(doc));
+            rootXmlElement.SetAttribute("SieveS", SieveS.ToXmlString(doc));
+            rootXmlElement.SetAttribute("SieveM", SieveM.ToXmlString(doc));
+            rootXmlElement.SetAttribute("GradedLevel", GradedLevel.ToXmlString(doc));
+            rootXmlElement.SetAttribute("SelectedUSCS", SelectedUSCS.ToXmlString(doc));
+            rootXmlElement.SetAttribute("SelectedFineGrainedCategory", SelectedFineGrainedCategory.ToXmlString(doc));
+            rootXmlElement.SetAttribute("FineGrainedCategory", FineGrainedCategory.ToXmlString(doc));
+            rootXmlElement.SetAttribute("USCS", CalculatedUSCS.ToXmlString(doc));
             rootXmlElement.SetAttribute("Description", Description.ToXmlString(doc));
             return doc;
         }
@@ -832,9 +839,16 @@ namespace IxvoLia.Model
             Boulder = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("Boulder");
             AtterbergVisual = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("AtterbergVisual");
             AtterbergNPI = rootXmlElement.Attributes.TryParseXmlAttribute<bool>("AtterbergNPI");
-            USCS = rootXmlElement.Attributes.TryParseXmlAttribute("USCS", IxvoLia.Shared.USCS.Other);
+            CalculatedUSCS = rootXmlElement.Attributes.TryParseXmlAttribute("USCS", IxvoLia.Shared.USCS.Other);
             AtterbergLL = rootXmlElement.Attributes.TryParseXmlAttribute<TextDouble>("LL");
             AtterbergPL = rootXmlElement.Attributes.TryParseXmlAttribute<TextDouble>("PL");
+            SieveG = rootXmlElement.Attributes.TryParseXmlAttribute("SieveG", SieveG);
+            SieveS = rootXmlElement.Attributes.TryParseXmlAttribute("SieveS", SieveS);
+            SieveM = rootXmlElement.Attributes.TryParseXmlAttribute("SieveM", SieveM);
+            GradedLevel = rootXmlElement.Attributes.TryParseXmlAttribute("GradedLevel", GradedLevel);
+            SelectedUSCS = rootXmlElement.Attributes.TryParseXmlAttribute("SelectedUSCS", SelectedUSCS);
+            SelectedFineGrainedCategory = rootXmlElement.Attributes.TryParseXmlAttribute("SelectedFineGrainedCategory", SelectedFineGrainedCategory);
+            FineGrainedCategory = rootXmlElement.Attributes.TryParseXmlAttribute("FineGrainedCategory", FineGrainedCategory);
             Description = rootXmlElement.Attributes.TryParseXmlAttribute<string>("Description");
             return true;
         }
