@@ -161,8 +161,9 @@ namespace IxvoLia.Model
                     }
                 }
 
-                ValidateModel("GammaW");
-                ValidateModel("W");
+                ValidateModel("Cs");
+                ValidateModel("Cc");
+                ValidateModel("PPc");
 
             }
             catch (Exception ex)

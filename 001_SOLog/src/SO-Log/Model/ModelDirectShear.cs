@@ -132,8 +132,8 @@ namespace IxvoLia.Model
                     }
                 }
 
-                ValidateModel("GammaW");
-                ValidateModel("W");
+                ValidateModel("Phi");
+                ValidateModel("c");
 
             }
             catch (Exception ex)
