@@ -24,8 +24,18 @@ namespace IxvoLia.Model
         }
         #endregion K
 
+        private TextDouble diameter;
         [Validator(true, true)]
-        public TextDouble Diameter { get; set; }
+        public TextDouble Diameter
+        {
+            get { return this.diameter; }
+            set
+            {
+                this.diameter = value;
+                this.OnPropertyChanged("Diameter");
+                this.ValidateModel("Diameter");
+            }
+        }
 
 
         #endregion Properties
@@ -38,7 +48,7 @@ namespace IxvoLia.Model
         public override bool ValidateModelTotal()
         {
             bool? kValidation = this.ValidateSingleProperty("K");
-            return kValidation ?? true;
+            return (kValidation ?? true) && (this.ValidateSingleProperty("Diameter") ?? true);
         }
 
         public override XmlDocument ToXml()
