@@ -16,7 +16,7 @@ namespace IxvoLia.Shared
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return Enum.Parse((Type)targetType, (string)parameter);
+            return (bool)value ? Enum.Parse((Type)targetType, (string)parameter) : Binding.DoNothing;
         }
     }
 }
