@@ -11,7 +11,7 @@ namespace IxvoLia.Shared
 			if ( values.Length != 3 )
 				throw new ArgumentException( nameof( values ) );
 
-			return ( 2 + ( int ) values[ 2 ] == 0 ? values[ 0 ] : values[ 1 ] );
+			return ( ( 2 & ( int ) values[ 2 ] ) == 0 ? values[ 0 ] : values[ 1 ] );
 			}
 		public object[] ConvertBack( object value, Type[] targetTypes, object parameter, CultureInfo culture )
 			{
