@@ -52,6 +52,7 @@ namespace SOLog.Tests
         [Theory]
         [InlineData("20", "Medium")]
         [InlineData("60", "N > 50")]
+        [InlineData("0", "too easy to count (N = 0)")]
         public void Spt_ResultsShowTheRefusalAboveTheLimit(string blows, string expected)
         {
             ModelSptDp spt = Spt(blows, SptPenetrationUnit.Blows, true, SptResultsLimitation._30);
@@ -60,6 +61,7 @@ namespace SOLog.Tests
             spt.ValidateModel("Value");
 
             Assert.Equal(expected, spt.Results);
+            Assert.Equal(int.Parse(blows), spt.NumberOfBlows);
         }
 
         [Fact]
@@ -72,6 +74,17 @@ namespace SOLog.Tests
 
             Assert.False(spt.ValidateModelTotal());
             Assert.Equal(255, spt.Status);
+        }
+
+        // a repeated test warned twice: the row's notifications hold the latest one per key
+        [Fact]
+        public void Notifications_OneEntryPerKeyOfARow()
+        {
+            ModelSptDp row = new ModelSptDp();
+            row.AddNotification("first", NotificationType.Warning, "Repeated Test;BH1");
+            row.AddNotification("second", NotificationType.Warning, "Repeated Test;BH1");
+
+            Assert.Equal("second", row.MasterNotificationCollection.SpecifiedObjectNotificationDictionary(row, true)["Repeated Test;BH1"].NotificationMessage);
         }
 
         // equal dynamic point resistance r = M g H / (A e): SPT 63.5 kg, 0.76 m, 51 mm, per 300 mm.
