@@ -37,7 +37,7 @@ namespace IxvoLia.View.Laboratory
             lblLabCountCompression.Content = project.CountCompression;
             lblLabCountPermeability.Content = project.CountPermeability;
             lblLabCountChemical.Content = project.CountChemical;
-            lblLabCountIndexHHA.Content = project.CountUSCS;
+            lblLabCountIndexUSCS.Content = project.CountUSCS;
             lblLabCountIndexSoilDensity.Content = project.CountSoilDensity;
             lblLabCountIndexSpecificGravity.Content = project.CountSpecificGravity;
             lblLabCountIndexCompaction.Content = project.CountCompaction;
