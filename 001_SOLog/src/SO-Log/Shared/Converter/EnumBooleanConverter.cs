@@ -11,12 +11,12 @@ namespace IxvoLia.Shared
             if (value == null || parameter == null || !Enum.IsDefined(value.GetType(), value))
                 return false;
 
-            return (bool)(object)(value.ToString() == parameter.ToString());
+            return value.ToString() == parameter.ToString();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return (bool)value ? Enum.Parse((Type)targetType, (string)parameter) : Binding.DoNothing;
+            return (bool)value ? Enum.Parse(targetType, (string)parameter) : Binding.DoNothing;
         }
     }
 }
