@@ -47,7 +47,7 @@ namespace IxvoLia.View.Laboratory
             {
                 Bore earthBore = null;
 
-                earthBore = e.Bore as Bore;
+                earthBore = e.Bore;
 
                 if (earthBore != null)
                 {
@@ -59,7 +59,7 @@ namespace IxvoLia.View.Laboratory
             {
                 Bore sampleBore = null;
 
-                sampleBore = e.Bore as Bore;
+                sampleBore = e.Bore;
 
                 if (sampleBore != null)
                 {
@@ -71,7 +71,7 @@ namespace IxvoLia.View.Laboratory
             {
                 Bore waterBore = null;
 
-                waterBore = e.Bore as Bore;
+                waterBore = e.Bore;
 
                 if (waterBore != null)
                 {
