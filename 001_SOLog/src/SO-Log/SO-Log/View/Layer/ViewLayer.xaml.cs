@@ -44,7 +44,7 @@ namespace IxvoLia.View.Layer
             bore.LayerCollection.AutomaticLayeringCommand.Execute(null);
 
             // 1: tests the boring method does not allow, 2: a layer above the ground, 4: a layer below the bore's depth
-            int mode = ((int)bore.LayerValidationStatus & 1) | (bore.LayerCollection.Any(c => c.Ceil < 0) ? 2 : 0) | (bore.Depth != null && bore.LayerCollection.Any(c => c.Depth.DoubleValue > bore.Depth.DoubleValue) ? 4 : 0);
+            int mode = ((int)bore.LayerValidationStatus & (int)IxvoLia.Shared.LayerValidationStatus.Compatibility) | (bore.LayerCollection.Any(c => c.Ceil < 0) ? 2 : 0) | (bore.Depth != null && bore.LayerCollection.Any(c => c.Depth.DoubleValue > bore.Depth.DoubleValue) ? 4 : 0);
             if (mode > 0)
                 new ViewLayeringErrorNotifications(mode) { Owner = Window.GetWindow(this) }.ShowDialog();
         }
