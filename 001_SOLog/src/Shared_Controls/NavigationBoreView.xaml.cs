@@ -79,7 +79,7 @@ namespace IxvoLia.View.Shared
 
             if (ViewModel.VisitedBores != null && ViewModel.VisitedBores.Count > 0 && index < ViewModel.VisitedBores.Count && index >= 0)
             {
-                NavigateToBore(ViewModel.VisitedBores[index] as Bore);
+                NavigateToBore(ViewModel.VisitedBores[index]);
             }
         }
         void NavNext_Click(Object sender, RoutedEventArgs e)
