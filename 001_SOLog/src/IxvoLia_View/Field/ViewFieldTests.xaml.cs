@@ -26,8 +26,7 @@ namespace IxvoLia.View.Field
         /// <returns></returns>
         public bool VerificationPassed()
         {
-            Boolean boValidationResult = viewSptDp.ValidateAllPages() & viewInsituSoilDensity.ValidateAllPages() & viewInsituDirectShear.VerificationPassed() & viewPLT.ValidateAllPages();
-            return boValidationResult;
+            return viewSptDp.ValidateAllPages() & viewInsituSoilDensity.ValidateAllPages() & viewInsituDirectShear.VerificationPassed() & viewPLT.ValidateAllPages();
         }
 
 
