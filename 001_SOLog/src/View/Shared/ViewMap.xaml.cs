@@ -344,7 +344,7 @@ namespace IxvoLia.View.Shared
                         try
                         {
                             // Construct Http Request
-                            var httpListener = (HttpWebRequest) WebRequest.Create("http://www.overpass-api.de/api/xapi?is_in%5B" +
+                            var httpRequest = (HttpWebRequest) WebRequest.Create("http://www.overpass-api.de/api/xapi?is_in%5B" +
                                                                                   Math.Round(latitude, 4).ToString()
                                                                                       .Replace(
                                                                                           ",", ".") + "%2C" + Math.Round(
@@ -353,7 +353,7 @@ namespace IxvoLia.View.Shared
                                                                                   "%5D");
 
                             // Get the Response
-                            using (var httpResponse = (HttpWebResponse) httpListener.GetResponse())
+                            using (var httpResponse = (HttpWebResponse) httpRequest.GetResponse())
                             {
                                 // get Stream
                                 using (var responseStream = httpResponse.GetResponseStream())
