@@ -28,16 +28,16 @@ namespace IxvoLia.View.LogProject
 
         private void btnSelectLocation_Click(object sender, RoutedEventArgs e)
         {
-            var openFolderDlg = new OpenFileDialog();
-            openFolderDlg.Filter = "Picture (*.jpg)|*.jpg|Png (*.png)|*.png";
+            var openFileDlg = new OpenFileDialog();
+            openFileDlg.Filter = "Picture (*.jpg)|*.jpg|Png (*.png)|*.png";
 
-            bool? result = openFolderDlg.ShowDialog();
+            bool? result = openFileDlg.ShowDialog();
 
             if(result != null && result == true)
             {
                 try
                 {
-                    imgLocationImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(openFolderDlg.FileName));
+                    imgLocationImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(openFileDlg.FileName));
                     pnlMapImageAction.Visibility = System.Windows.Visibility.Visible;
                     CurrentProject.MapImage = imgLocationImage.Source;
                 }
