@@ -48,26 +48,26 @@ namespace IxvoLia.View.Shared
             {
                 foreach (Bore bore in new[] { sample.Bore }.Where(c => c != null))
                 {
-                    pnlErrors.Children.Add(Response("Sample: " + sample.Number + " - Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
+                    pnlErrors.Children.Add(ErrorButton("Sample: " + sample.Number + " - Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
                 }
             }
 
             // Bore PL
             foreach (Bore bore in Project.ReportActiveBores.Where(c => Project.ValidateObject(c) == false))
             {
-                pnlErrors.Children.Add(Response("Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
+                pnlErrors.Children.Add(ErrorButton("Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
             }
 
             // Bore PLT
             foreach (Bore bore in Project.Bores.Where(c => c.ListFT_PLT.Any()).Where(c => Project.ValidateObject(c) == false))
             {
-                pnlErrors.Children.Add(Response("Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
+                pnlErrors.Children.Add(ErrorButton("Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
             }
 
             // SptDpTest
             foreach (Bore bore in Project.Bores.Where(c => c.ListFT_SptDP.Any()).Where(c => Project.ValidateObject(c) == false))
             {
-                pnlErrors.Children.Add(Response("Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
+                pnlErrors.Children.Add(ErrorButton("Bore: " + bore.Name, Project.GetAllObjectInvalidMessages(bore), bore));
             }
 
             if (pnlErrors.Children.Count > 0) return;
@@ -75,17 +75,17 @@ namespace IxvoLia.View.Shared
             // In-situ | Sample | Bore
             if (Project.Bores.Where(c => c.TestList.Where(b => b.TestCategory == TestCategory.Field && !(b is ModelSptDp)).Count() > 0 && Project.ProjectKind == ProjectKind.AGS3).Where(c => !c.ListFT_PLT.Any()).Count() > 0)
             {
-                pnlErrors.Children.Add(Response("Data Transfer: AGS3 does not support in-situ testing data transfer except for SPT and DPT data inside SPTG/DPTG group!", string.Empty, null));
+                pnlErrors.Children.Add(ErrorButton("Data Transfer: AGS3 does not support in-situ testing data transfer except for SPT and DPT data inside SPTG/DPTG group!", string.Empty, null));
             }
 
             // In-situ | Sample | Project
             if (Project.ProjectKind == ProjectKind.AGS3 && Project.Samples.Count() > 0 && Project.Bores.Where(c => c.TestList.Where(b => b.TestCategory == TestCategory.Laboratory || b is ModelSptDp).Count() > 0).Count() == 0)
             {
-                pnlErrors.Children.Add(Response("Data Transfer: Project contains only in-situ testing data that cannot be transferred!", string.Empty, null));
+                pnlErrors.Children.Add(ErrorButton("Data Transfer: Project contains only in-situ testing data that cannot be transferred!", string.Empty, null));
             }
         }
 
-        Button Response(string caption, string message, Bore bore)
+        Button ErrorButton(string caption, string message, Bore bore)
         {
             Button button = new Button()
             {
