@@ -194,11 +194,11 @@ namespace IxvoLia.Model {
 
         public Granularity GetDepthGranularity(double depth) {
             var d = depth;
-            var q = Depth.Value == 0 ? 10 : Depth.Value / 10;
-            var t = LayerCollection.Where(l => Math.Abs(d - l.Ceil) <= q || Math.Abs(d - l.Depth.Value) <= q);
-            if (t.Count() > 0) {
-                var w = t.Select(s => s.LayerGranularity).Where(s => s != Granularity.None).DefaultIfEmpty(Granularity.Coarse).Min();
-                if (w == Granularity.Fine) {
+            var tolerance = Depth.Value == 0 ? 10 : Depth.Value / 10;
+            var nearLayers = LayerCollection.Where(l => Math.Abs(d - l.Ceil) <= tolerance || Math.Abs(d - l.Depth.Value) <= tolerance);
+            if (nearLayers.Count() > 0) {
+                var finestGranularity = nearLayers.Select(s => s.LayerGranularity).Where(s => s != Granularity.None).DefaultIfEmpty(Granularity.Coarse).Min();
+                if (finestGranularity == Granularity.Fine) {
                     return Granularity.Fine;
                 }
             }
