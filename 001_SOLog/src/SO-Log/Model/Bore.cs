@@ -42,7 +42,7 @@ namespace IxvoLia.Model {
 
         public bool[] CurrentDataBoreTechniquesIsEnabled => BoreTechniquesIsEnabled(CurrentDataBoreTechniques);
 
-        public BoreTechniques BoreTechniques => FTBoreCollection_GetBoreTechniques();
+        public BoreTechniques BoreTechniques => GetBoreTechniques();
 
         string _Name;
         [Validator(true, true)]
@@ -445,7 +445,7 @@ namespace IxvoLia.Model {
             OnPropertyChanged("BoreTechniquesCompatible");
         }
 
-        BoreTechniques FTBoreCollection_GetBoreTechniques() => BoringMethod == Shared.BoringMethod.TestPit ? BoreTechniques.HandExcavated : BoreTechniques.MachineExcavated;
+        BoreTechniques GetBoreTechniques() => BoringMethod == Shared.BoringMethod.TestPit ? BoreTechniques.HandExcavated : BoreTechniques.MachineExcavated;
 
         // the SPT/DP (index 10 of CurrentDataBoreTechniques) is driven from a machine-made borehole, not in a hand-dug pit
         bool[] BoreTechniquesIsEnabled(bool[] used) => used.Select((u, i) => i != 10 || BoreTechniques == BoreTechniques.MachineExcavated).ToArray();
