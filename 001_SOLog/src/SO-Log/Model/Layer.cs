@@ -57,17 +57,17 @@ namespace IxvoLia.Model
         }
 
         public Granularity LayerGranularity => USCS.IsEmptyOrWhiteSpace() ? Granularity.None : (USCS.StartsWith("G") || USCS.StartsWith("S")) ? Granularity.Coarse : Granularity.Fine;
-        internal int _number0;
+        internal int _number;
         [Validator(false, true)]
         public int Number
         {
             get
             {
-                return _number0;
+                return _number;
             }
             set
             {
-                _number0 = value;
+                _number = value;
             }
         }
         internal double _ceil;
@@ -378,7 +378,7 @@ namespace IxvoLia.Model
             Elements.Clear();
             if (documentElement.Name == "Lyr")
             {
-                _number0 = Int32.Parse(documentElement.Attributes["Nr"].Value);
+                _number = Int32.Parse(documentElement.Attributes["Nr"].Value);
                 _ceil = Double.Parse(XmlExtensions.ReplacePoint(documentElement.Attributes["Ceil"].Value), System.Globalization.CultureInfo.GetCultureInfo("en-US"));
                 _depth = new TextDouble(Double.Parse(XmlExtensions.ReplacePoint(documentElement.Attributes["Detd"].Value), System.Globalization.CultureInfo.GetCultureInfo("en-US")));
                 foreach (XmlNode childNode in documentElement.ChildNodes)
