@@ -298,8 +298,7 @@ namespace IxvoLia.Model
             }
 
             // find if another bore item has same name
-            bool boreNameExist = BoreList.Any(condition);
-            return boreNameExist;
+            return BoreList.Any(condition);
         }
 
         public void SetBoresInitialFlag(bool flag)
