@@ -595,7 +595,7 @@ namespace IxvoLia.Model
 
         void ResetValues()
         {
-            SelectedUSCS = 0;
+            SelectedUSCS = IxvoLia.Shared.USCS.None;
 
             SieveVisual = false;
             Organic = false;
@@ -613,10 +613,10 @@ namespace IxvoLia.Model
             AtterbergNPI = false;
             AtterbergLL = null;
             AtterbergPL = null;
-            FineGrainedCategory = 0;
+            FineGrainedCategory = FineGrainedCategory.None;
             SelectedFineGrainedCategory = -1;
 
-            CalculatedUSCS = 0;
+            CalculatedUSCS = IxvoLia.Shared.USCS.None;
             Description = null;
         }
 
@@ -628,7 +628,7 @@ namespace IxvoLia.Model
             _SieveC = new TextDouble();
             AtterbergLL = new TextDouble();
             AtterbergPL = new TextDouble();
-            FineGrainedCategory = 0;
+            FineGrainedCategory = FineGrainedCategory.None;
             Description = null;
             AvailableUSCS =
                 new List<TextValueItem>(
