@@ -421,11 +421,11 @@ namespace IxvoLia.View
             _dtClearMessages.Start();
         }
 
-        void onImageLoaded(string c, System.Windows.Media.Imaging.BitmapImage e)
+        void onImageLoaded(string name, System.Windows.Media.Imaging.BitmapImage image)
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
-                this.imgMessageType.Source = e;
+                this.imgMessageType.Source = image;
             }));
         }
 
