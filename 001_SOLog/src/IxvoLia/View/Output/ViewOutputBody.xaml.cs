@@ -146,7 +146,7 @@ namespace IxvoLia.View.Output
 			Grid.SetColumn(element, column);
 			Grid.SetColumnSpan(element, columnSpan);
 		}
-		private void UserControl_Loaded(object c, RoutedEventArgs e)
+		private void UserControl_Loaded(object sender, RoutedEventArgs e)
 		{
 			_layoutReady = true;
 		}
@@ -216,14 +216,14 @@ namespace IxvoLia.View.Output
 			if (printDialog.ShowDialog() == true)
 				printDialog.PrintDocument(((FixedDocument)Master.ViewBore).DocumentPaginator, CurrentBore.Name);
 		}
-		private void Print_Click(object c, RoutedEventArgs e)
+		private void Print_Click(object sender, RoutedEventArgs e)
 		{
 			Print();
 		}
 		/// <summary>
 		/// Shows the depth of the clicked point with a horizontal line.
 		/// </summary>
-		private void UserControl_MouseLeftButtonDown(object c, MouseEventArgs e)
+		private void UserControl_MouseLeftButtonDown(object sender, MouseEventArgs e)
 		{
 			if (!ShowHorizentalLine || OutputModel == null)
 				return;
@@ -233,7 +233,7 @@ namespace IxvoLia.View.Output
 			pnlTest.Children.Add(new Rectangle { Width = pnlReport.ActualWidth, Height = 1, Fill = Brushes.Red });
 			popupHorizontalLine.IsOpen = true;
 		}
-		private void UserControl_IsVisibleChanged(object c, DependencyPropertyChangedEventArgs e)
+		private void UserControl_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
 			IsActive = (bool)e.NewValue;
 		}
