@@ -37,7 +37,7 @@ namespace IxvoLia.View.Laboratory
             _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;
         } 
 
-        private void dgCompressionConsolidation_AddingNewItem(object c, AddingNewItemEventArgs e)
+        private void dgCompressionConsolidation_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
             e.NewItem = new ModelConsolidation();
         }

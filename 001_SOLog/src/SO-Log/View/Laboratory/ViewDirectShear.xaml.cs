@@ -26,7 +26,7 @@ namespace IxvoLia.View.Laboratory
             InitializeComponent();
         }
 
-        private void dgStrengthDirectShear_AddingNewItem(object c, AddingNewItemEventArgs e)
+        private void dgStrengthDirectShear_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
             e.NewItem = new ModelDirectShear();
         }

@@ -36,7 +36,7 @@ namespace IxvoLia.View.Laboratory
             _dg.MouseDoubleClick+= viewValidation.DataGridRow_MouseDoubleClick;
         }
 
-        private void dgIndexSoilDensity_AddingNewItem(object c, AddingNewItemEventArgs e)
+        private void dgIndexSoilDensity_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
             e.NewItem = new ModelSoilDensity();
         }

@@ -37,7 +37,7 @@ namespace IxvoLia.View.Laboratory
             
         }
 
-        private void dgIndexSpecificGravity_AddingNewItem(object c, AddingNewItemEventArgs e)
+        private void dgIndexSpecificGravity_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
             e.NewItem = new ModelSpecificGravity();
         }

@@ -87,7 +87,7 @@ namespace IxvoLia.View.Laboratory
             }
         }
 
-        private void dgIndexUSCS_AddingNewItem(object c, AddingNewItemEventArgs e)
+        private void dgIndexUSCS_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
             try
             {

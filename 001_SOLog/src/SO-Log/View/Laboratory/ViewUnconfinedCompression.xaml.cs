@@ -87,7 +87,7 @@ namespace IxvoLia.View.Laboratory
             }
         }
 
-        private void dgStrengthUnconfinedCompression_AddingNewItem(object c, AddingNewItemEventArgs e)
+        private void dgStrengthUnconfinedCompression_AddingNewItem(object sender, AddingNewItemEventArgs e)
         {
             try
             {
