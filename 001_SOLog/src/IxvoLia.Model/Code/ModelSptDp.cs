@@ -121,7 +121,7 @@ namespace IxvoLia.Model
             SetErrors(key, null);
         }
 
-        void out_of_range_exception(string key, string text = null, string value = null)
+        void addMessage(string key, string text = null, string value = null)
         {
             SetErrors(key, new System.Collections.Generic.List<string> { string.Format(key.GetResource(), text, value) });
         }
@@ -171,12 +171,12 @@ namespace IxvoLia.Model
                             if (BoreTechniques == BoreTechniques.HandExcavated) calculateNValue = new TextDouble(nValue);
                             if (Value.Compare(calculateNValue) == 0) Value = calculateNValue;
                             _NumberOfBlows = 0;
-                            out_of_range_exception("TextDouble_OutOfRange", "ModelDynamicPenetrationTesting_MinimumValue".GetResource(), calculateNValue?.Text);
+                            addMessage("TextDouble_OutOfRange", "ModelDynamicPenetrationTesting_MinimumValue".GetResource(), calculateNValue?.Text);
                         }
                         else
                         {
-                            if (!PenetrationTestType.HasValue || PenetrationTestType.Value == default(PenetrationTestType)) out_of_range_exception("ModelDynamicPenetrationTesting_ExceptionPenetrationTestTypeNotSelected");
-                            if (Bore == null || Bore.BoringMethod == null) out_of_range_exception("ModelDynamicPenetrationTesting_ExceptionBoreTechniquesNotSelected");
+                            if (!PenetrationTestType.HasValue || PenetrationTestType.Value == default(PenetrationTestType)) addMessage("ModelDynamicPenetrationTesting_ExceptionPenetrationTestTypeNotSelected");
+                            if (Bore == null || Bore.BoringMethod == null) addMessage("ModelDynamicPenetrationTesting_ExceptionBoreTechniquesNotSelected");
                             double value = CalculateNValueForField();
                             _NumberOfBlows = ((int)(value + 0.5));
                             if (_NumberOfBlows < 0) _NumberOfBlows = ((int)(-value + 0.5));
