@@ -20,14 +20,14 @@ namespace IxvoLia.Model
             }
         }
         // w
-        private TextDouble _Ω;
+        private TextDouble _W;
         [Validator(true, true)]
         public TextDouble W
         {
-            get { return _Ω; }
+            get { return _W; }
             set
             {
-                _Ω = value;
+                _W = value;
             }
         }
         #endregion
