@@ -121,9 +121,9 @@ namespace IxvoLia.Model
         AutomaticLayeringCommand m_automaticLayeringCommand;
         public AutomaticLayeringCommand AutomaticLayeringCommand { get { return m_automaticLayeringCommand; } }
 
-        internal void FillNextLayer(Layer objSptHammer)
+        internal void FillNextLayer(Layer layer)
         {
-            var location = LayerList.IndexOf(objSptHammer);
+            var location = LayerList.IndexOf(layer);
 
             if (location != LayerList.Count - 1)
                 for (var i = 1; i <= 2 && location + i < LayerList.Count; i++)
@@ -168,41 +168,41 @@ namespace IxvoLia.Model
         /// <summary>
         /// Removing the eletment from the inner list according to elements in the layer list
         /// </summary>
-        /// <param name="objSptHammer"></param>
-        internal string ResetLayerElements(Layer objSptHammer)
+        /// <param name="layer"></param>
+        internal string ResetLayerElements(Layer layer)
         {
             // last layer properties, logging and erasing
-            var layerLocation = LayerList.IndexOf(objSptHammer);
+            var layerLocation = LayerList.IndexOf(layer);
             // log the depth_start
-            var MU_down_layer_DepthStart = objSptHammer.Ceil;
+            var MU_down_layer_DepthStart = layer.Ceil;
             // log the end depth
-            var MU_down_layer_EndDepth = objSptHammer.Depth.DoubleValue;
+            var MU_down_layer_EndDepth = layer.Depth.DoubleValue;
 
             var MU_running_down = MU_down_layer_EndDepth;
             // clearing the element from the inspector area
-            while (objSptHammer.Elements.Count != 0)
+            while (layer.Elements.Count != 0)
             {
-                if (objSptHammer.Elements[objSptHammer.Elements.Count - 1] is Model.ModelSptDp)
+                if (layer.Elements[layer.Elements.Count - 1] is Model.ModelSptDp)
                 {
-                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Value = new TextDouble(0.0);
-                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Exclude = true;
-                    ((Model.ModelSptDp)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Level3 = 0;
+                    ((Model.ModelSptDp)layer.Elements[layer.Elements.Count - 1]).Value = new TextDouble(0.0);
+                    ((Model.ModelSptDp)layer.Elements[layer.Elements.Count - 1]).Exclude = true;
+                    ((Model.ModelSptDp)layer.Elements[layer.Elements.Count - 1]).Level3 = 0;
                 }
-                if (objSptHammer.Elements[objSptHammer.Elements.Count - 1] is Model.ModelUSCS)
+                if (layer.Elements[layer.Elements.Count - 1] is Model.ModelUSCS)
                 {
-                    ((Model.ModelUSCS)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Exclude = true;
-                    ((Model.ModelUSCS)objSptHammer.Elements[objSptHammer.Elements.Count - 1]).Level3 = 0;
+                    ((Model.ModelUSCS)layer.Elements[layer.Elements.Count - 1]).Exclude = true;
+                    ((Model.ModelUSCS)layer.Elements[layer.Elements.Count - 1]).Level3 = 0;
                 }
 
 
 
-                objSptHammer.Elements.RemoveAt(objSptHammer.Elements.Count - 1);
+                layer.Elements.RemoveAt(layer.Elements.Count - 1);
             }
 
             // replacing the modelUSCS depth_start elementsi on the inner list
             for (; MU_running_down > MU_down_layer_DepthStart; MU_running_down -= 0.25)
             {
-                if (!objSptHammer.Elements.Any(item => item.Depth == MU_running_down))
+                if (!layer.Elements.Any(item => item.Depth == MU_running_down))
                 {
 
                     if (Bore.ListFT_SptDP.Any(item => Math.Round(item.Depth * 4, MidpointRounding.AwayFromZero) / 4 == MU_running_down))
@@ -211,7 +211,7 @@ namespace IxvoLia.Model
                         {
                             ModelUSCS temp = Bore.ListLTI_USCS.First(item => item.Depth == MU_running_down);
                             temp.Exclude = false;
-                            objSptHammer.Elements.Add(temp);
+                            layer.Elements.Add(temp);
                         }
                     }
                     else
@@ -223,7 +223,7 @@ namespace IxvoLia.Model
                             mUSCS_temp.Exclude = false;
                             mUSCS_temp.Depth = new TextDouble(MU_running_down);
                             mUSCS_temp.Number = Bore.ListLTI_USCS.Count + 1;
-                            objSptHammer.Elements.Add(mUSCS_temp);
+                            layer.Elements.Add(mUSCS_temp);
                             Bore.TestList.Add(mUSCS_temp);
 
                         }
@@ -235,16 +235,16 @@ namespace IxvoLia.Model
             if (layerLocation == LayerList.Count - 1)
             {
                 // re-draw the image of the last element if custom)
-                if (objSptHammer.ModelUSCS != null)
+                if (layer.ModelUSCS != null)
                 {
-                    objSptHammer.USCS = objSptHammer.ModelUSCS.CalculatedUSCS.ToString(USCSFormat.Abbreviated);
+                    layer.USCS = layer.ModelUSCS.CalculatedUSCS.ToString(USCSFormat.Abbreviated);
 
                 }
                 // change the new depth
-                if (objSptHammer.ModelUSCS != null) objSptHammer.ModelUSCS.Depth = new TextDouble(MU_down_layer_EndDepth);
-                if (Bore.Depth != null && objSptHammer.Depth.DoubleValue > Bore.Depth.DoubleValue)
+                if (layer.ModelUSCS != null) layer.ModelUSCS.Depth = new TextDouble(MU_down_layer_EndDepth);
+                if (Bore.Depth != null && layer.Depth.DoubleValue > Bore.Depth.DoubleValue)
                 {
-                    return Math.Round(objSptHammer.Depth.DoubleValue - Bore.Depth.DoubleValue, 2).ToString();
+                    return Math.Round(layer.Depth.DoubleValue - Bore.Depth.DoubleValue, 2).ToString();
 
                 }
             }
