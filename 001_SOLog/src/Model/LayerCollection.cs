@@ -136,7 +136,7 @@ namespace IxvoLia.Model
                         var end_depth = next_layer.Depth.DoubleValue;
 
                         var attractor = end_depth - (next_layer.Depth.DoubleValue - next_layer.Ceil);
-                        var start_depth = (double)(Math.Round(attractor * 2, MidpointRounding.AwayFromZero) / 2);
+                        var start_depth = Math.Round(attractor * 2, MidpointRounding.AwayFromZero) / 2;
 
                         if (next_layer.Elements.Count == 0)
                         {
