@@ -112,8 +112,7 @@ namespace IxvoLia.Shared
             if (Double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out iDouble))
                 return new TextDouble(iDouble);
 
-            var textDouble = new TextDouble(value) { IsValid = false };
-            return textDouble;
+            return new TextDouble(value) { IsValid = false };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
