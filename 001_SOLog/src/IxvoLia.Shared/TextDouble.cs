@@ -162,8 +162,8 @@ namespace IxvoLia.Shared
             // handle exponents
             if (stringValue.Contains("e") || stringValue.Contains("E"))
             {
-                var decimalValue = (doubleValue).ToString(CultureInfo.InvariantCulture).Length;
-                if (decimalValue != stringValue.Length)
+                var doubleTextLength = (doubleValue).ToString(CultureInfo.InvariantCulture).Length;
+                if (doubleTextLength != stringValue.Length)
                     return stringValue;
             }
 
