@@ -109,9 +109,7 @@ namespace IxvoLia.Shared
             if (!Directory.Exists(tempData))
                 Directory.CreateDirectory(tempData);
 
-            string tmpAll = Path.Combine(tempData, directory);
-
-            return tmpAll;
+            return Path.Combine(tempData, directory);
         }
 
         /// <summary>
