@@ -38,43 +38,43 @@ namespace IxvoLia.Model
                 }
                 if (string.Equals(modelName, "ModelInsituSoilDensity"))
                 {
-                    int ids = -99;
+                    int status = -99;
                     var values = Bore.ListFT_InsituSoilDensity.Select(c => c.Status);
                     if (values.Count() > 0)
                     {
-                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                        status = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
                     }
-                    return ids;
+                    return status;
                 }
                 if (string.Equals(modelName, "ModelSptDp"))
                 {
-                    int ids = -99;
+                    int status = -99;
                     var values = Bore.ListFT_SptDP.Select(c => c.Status);
                     if (values.Count() > 0)
                     {
-                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                        status = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
                     }
-                    return ids;
+                    return status;
                 }
                 if (string.Equals(modelName, "ModelChemical"))
                 {
-                    int ids = -99;
+                    int status = -99;
                     var values = Bore.ListLTCH_Chemical.Select(c => c.Status);
                     if (values.Count() > 0)
                     {
-                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                        status = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
                     }
-                    return ids;
+                    return status;
                 }
                 if (string.Equals(modelName, "Samples"))
                 {
-                    int ids = -99;
+                    int status = -99;
                     var values = Bore.SampleList.Select(c => c.ValidationStatus);
                     if (values.Count() > 0)
                     {
-                        ids = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
+                        status = values.Aggregate((a, b) => a == 255 || b == 255 ? 255 : (a == 1 || b == 1) ? 1 : 0);
                     }
-                    return ids;
+                    return status;
                 }
                 return 0;
             }
