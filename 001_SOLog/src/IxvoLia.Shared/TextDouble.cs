@@ -112,8 +112,7 @@ namespace IxvoLia.Shared
             if (Double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out iDouble))
                 return new TextDouble(iDouble);
 
-            var textDouble = new TextDouble(value) { IsValid = false };
-            return textDouble;
+            return new TextDouble(value) { IsValid = false };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -163,8 +162,8 @@ namespace IxvoLia.Shared
             // handle exponents
             if (stringValue.Contains("e") || stringValue.Contains("E"))
             {
-                var decimalValue = (doubleValue).ToString(CultureInfo.InvariantCulture).Length;
-                if (decimalValue != stringValue.Length)
+                var doubleTextLength = (doubleValue).ToString(CultureInfo.InvariantCulture).Length;
+                if (doubleTextLength != stringValue.Length)
                     return stringValue;
             }
 
